@@ -40,7 +40,7 @@ namespace eCTDTool
             {
                 if (Path.GetFileNameWithoutExtension(document.FileName) == document.DocumentID)
                 {
-                    reuse = ReuseMode.DocReuse.ToString();
+                    reuse = ReuseMode.DocumentReuse.ToString();
                 }
                 else
                 {

@@ -83,7 +83,7 @@ namespace eCTDTool
         {
             if (SubmissionListView.SelectedIndices.Count == 1)
             {
-                if (frmMain.EditModeCount > 0)
+                if (eCTDTool.frmMain.EditModeCount > 0)
                 {
                     Utilities.MessageBox.Show(
                         this,

@@ -100,6 +100,9 @@ namespace eCTDTool
 			}
 		}
 
+		public static CVMasterEntities cv { get { return CvMaster; } }
+		public static eCTDToolEntities db { get { return EctdDatabase; } }
+
 		public static bool HasTransaction { get { return _trans != null; } }
 
 		/// <summary>

@@ -1,0 +1,40 @@
+// Temporary: declarations that let the build compile while the real classes are written.
+// Each class leaves this file when its issue writes it; the file goes when it is empty.
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Xml;
+
+namespace eCTDTool
+{
+    // issue 6
+    public class frmSelectCV : Form { public frmSelectCV(eCTDDocument d) { } }
+    public class frmCreate : Form { public enum Mode { Create, AddSubmission } public frmCreate(eCTDDocument d, Mode m) { } }
+    public class frmDelete : Form { public DeleteType deleteType; }
+    public class ExtensionInfo { public string ApplicationUUID, SubmissionUUID, ApplicationExtension, SubmissionExtension; }
+    public class frmCopyTarget : Form { public frmCopyTarget(string a) { } public List<ExtensionInfo> listExtensionInfo; }
+    public class frmConfiguration : Form { }
+    public class frmErrorList : Form { public frmErrorList(List<ValidationError> l) { } }
+    public class XPathDefine { public XPathDefine(string[] r) { } public string ID, XPath; public string[] Values; public XmlNodeList NodeList; }
+    public class frmDocumentPool : Form { public enum Mode { Browse } public frmDocumentPool(Mode m) { } }
+    // issue 8
+    public class frm23s : Form { public frm23s(eCTDDocument d) { } public string Substance, Manufacturer; }
+    public class frm32s : Form { public frm32s(eCTDDocument d, XmlNode v = null) { } public string Substance, Manufacturer; public List<string> List32s73; }
+    public class frm23p : Form { public frm23p(eCTDDocument d) { } public string Product, Manufacturer, Dosageform; }
+    public class frm32p : Form { public frm32p(eCTDDocument d, XmlNode v = null) { } public string Product, Manufacturer, Dosageform; public List<string> List32p4, List32p7, List32p83; }
+    public class frm273 : Form { public frm273(eCTDDocument d) { } public string Indication; }
+    public class frmSelectKeyword : Form { public frmSelectKeyword(string s, string k, eCTDDocument d) { } public string Keyword; }
+    // issue 9
+    public class frmCodeset : Form { }
+    public class frmICHCV : Form { public frmICHCV(ICHCV c) { } public frmICHCV(string n) { } }
+    public class frmUserCV : Form { public frmUserCV(UserDefinedCV c) { } public frmUserCV(string n) { } }
+    public class frmRegionCV : Form { public frmRegionCV(RegionalCV c) { } public frmRegionCV(string n) { } }
+    // issue 10
+    public class frmSelectImport : Form { public List<string> submissionUnitXmlPathList; }
+    public class frmSelectCVforImport : Form { public frmSelectCVforImport(eCTDDocument d, frmSelectImport f) { } public bool UseUserCV; }
+    // issue 7
+    public static class TreeNodeExtension
+    {
+        public static void SetActive(this TreeNode n) { }
+        public static IEnumerable<TreeNode> AllNodes(this TreeNode n) { yield return n; }
+    }
+}
