@@ -16,13 +16,6 @@ namespace eCTDTool
     public class frmErrorList : Form { public frmErrorList(List<ValidationError> l) { } }
     public class XPathDefine { public XPathDefine(string[] r) { } public string ID, XPath; public string[] Values; public XmlNodeList NodeList; }
     public class frmDocumentPool : Form { public enum Mode { Browse } public frmDocumentPool(Mode m) { } }
-    // issue 8
-    public class frm23s : Form { public frm23s(eCTDDocument d) { } public string Substance, Manufacturer; }
-    public class frm32s : Form { public frm32s(eCTDDocument d, XmlNode v = null) { } public string Substance, Manufacturer; public List<string> List32s73; }
-    public class frm23p : Form { public frm23p(eCTDDocument d) { } public string Product, Manufacturer, Dosageform; }
-    public class frm32p : Form { public frm32p(eCTDDocument d, XmlNode v = null) { } public string Product, Manufacturer, Dosageform; public List<string> List32p4, List32p7, List32p83; }
-    public class frm273 : Form { public frm273(eCTDDocument d) { } public string Indication; }
-    public class frmSelectKeyword : Form { public frmSelectKeyword(string s, string k, eCTDDocument d) { } public string Keyword; }
     // issue 9
     public class frmCodeset : Form { }
     public class frmICHCV : Form { public frmICHCV(ICHCV c) { } public frmICHCV(string n) { } }
