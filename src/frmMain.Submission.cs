@@ -10,40 +10,112 @@ namespace eCTDTool
     /// </summary>
     public partial class frmMain
     {
+        /// <summary>
+        /// Shows the submission again after a job changed it: the info panel and the current tree.
+        /// </summary>
+        private void RefreshSubmission()
+        {
+            txteCTDReceiptNumber.Text = ectdDoc.ectdReceiptNumber.innerText;
+            txtApplicationExtension.Text = ectdDoc.ApplicationExtension.innerText;
+            txtSubmissionExtension.Text = ectdDoc.SubmissionExtension.innerText;
+            txtSubmissionUnitExtension.Text = ectdDoc.SubmissionUnitExtension.innerText;
+            treeView.constructTree(ectdDoc);
+        }
+
         private void tbtnGenerateECTD_Click(object sender, EventArgs e)
         {
+            frmGenerate frmGenerate = new frmGenerate();
+            if (frmGenerate.ShowDialog(this) != DialogResult.OK) return;
+
+            Cursor.Current = Cursors.WaitCursor;
+            ectdDoc.DeployFiles(this, frmGenerate.OutputFolder, ectdDoc.ectdReceiptNumber.innerText, ectdDoc.sequence.innerText, frmGenerate.OutputMode, true);
+            Cursor.Current = Cursors.Default;
         }
 
         private void tbtnEditeCTDExtension_Click(object sender, EventArgs e)
         {
+            if (viewMode != ViewMode.Edit) return;
+            // The create dialog edits the open unit's receipt number, extensions and codes.
+            frmCreate frmCreate = new frmCreate(ectdDoc, frmCreate.Mode.Create) { Text = "Edit eCTD Extension" };
+            if (frmCreate.ShowDialog(this) != DialogResult.OK) return;
+            RefreshSubmission();
         }
 
         private void tbtnEditReview_Click(object sender, EventArgs e)
         {
+            if (viewMode != ViewMode.Edit) return;
+            new frmReview(ectdDoc).ShowDialog(this);
         }
 
         private void tbtnEditRepeatedKeywords_Click(object sender, EventArgs e)
         {
+            if (viewMode != ViewMode.Edit) return;
+            new frmRepeatedStructureKeywords(ectdDoc).ShowDialog(this);
+            RefreshSubmission();
         }
 
         private void mnuStudyKeywords_Click(object sender, EventArgs e)
         {
+            if (viewMode != ViewMode.Edit || treeView.SelectedNode == null) return;
+            XmlNode node = (XmlNode)treeView.SelectedNode.Tag;
+            if (node.Name == "group") node = node.ParentNode;
+
+            if (node.SelectSingleNode("ancestor-or-self::m4 | ancestor-or-self::m5") == null)
+            {
+                Utilities.MessageBox.Show(this, "Study keywords can be set on a folder or document of m4 or m5.", "Study Keywords", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+                return;
+            }
+            if (node.Name == "document" && !node.CanEditKeyword(ectdDoc))
+            {
+                Utilities.MessageBox.Show(this, "Keywords can be changed only on a document added in this sequence.", "Study Keywords", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+                return;
+            }
+
+            if (new frmStudyKeywords(node, ectdDoc).ShowDialog(this) == DialogResult.OK)
+            {
+                RefreshSubmission();
+            }
         }
 
         private void tbtnAddSubmissionUnit_Click(object sender, EventArgs e)
         {
+            if (viewMode != ViewMode.Edit) return;
+            string next = (long.Parse(ectdDoc.sequence.innerText) + 1).ToString();
+            frmAddSubmissionUnit frmAdd = new frmAddSubmissionUnit(next);
+            if (frmAdd.ShowDialog(this) != DialogResult.OK) return;
+
+            // The open unit stays as it was last saved; the new unit is saved as its own file.
+            Cursor.Current = Cursors.WaitCursor;
+            ectdDoc.AddSequence(frmAdd.SubmissionUnitExtension);
+            if (DataPool.SaveSubmission(this, ectdDoc))
+            {
+                staticData.Commit();
+            }
+            Cursor.Current = Cursors.Default;
+            RefreshSubmission();
         }
 
         private void mnuViewOtherSubmission_Click(object sender, EventArgs e)
         {
+            frmSelectSubmission frmSelect = new frmSelectSubmission();
+            if (frmSelect.ShowDialog(this) != DialogResult.OK) return;
+
+            eCTDDocument doc = DataPool.GetSubmission(frmSelect.SelectedIndex);
+            if (doc != null)
+            {
+                new frmMain(doc, ViewMode.View).Show();
+            }
         }
 
         private void tbtnKeywordDefinition_Click(object sender, EventArgs e)
         {
+            if (viewMode != ViewMode.Edit) return;
+            new frmKeywordDefinition(ectdDoc).ShowDialog(this);
         }
 
         private void btnStudyKeyword_Click(object sender, EventArgs e)
         {
+            mnuStudyKeywords_Click(sender, e);
         }
     }
 }

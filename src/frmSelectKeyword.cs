@@ -91,16 +91,16 @@ namespace eCTDTool
         /// <summary>
         /// OK and Cancel at y; the form is sized around them and onOK runs before it closes.
         /// </summary>
-        internal static void AddButtons(Form form, string title, int y, EventHandler onOK)
+        internal static void AddButtons(Form form, string title, int y, EventHandler onOK, int width = 472)
         {
-            var btnOK = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(304, y + 8) };
-            var btnCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(385, y + 8) };
+            var btnOK = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(width - 168, y + 8) };
+            var btnCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(width - 87, y + 8) };
             btnOK.Click += onOK;
             form.Controls.Add(btnOK);
             form.Controls.Add(btnCancel);
             form.AcceptButton = btnOK;
             form.CancelButton = btnCancel;
-            form.ClientSize = new Size(472, y + 44);
+            form.ClientSize = new Size(width, y + 44);
             form.FormBorderStyle = FormBorderStyle.FixedDialog;
             form.MaximizeBox = false;
             form.MinimizeBox = false;
