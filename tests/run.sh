@@ -1,0 +1,9 @@
+#!/usr/bin/env bash
+# Builds the program and its tests, then runs the tests under Mono in a virtual display.
+set -euo pipefail
+cd "$(dirname "$0")/.."
+dotnet build src/eCTDTool.csproj -nologo -v q
+dotnet build tests/eCTDTool.Tests/eCTDTool.Tests.csproj -nologo -v q
+out=tests/eCTDTool.Tests/bin/Debug/net48
+# -noshadow: the runner must load eCTDTool.exe where its .config (dllmap) and native files are.
+xvfb-run -a mono "$out/xunit.console.exe" "$out/eCTDTool.Tests.dll" -noshadow
