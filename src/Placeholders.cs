@@ -6,16 +6,6 @@ using System.Xml;
 
 namespace eCTDTool
 {
-    // issue 6
-    public class frmSelectCV : Form { public frmSelectCV(eCTDDocument d) { } }
-    public class frmCreate : Form { public enum Mode { Create, AddSubmission } public frmCreate(eCTDDocument d, Mode m) { } }
-    public class frmDelete : Form { public DeleteType deleteType; }
-    public class ExtensionInfo { public string ApplicationUUID, SubmissionUUID, ApplicationExtension, SubmissionExtension; }
-    public class frmCopyTarget : Form { public frmCopyTarget(string a) { } public List<ExtensionInfo> listExtensionInfo; }
-    public class frmConfiguration : Form { }
-    public class frmErrorList : Form { public frmErrorList(List<ValidationError> l) { } }
-    public class XPathDefine { public XPathDefine(string[] r) { } public string ID, XPath; public string[] Values; public XmlNodeList NodeList; }
-    public class frmDocumentPool : Form { public enum Mode { Browse } public frmDocumentPool(Mode m) { } }
     // issue 8
     public class frm23s : Form { public frm23s(eCTDDocument d) { } public string Substance, Manufacturer; }
     public class frm32s : Form { public frm32s(eCTDDocument d, XmlNode v = null) { } public string Substance, Manufacturer; public List<string> List32s73; }

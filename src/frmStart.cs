@@ -493,6 +493,10 @@ namespace eCTDTool
         {
             frmConfiguration frmConfiguration = new frmConfiguration();
             frmConfiguration.ShowDialog(this);
+            // Delete All Data there may have emptied the list.
+            SubmissionListView.VirtualListSize = DataPool.LatestSubmissions().Count();
+            SubmissionListView.Refresh();
+            EnableButtons(false);
         }
 
 
@@ -1270,6 +1274,8 @@ namespace eCTDTool
 
         private void frmStart_Shown(object sender, EventArgs e)
         {
+            // Check HL7 items is a developer's check, offered only when Debug is set.
+            btnCheckHL7Items.Visible = AppSettings.IsDebug;
         }
     }
 }
