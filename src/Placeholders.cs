@@ -23,11 +23,6 @@ namespace eCTDTool
     public class frm32p : Form { public frm32p(eCTDDocument d, XmlNode v = null) { } public string Product, Manufacturer, Dosageform; public List<string> List32p4, List32p7, List32p83; }
     public class frm273 : Form { public frm273(eCTDDocument d) { } public string Indication; }
     public class frmSelectKeyword : Form { public frmSelectKeyword(string s, string k, eCTDDocument d) { } public string Keyword; }
-    // issue 9
-    public class frmCodeset : Form { }
-    public class frmICHCV : Form { public frmICHCV(ICHCV c) { } public frmICHCV(string n) { } }
-    public class frmUserCV : Form { public frmUserCV(UserDefinedCV c) { } public frmUserCV(string n) { } }
-    public class frmRegionCV : Form { public frmRegionCV(RegionalCV c) { } public frmRegionCV(string n) { } }
     // issue 10
     public class frmSelectImport : Form { public List<string> submissionUnitXmlPathList; }
     public class frmSelectCVforImport : Form { public frmSelectCVforImport(eCTDDocument d, frmSelectImport f) { } public bool UseUserCV; }

@@ -1,0 +1,113 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace eCTDTool
+{
+    /// <summary>
+    /// One ICH CV entry. Given an entry, the keys (code set, keyword type, code) are read-only and
+    /// OK writes the other fields into it. Given a code set name, OK adds a new entry to
+    /// staticData.cv; the caller saves.
+    /// </summary>
+    public class frmICHCV : Form
+    {
+        private ICHCV cv;
+        private bool isNew;
+        private TextBox txtCodesetName, txtCode, txtCodeSystemOID, txtDescription;
+        private ComboBox cmbKWDefType;
+        private Button btnOK, btnCancel;
+
+        public frmICHCV(ICHCV cv) : this(cv, false) { }
+
+        public frmICHCV(string CodesetName) : this(new ICHCV() { CodesetName = CodesetName }, true) { }
+
+        private frmICHCV(ICHCV cv, bool isNew)
+        {
+            InitializeComponent();
+            this.cv = cv;
+            this.isNew = isNew;
+
+            txtCodesetName.Text = cv.CodesetName;
+            cmbKWDefType.Items.AddRange(frmCodeset.KWDefTypes(isNew ? "ICHCV" : null));
+            cmbKWDefType.SelectedItem = cmbKWDefType.Items.Cast<ICHCoUKWDefType>().FirstOrDefault(r => r.KWDefCode == cv.KWDefCode);
+            cmbKWDefType.Enabled = isNew;
+            txtCode.ReadOnly = !isNew;
+            txtCode.Text = cv.Code;
+            txtCodeSystemOID.Text = cv.CodeSystemOID;
+            txtDescription.Text = cv.Description;
+        }
+
+        private void btnOK_Click(object sender, EventArgs e)
+        {
+            var type = cmbKWDefType.SelectedItem as ICHCoUKWDefType;
+            string codeset = cv.CodesetName, code = txtCode.Text.Trim(), oid = txtCodeSystemOID.Text.Trim(), desc = txtDescription.Text.Trim();
+            string error = null;
+
+            if ((isNew && type == null) || code.Length == 0 || oid.Length == 0 || desc.Length == 0)
+                error = "Keyword Type, Code, CodeSystem OID and Description are required.";
+            else if (isNew && staticData.cv.ICHCVs.Any(r => r.CodesetName == codeset && r.KWDefCode == type.KWDefCode && r.Code == code))
+                error = "This code already exists for the keyword type in this codeset.";
+
+            if (error != null)
+            {
+                Utilities.MessageBox.Show(this, error, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                this.DialogResult = DialogResult.None;
+                return;
+            }
+
+            if (isNew)
+            {
+                cv.KWDefCode = type.KWDefCode;
+                cv.Code = code;
+            }
+            cv.CodeSystemOID = oid;
+            cv.Description = desc;
+            if (isNew)
+                staticData.cv.ICHCVs.Add(cv);
+        }
+
+        private void InitializeComponent()
+        {
+            int y = 12;
+            void AddRow(string text, Control c)
+            {
+                this.Controls.Add(new Label() { Text = text, AutoSize = true, Location = new Point(12, y + 3) });
+                c.Location = new Point(170, y);
+                c.Width = 300;
+                c.TabIndex = this.Controls.Count;
+                this.Controls.Add(c);
+                y += 28;
+            }
+
+            this.txtCodesetName = new TextBox() { ReadOnly = true };
+            this.cmbKWDefType = new ComboBox() { DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "KWDefDescription" };
+            this.txtCode = new TextBox();
+            this.txtCodeSystemOID = new TextBox();
+            this.txtDescription = new TextBox();
+            AddRow("Codeset Name :", this.txtCodesetName);
+            AddRow("Keyword Type :", this.cmbKWDefType);
+            AddRow("Keyword Code :", this.txtCode);
+            AddRow("Keyword CodeSystem OID :", this.txtCodeSystemOID);
+            AddRow("Keyword Description :", this.txtDescription);
+
+            this.btnOK = new Button() { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(314, y + 8), Size = new Size(75, 23), TabIndex = 20 };
+            this.btnCancel = new Button() { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(395, y + 8), Size = new Size(75, 23), TabIndex = 21 };
+            this.btnOK.Click += new EventHandler(this.btnOK_Click);
+            this.Controls.Add(this.btnOK);
+            this.Controls.Add(this.btnCancel);
+
+            this.AcceptButton = this.btnOK;
+            this.CancelButton = this.btnCancel;
+            this.ClientSize = new Size(482, y + 43);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "frmICHCV";
+            this.ShowIcon = false;
+            this.ShowInTaskbar = false;
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.Text = "ICH Controlled Vocabulary";
+        }
+    }
+}

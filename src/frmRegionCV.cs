@@ -1,0 +1,118 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace eCTDTool
+{
+    /// <summary>
+    /// One regional CV entry. Given an entry, the keys (code set, code system name, code) are
+    /// read-only and OK writes the other fields into it. Given a code set name, OK adds a new entry
+    /// to staticData.cv; the caller saves. The code system name is a regional keyword type's
+    /// description or a name already in use (e.g. "JP Application Reference Reason").
+    /// </summary>
+    public class frmRegionCV : Form
+    {
+        private RegionalCV cv;
+        private bool isNew;
+        private TextBox txtCodesetName, txtCode, txtCodeSystemOID, txtDescription, txtDescriptionJP;
+        private ComboBox cmbCodeSystemName;
+        private Button btnOK, btnCancel;
+
+        public frmRegionCV(RegionalCV cv) : this(cv, false) { }
+
+        public frmRegionCV(string CodesetName) : this(new RegionalCV() { CodesetName = CodesetName }, true) { }
+
+        private frmRegionCV(RegionalCV cv, bool isNew)
+        {
+            InitializeComponent();
+            this.cv = cv;
+            this.isNew = isNew;
+
+            txtCodesetName.Text = cv.CodesetName;
+            cmbCodeSystemName.Items.AddRange(frmCodeset.KWDefTypes("RegionalCV").Select(r => r.KWDefDescription)
+                .Union(staticData.cv.RegionalCVs.Select(r => r.CodeSystemName).Distinct().ToList()).Where(r => !string.IsNullOrEmpty(r)).ToArray());
+            cmbCodeSystemName.Text = cv.CodeSystemName;
+            cmbCodeSystemName.Enabled = isNew;
+            txtCode.ReadOnly = !isNew;
+            txtCode.Text = cv.Code;
+            txtCodeSystemOID.Text = cv.CodeSystemOID;
+            txtDescription.Text = cv.Description;
+            txtDescriptionJP.Text = cv.DescriptionJP;
+        }
+
+        private void btnOK_Click(object sender, EventArgs e)
+        {
+            string codeset = cv.CodesetName, name = cmbCodeSystemName.Text.Trim(), code = txtCode.Text.Trim(), oid = txtCodeSystemOID.Text.Trim(), desc = txtDescription.Text.Trim();
+            string error = null;
+
+            if (name.Length == 0 || code.Length == 0 || oid.Length == 0 || desc.Length == 0)
+                error = "CodeSystem Name, Code, CodeSystem OID and Description are required.";
+            else if (isNew && staticData.cv.RegionalCVs.Any(r => r.CodesetName == codeset && r.CodeSystemName == name && r.Code == code))
+                error = "This code already exists for the code system in this codeset.";
+
+            if (error != null)
+            {
+                Utilities.MessageBox.Show(this, error, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                this.DialogResult = DialogResult.None;
+                return;
+            }
+
+            if (isNew)
+            {
+                cv.CodeSystemName = name;
+                cv.Code = code;
+            }
+            cv.CodeSystemOID = oid;
+            cv.Description = desc;
+            cv.DescriptionJP = txtDescriptionJP.Text.Trim();
+            if (isNew)
+                staticData.cv.RegionalCVs.Add(cv);
+        }
+
+        private void InitializeComponent()
+        {
+            int y = 12;
+            void AddRow(string text, Control c)
+            {
+                this.Controls.Add(new Label() { Text = text, AutoSize = true, Location = new Point(12, y + 3) });
+                c.Location = new Point(170, y);
+                c.Width = 300;
+                c.TabIndex = this.Controls.Count;
+                this.Controls.Add(c);
+                y += 28;
+            }
+
+            this.txtCodesetName = new TextBox() { ReadOnly = true };
+            this.cmbCodeSystemName = new ComboBox();
+            this.txtCode = new TextBox();
+            this.txtCodeSystemOID = new TextBox();
+            this.txtDescription = new TextBox();
+            this.txtDescriptionJP = new TextBox();
+            AddRow("Codeset Name :", this.txtCodesetName);
+            AddRow("CodeSystem Name :", this.cmbCodeSystemName);
+            AddRow("Code :", this.txtCode);
+            AddRow("CodeSystem OID :", this.txtCodeSystemOID);
+            AddRow("Description :", this.txtDescription);
+            AddRow("Description JP :", this.txtDescriptionJP);
+
+            this.btnOK = new Button() { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(314, y + 8), Size = new Size(75, 23), TabIndex = 20 };
+            this.btnCancel = new Button() { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(395, y + 8), Size = new Size(75, 23), TabIndex = 21 };
+            this.btnOK.Click += new EventHandler(this.btnOK_Click);
+            this.Controls.Add(this.btnOK);
+            this.Controls.Add(this.btnCancel);
+
+            this.AcceptButton = this.btnOK;
+            this.CancelButton = this.btnCancel;
+            this.ClientSize = new Size(482, y + 43);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "frmRegionCV";
+            this.ShowIcon = false;
+            this.ShowInTaskbar = false;
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.Text = "Regional Controlled Vocabulary";
+        }
+    }
+}
