@@ -46,8 +46,9 @@ namespace eCTDTool
         }
 
         /// <summary>
-        /// The keyword definition types for the dialogs, one per KWDefCode as frmEditCV looks them
-        /// up across code sets. A null codesetType gives every type (for showing an entry's key).
+        /// The visible keyword definition types of one CodesetType ("ICH", "Regional", "User"), one per
+        /// KWDefCode as frmEditCV looks them up across code sets. Null gives every type, to show the
+        /// key of an entry being edited.
         /// </summary>
         internal static ICHCoUKWDefType[] KWDefTypes(string codesetType)
         {

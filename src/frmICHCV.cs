@@ -29,7 +29,7 @@ namespace eCTDTool
             this.isNew = isNew;
 
             txtCodesetName.Text = cv.CodesetName;
-            cmbKWDefType.Items.AddRange(frmCodeset.KWDefTypes(isNew ? "ICHCV" : null));
+            cmbKWDefType.Items.AddRange(frmCodeset.KWDefTypes(isNew ? "ICH" : null));
             cmbKWDefType.SelectedItem = cmbKWDefType.Items.Cast<ICHCoUKWDefType>().FirstOrDefault(r => r.KWDefCode == cv.KWDefCode);
             cmbKWDefType.Enabled = isNew;
             txtCode.ReadOnly = !isNew;

@@ -30,7 +30,7 @@ namespace eCTDTool
             this.isNew = isNew;
 
             txtCodesetName.Text = cv.CodesetName;
-            cmbCodeSystemName.Items.AddRange(frmCodeset.KWDefTypes("RegionalCV").Select(r => r.KWDefDescription)
+            cmbCodeSystemName.Items.AddRange(frmCodeset.KWDefTypes("Regional").Select(r => r.KWDefDescription)
                 .Union(staticData.cv.RegionalCVs.Select(r => r.CodeSystemName).Distinct().ToList()).Where(r => !string.IsNullOrEmpty(r)).ToArray());
             cmbCodeSystemName.Text = cv.CodeSystemName;
             cmbCodeSystemName.Enabled = isNew;

@@ -30,7 +30,7 @@ namespace eCTDTool
             this.isNew = isNew;
 
             txtCodesetName.Text = cv.CodesetName;
-            cmbKWDefType.Items.AddRange(frmCodeset.KWDefTypes(isNew ? "UserDefinedCV" : null));
+            cmbKWDefType.Items.AddRange(frmCodeset.KWDefTypes(isNew ? "User" : null));
             cmbKWDefType.SelectedItem = cmbKWDefType.Items.Cast<ICHCoUKWDefType>().FirstOrDefault(r => r.KWDefCode == cv.KWDefCode);
             cmbKWDefType.Enabled = isNew;
             txtCode.ReadOnly = !isNew;
