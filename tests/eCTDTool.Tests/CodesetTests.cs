@@ -1,0 +1,229 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace eCTDTool.Tests
+{
+    /// <summary>
+    /// Codeset Setup through frmEditCV and the entry dialogs, against the seeded CVMaster.sqlite.
+    /// Modal dialogs are answered by a timer that runs inside their message loop.
+    /// </summary>
+    [Collection("Forms")]
+    public class CodesetTests
+    {
+        const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        static void Click(object form, string handler)
+        {
+            form.GetType().GetMethod(handler, Private).Invoke(form, new object[] { null, EventArgs.Empty });
+        }
+
+        static T Get<T>(object form, string field)
+        {
+            return (T)form.GetType().GetField(field, Private).GetValue(form);
+        }
+
+        /// <summary>
+        /// Runs answer on the next visible form of type T (the dialog a handler is about to show).
+        /// </summary>
+        static void Answer<T>(Action<T> answer, Func<T, bool> which = null) where T : Form
+        {
+            var timer = new Timer() { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)));
+                if (form == null)
+                    return;
+                timer.Dispose();
+                answer(form);
+            };
+            timer.Start();
+        }
+
+        /// <summary>
+        /// Fills the dialog's text boxes by field name and presses OK.
+        /// </summary>
+        static void Fill(Form dialog, params string[] fieldsAndValues)
+        {
+            for (int i = 0; i < fieldsAndValues.Length; i += 2)
+                Get<Control>(dialog, fieldsAndValues[i]).Text = fieldsAndValues[i + 1];
+            Get<Button>(dialog, "btnOK").PerformClick();
+        }
+
+        static void SelectType(Form dialog, string KWDefDescription)
+        {
+            var cmb = Get<ComboBox>(dialog, "cmbKWDefType");
+            cmb.SelectedItem = cmb.Items.Cast<ICHCoUKWDefType>().First(r => r.KWDefDescription == KWDefDescription);
+        }
+
+        /// <summary>
+        /// Answers the next message box (a form of the Windows Forms library itself).
+        /// </summary>
+        static void AnswerMessageBox(DialogResult result)
+        {
+            Answer<Form>(f => f.DialogResult = result, f => f.GetType().Assembly == typeof(Form).Assembly);
+        }
+
+        /// <summary>
+        /// Empties a test code set in the three editable tables, so each test starts from its own rows.
+        /// </summary>
+        static void Reset(string codeset, params object[] rows)
+        {
+            staticData.cv.ICHCVs.RemoveRange(staticData.cv.ICHCVs.Where(r => r.CodesetName == codeset));
+            staticData.cv.RegionalCVs.RemoveRange(staticData.cv.RegionalCVs.Where(r => r.CodesetName == codeset));
+            staticData.cv.UserDefinedCVs.RemoveRange(staticData.cv.UserDefinedCVs.Where(r => r.CodesetName == codeset));
+            foreach (var row in rows)
+                staticData.cv.Set(row.GetType()).Add(row);
+            staticData.cv.SaveChanges();
+        }
+
+        static frmEditCV OpenEditCV(tableType type, string codeset)
+        {
+            var frm = new frmEditCV(type, codeset);
+            frm.Show();
+            Application.DoEvents();
+            return frm;
+        }
+
+        static void Select(frmEditCV frm, int index)
+        {
+            Get<ListView>(frm, "CVListView").SelectedIndices.Add(index);
+        }
+
+        [Fact]
+        public void BrowseKeywordTypes_ShowsVisibleTypesReadOnly()
+        {
+            using (var frm = OpenEditCV(tableType.ICHCoUKWDefType, "ICH CV"))
+            {
+                Assert.Equal(staticData.cv.ICHCoUKWDefTypes.Count(r => r.CodesetName == "ICH CV" && r.VisibleFlag == true), Get<ListView>(frm, "CVListView").VirtualListSize);
+                Assert.False(Get<Button>(frm, "btnAdd").Visible);
+            }
+        }
+
+        [Fact]
+        public void AddedEntry_IsSavedUnderCodeset()
+        {
+            string codeset = "Test-Add";
+            Reset(codeset);
+
+            using (var frm = OpenEditCV(tableType.UserDefinedCV, codeset))
+            {
+                Answer<frmUserCV>(d => { SelectType(d, "substance"); Fill(d, "txtCode", "SUB-T1", "txtCodeSystemOID", "9.9.1", "txtDescription", "Substance T"); });
+                Click(frm, "btnAdd_Click");
+                Assert.Equal(1, Get<ListView>(frm, "CVListView").VirtualListSize);
+            }
+            using (var frm = OpenEditCV(tableType.ICHCV, codeset))
+            {
+                Answer<frmICHCV>(d => { SelectType(d, "duration"); Fill(d, "txtCode", "mid", "txtCodeSystemOID", "9.9.2", "txtDescription", "Mid term"); });
+                Click(frm, "btnAdd_Click");
+            }
+            using (var frm = OpenEditCV(tableType.RegionalCV, codeset))
+            {
+                Answer<frmRegionCV>(d => Fill(d, "cmbCodeSystemName", "JP Study Type", "txtCode", "3", "txtCodeSystemOID", "jp-study-type", "txtDescription", "Other"));
+                Click(frm, "btnAdd_Click");
+            }
+
+            // The user entry takes the keyword definition of its type, so UserCVUtil finds it by description.
+            var type = staticData.cv.ICHCoUKWDefTypes.First(r => r.KWDefDescription == "substance");
+            var user = staticData.cv.UserDefinedCVs.Single(r => r.CodesetName == codeset);
+            Assert.Equal(new object[] { type.KWDefCode, "substance", type.KWDefCodeSystemOID, "SUB-T1", "9.9.1", "Substance T" },
+                new object[] { user.KWDefCode, user.KWDefDescription, user.KWDefCodeSystemOID, user.Code, user.CodeSystemOID, user.Description });
+            Assert.Equal(114m, staticData.cv.ICHCVs.Single(r => r.CodesetName == codeset && r.Code == "mid").KWDefCode);
+            Assert.Equal("Other", staticData.cv.RegionalCVs.Single(r => r.CodesetName == codeset && r.CodeSystemName == "JP Study Type").Description);
+        }
+
+        [Fact]
+        public void AddDialog_RefusesMissingFieldAndDuplicateKey()
+        {
+            string codeset = "Test-Refuse";
+            Reset(codeset, new UserDefinedCV() { CodesetName = codeset, KWDefCode = 2, KWDefDescription = "substance", Code = "S1", CodeSystemOID = "9.9.3", Description = "S" });
+
+            using (var dialog = new frmUserCV(codeset))
+            {
+                dialog.Show();
+                SelectType(dialog, "substance");
+                // A missing description, then the code already there for the same keyword type.
+                foreach (var desc in new[] { "", "Duplicate" })
+                {
+                    Get<TextBox>(dialog, "txtCode").Text = "S1";
+                    Get<TextBox>(dialog, "txtCodeSystemOID").Text = "9.9.3";
+                    Get<TextBox>(dialog, "txtDescription").Text = desc;
+                    AnswerMessageBox(DialogResult.OK);
+                    Get<Button>(dialog, "btnOK").PerformClick();
+                    Assert.Equal(DialogResult.None, dialog.DialogResult);
+                }
+            }
+            staticData.cv.SaveChanges();
+            Assert.Equal(1, staticData.cv.UserDefinedCVs.Count(r => r.CodesetName == codeset));
+        }
+
+        [Fact]
+        public void Edit_ChangesOnlyCopiedBackFields()
+        {
+            string codeset = "Test-Edit";
+            var a = new RegionalCV() { CodesetName = codeset, CodeSystemName = "A", Code = "1", CodeSystemOID = "o", Description = "d", DescriptionJP = "j" };
+            var b = new RegionalCV() { CodesetName = codeset, CodeSystemName = "B", Code = "1", CodeSystemOID = "o", Description = "d", DescriptionJP = "j" };
+            var u = new UserDefinedCV() { CodesetName = codeset, KWDefCode = 2, KWDefDescription = "substance", KWDefCodeSystemOID = "k", Code = "S1", CodeSystemOID = "o", Description = "d" };
+            Reset(codeset, b, a, u);
+
+            using (var frm = OpenEditCV(tableType.RegionalCV, codeset))
+            {
+                // Sorted by CodeSystemName, so row 0 is A. Text put into the read-only key boxes is not written back.
+                Select(frm, 0);
+                Answer<frmRegionCV>(d => Fill(d, "cmbCodeSystemName", "C", "txtCode", "X", "txtCodeSystemOID", "o2", "txtDescription", "d2", "txtDescriptionJP", "j2"));
+                Click(frm, "btnUpdate_Click");
+            }
+            using (var frm = OpenEditCV(tableType.UserDefinedCV, codeset))
+            {
+                Select(frm, 0);
+                Answer<frmUserCV>(d => { SelectType(d, "manufacturer"); Fill(d, "txtCode", "X", "txtCodeSystemOID", "o2", "txtDescription", "d2"); });
+                Click(frm, "btnUpdate_Click");
+            }
+
+            Assert.Equal(new[] { "A", "1", "o2", "d2", "j2" }, new[] { a.CodeSystemName, a.Code, a.CodeSystemOID, a.Description, a.DescriptionJP });
+            Assert.Equal(new[] { "o", "d", "j" }, new[] { b.CodeSystemOID, b.Description, b.DescriptionJP });
+            Assert.Equal(new object[] { 2m, "substance", "k", "S1", "o2", "d2" }, new object[] { u.KWDefCode, u.KWDefDescription, u.KWDefCodeSystemOID, u.Code, u.CodeSystemOID, u.Description });
+        }
+
+        [Fact]
+        public void Delete_RemovesSelectedRowOfOrderedList()
+        {
+            string codeset = "Test-Delete";
+            Reset(codeset, new[] { 116m, 112m, 114m }.Select(k => new ICHCV() { CodesetName = codeset, KWDefCode = k, Code = "c", CodeSystemOID = "o", Description = "d" }).ToArray());
+
+            using (var frm = OpenEditCV(tableType.ICHCV, codeset))
+            {
+                // Sorted by KWDefCode: 112, 114, 116.
+                Select(frm, 1);
+                AnswerMessageBox(DialogResult.OK);
+                Click(frm, "btnDelete_Click");
+                Assert.Equal(2, Get<ListView>(frm, "CVListView").VirtualListSize);
+            }
+            Assert.Equal(new[] { 112m, 116m }, staticData.cv.ICHCVs.Where(r => r.CodesetName == codeset).Select(r => r.KWDefCode).OrderBy(k => k).ToArray());
+        }
+
+        [Fact]
+        public void Codeset_CopyThenDelete()
+        {
+            Reset("Test-Copy");
+            using (var frm = new frmCodeset())
+            {
+                frm.Show();
+                Get<ComboBox>(frm, "cmbTableType").SelectedItem = tableType.UserDefinedCV;
+                Get<ListBox>(frm, "lstCodeset").SelectedItem = "User Defined CV";
+                Get<TextBox>(frm, "txtNewName").Text = "Test-Copy";
+                Get<CheckBox>(frm, "chkCopy").Checked = true;
+                Answer<frmEditCV>(d => d.Close());
+                Click(frm, "btnCreate_Click");
+                Assert.Equal(staticData.cv.UserDefinedCVs.Count(r => r.CodesetName == "User Defined CV"), staticData.cv.UserDefinedCVs.Count(r => r.CodesetName == "Test-Copy"));
+
+                AnswerMessageBox(DialogResult.OK);
+                Click(frm, "btnDelete_Click");
+                Assert.False(staticData.cv.UserDefinedCVs.Any(r => r.CodesetName == "Test-Copy"));
+                Assert.DoesNotContain("Test-Copy", Get<ListBox>(frm, "lstCodeset").Items.Cast<string>());
+            }
+        }
+    }
+}
