@@ -110,7 +110,7 @@ namespace eCTDTool
             if (lvDefinitions.SelectedItems.Count != 1) return;
             XmlNode node = (XmlNode)lvDefinitions.SelectedItems[0].Tag;
             txtDescription.Text = node.GetAttribute("Description");
-            cmbStatus.SelectedItem = node.GetAttribute("status");
+            cmbStatus.SelectedIndex = cmbStatus.Items.IndexOf(node.GetAttribute("status"));
         }
 
         private void btnAdd_Click(object sender, EventArgs e)

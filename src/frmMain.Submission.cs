@@ -84,13 +84,13 @@ namespace eCTDTool
             frmAddSubmissionUnit frmAdd = new frmAddSubmissionUnit(next);
             if (frmAdd.ShowDialog(this) != DialogResult.OK) return;
 
-            // The open unit stays as it was last saved; the new unit is saved as its own file.
+            // The open unit is saved as it is, then the new unit as its own file.
             Cursor.Current = Cursors.WaitCursor;
+            DataPool.SaveSubmission(this, ectdDoc);
+            staticData.Commit();
             ectdDoc.AddSequence(frmAdd.SubmissionUnitExtension);
-            if (DataPool.SaveSubmission(this, ectdDoc))
-            {
-                staticData.Commit();
-            }
+            DataPool.SaveSubmission(this, ectdDoc);
+            staticData.Commit();
             Cursor.Current = Cursors.Default;
             RefreshSubmission();
         }

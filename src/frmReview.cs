@@ -87,7 +87,7 @@ namespace eCTDTool
             var review = node == null ? null : new Review(node);
             txtProduct.Text = review?.ManufacturedProduct ?? string.Empty;
             txtApplicant.Text = review?.Applicant ?? string.Empty;
-            cmbStatus.SelectedItem = review?.StatusCode;
+            cmbStatus.SelectedIndex = cmbStatus.Items.IndexOf(review?.StatusCode ?? string.Empty);
             lstIngredients.Items.Clear();
             lstCategories.Items.Clear();
             if (review != null)
