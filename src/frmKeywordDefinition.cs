@@ -11,7 +11,7 @@ namespace eCTDTool
     /// The keyword definitions this application sends, per sequence. A definition is added from
     /// the user code set in the current sequence; a change to one sent earlier is sent again in
     /// the current sequence, with updateMode "R" when its description changes. The document is
-    /// edited in place.
+    /// edited in place; read-only, the dialog only lists.
     /// </summary>
     public class frmKeywordDefinition : Form
     {
@@ -22,10 +22,14 @@ namespace eCTDTool
         private ComboBox cmbDefinition, cmbStatus;
         private TextBox txtDescription;
 
-        public frmKeywordDefinition(eCTDDocument ectdDoc)
+        public frmKeywordDefinition(eCTDDocument ectdDoc, bool readOnly)
         {
             this.ectdDoc = ectdDoc;
             InitializeComponent();
+            foreach (Control control in Controls)
+            {
+                if (control != lvDefinitions && control != AcceptButton) control.Enabled = !readOnly;
+            }
             cvs = staticData.cv.UserDefinedCVs.Where(r => r.CodesetName == ectdDoc.UserCV.innerText)
                 .OrderBy(r => r.KWDefCode).ThenBy(r => r.Code).ToList();
             cmbDefinition.Items.AddRange(cvs.Select(cv => string.Format("{0}: {1} : {2}", cv.KWDefDescription, cv.Code, cv.GetDescription())).ToArray());

@@ -109,8 +109,7 @@ namespace eCTDTool
 
         private void tbtnKeywordDefinition_Click(object sender, EventArgs e)
         {
-            if (viewMode != ViewMode.Edit) return;
-            new frmKeywordDefinition(ectdDoc).ShowDialog(this);
+            new frmKeywordDefinition(ectdDoc, viewMode != ViewMode.Edit).ShowDialog(this);
         }
 
         private void btnStudyKeyword_Click(object sender, EventArgs e)
