@@ -4,7 +4,7 @@ namespace eCTDTool
 {
     /// <summary>
     /// The codes the HL7 export writes for the application, submission and submission unit, each
-    /// code with its code system OID. Each is an element under the root, made on first use.
+    /// code with its code system OID. Each is an element of the hidden header, made on first use.
     /// </summary>
     public partial class eCTDDocument
     {
@@ -19,10 +19,11 @@ namespace eCTDTool
 
         private XmlBindModel CodeNode(string name)
         {
-            XmlNode node = DocumentElement.SelectSingleNode(name);
+            XmlNode header = SelectSingleNode("/eCTD/header");
+            XmlNode node = header.SelectSingleNode(name);
             if (node == null)
             {
-                node = DocumentElement.AppendChild(CreateElement(name));
+                node = header.AppendChild(CreateElement(name));
             }
             return new XmlBindModel(node);
         }
