@@ -1,0 +1,263 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using eCTDTool;
+using Xunit;
+
+namespace eCTDTool.Tests
+{
+    /// <summary>
+    /// The submission document: document operations through XmlNodeExtension and DocumentPool
+    /// against the databases beside the test runner, and the template/schema resources.
+    /// </summary>
+    public class eCTDDocumentTests
+    {
+        static eCTDDocument NewDoc()
+        {
+            var doc = new eCTDDocument();
+            doc.CreateFirstSequence();
+            doc.ApplicationUUID.innerText = Guid.NewGuid().ToString();
+            doc.SubmissionUUID.innerText = Guid.NewGuid().ToString();
+            doc.SubmissionUnitUUID.innerText = Guid.NewGuid().ToString();
+            doc.UserCV.innerText = "User Defined CV";
+            return doc;
+        }
+
+        // The next unit, as Add SubmissionUnit makes it.
+        static void NextSequence(eCTDDocument doc)
+        {
+            var next = (XmlElement)doc.SelectSingleNode("/eCTD/sequences/sequence[last()]").CloneNode(true);
+            next.SetAttribute("value", (long.Parse(doc.sequence.innerText) + 1).ToString());
+            doc.SelectSingleNode("/eCTD/sequences").AppendChild(next);
+            doc.SubmissionUnitUUID.innerText = Guid.NewGuid().ToString();
+        }
+
+        static string NewFile(string name, string text = null)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(dir);
+            string path = Path.Combine(dir, name);
+            File.WriteAllText(path, text ?? Guid.NewGuid().ToString());
+            return path;
+        }
+
+        static XmlNode CoU(XmlNode root, string code) { return root.SelectSingleNode(string.Format("descendant::*[@code='{0}']", code)); }
+
+        [Fact]
+        public void AddDocumentPoolsTheFileAndRecordsIt()
+        {
+            var doc = NewDoc();
+            var cou = CoU(doc, "ich 2.5");
+            string src = NewFile("Clinical overview.pdf", "abc");
+            var first = cou.AddDocument(src, "");
+            var second = cou.AddDocument(NewFile("b.pdf"), "");
+
+            string docid = first.GetAttribute("docid");
+            Assert.Equal(docid + ".pdf", first.GetAttribute("filename"));
+            Assert.Equal("abc", File.ReadAllText(Path.Combine(DocumentPool.FolderPath, docid + ".pdf")));
+            Assert.Equal("New", first.GetAttribute("ope"));
+            Assert.Equal("1", first.sequence());
+            Assert.Equal(@"m2\25-clin-over", first.OutputPath(doc.UserCV.innerText));
+
+            var row = staticData.db.Documents.Single(r => r.DocumentID == docid);
+            Assert.Equal("ba7816bf8f01cfea414140de5dae2223b00361a396177a9cb410ff61f20015ad", row.Hash);
+            Assert.Equal("3", row.Size);
+            Assert.Equal(src, row.SourceFileName);
+            var use = staticData.db.DocumentUses.Single(r => r.DocumentID == docid);
+            Assert.True(use.IsOriginal);
+            Assert.Equal("ich 2.5", use.CoUCode);
+            Assert.Equal(first.GetAttribute("couID"), use.CoUID);
+            Assert.Equal(doc.SubmissionUnitUUID.innerText, use.SubmissionUnitUUID);
+
+            // The default title is the schema label's text; the history records it.
+            Assert.Equal("Clinical Overview", first.DocumentTitle());
+            var history = first.fileHistories().Single();
+            Assert.Equal("New", history.GetAttribute("ope"));
+            Assert.Equal("Clinical Overview", history.GetAttribute("title"));
+
+            // Both sit in the untitled group, the later one 1000 further on.
+            Assert.Equal(new[] { first, second }, cou.SelectNodes("group[@title='']/document").AsEnumerable());
+            Assert.Equal("1000", first.GetAttribute("priorityNumber"));
+            Assert.Equal("2000", second.GetAttribute("priorityNumber"));
+        }
+
+        [Fact]
+        public void ReplaceAndSuspendInALaterSequence()
+        {
+            var doc = NewDoc();
+            var cou = CoU(doc, "ich 2.4");
+            var old = cou.AddDocument(NewFile("a.pdf"), "");
+            var other = cou.AddDocument(NewFile("b.pdf"), "");
+            old.ChangeProperty("title", "Overview v1", old.DocumentTitle());
+            var group = old.ParentNode;
+            Assert.False(old.CanReplace());
+
+            NextSequence(doc);
+            Assert.True(old.CanReplace());
+            var rep = old.ReplaceDocument(NewFile("a2.pdf"));
+
+            // The replacement keeps the title, place and priority; it is a new document and CoU
+            // that replaces the old CoU, and the old node no longer shows.
+            Assert.Equal("Overview v1", rep.DocumentTitle());
+            Assert.Equal("Replace", rep.GetAttribute("ope"));
+            Assert.Equal("2", rep.sequence());
+            Assert.Equal(old.GetAttribute("priorityNumber"), rep.GetAttribute("priorityNumber"));
+            Assert.NotEqual(old.GetAttribute("docid"), rep.GetAttribute("docid"));
+            Assert.NotEqual(old.GetAttribute("couID"), rep.GetAttribute("couID"));
+            var replaced = rep.SelectSingleNode("histories/history[last()]/document");
+            Assert.Equal(old.GetAttribute("couID"), replaced.GetAttribute("couID"));
+            Assert.Equal(new[] { other, rep }, group.Documents());
+            Assert.Equal(1, rep.StateIndex());
+            Assert.Equal("1", rep.GetSequencedDocument("1").GetAttribute("sequence"));
+
+            var suspend = other.SuspendDocument();
+            Assert.Equal("Suspend", suspend.GetAttribute("ope"));
+            Assert.Equal(other.GetAttribute("docid"), suspend.GetAttribute("refid"));
+            Assert.Equal(other.GetAttribute("couID"), suspend.GetAttribute("couID"));
+            Assert.Equal("Suspend", suspend.fileHistories().Last().GetAttribute("ope"));
+            Assert.Equal(other.DocumentTitle(), suspend.LatestActiveDocument().DocumentTitle());
+            Assert.Equal(2, other.StateIndex());
+            Assert.DoesNotContain(suspend, group.Documents());
+            Assert.DoesNotContain(suspend, group.AllDocuments(true));
+            Assert.DoesNotContain(other, group.LiveDocuments());
+            Assert.True(suspend.IsDeletedDocument());
+        }
+
+        [Fact]
+        public void ReuseKeepsOrRenewsTheDocumentId()
+        {
+            var doc = NewDoc();
+            var source = CoU(doc, "ich 2.7.1").AddDocument(NewFile("s.pdf"), "");
+            string docid = source.GetAttribute("docid"), filename = source.GetAttribute("filename");
+            var pooled = staticData.db.Documents.Single(r => r.DocumentID == docid);
+            var target = CoU(doc, "ich 2.7.6");
+
+            // Document reuse shares the document and its title, file reuse only the file.
+            var docReuse = target.AddReuseDocument(pooled, "", ReuseMode.DocumentReuse);
+            var fileReuse = target.AddReuseDocument(pooled, "", ReuseMode.FileReuse, docid: DataPool.NewGuid());
+            var nodeReuse = CoU(doc, "ich 2.7.2").ReuseDocumentNode(source, ReuseMode.FileReuse);
+
+            Assert.Equal(docid, docReuse.GetAttribute("docid"));
+            Assert.Equal("DocReuse", docReuse.GetAttribute("status"));
+            Assert.Equal(source.DocumentTitle(), docReuse.DocumentTitle());
+            Assert.Equal("FileReuse", fileReuse.GetAttribute("status"));
+            Assert.Equal("FileReuse", nodeReuse.GetAttribute("status"));
+            foreach (var node in new[] { docReuse, fileReuse, nodeReuse })
+            {
+                Assert.Equal(filename, node.GetAttribute("filename"));
+                Assert.NotEqual(source.GetAttribute("couID"), node.GetAttribute("couID"));
+                Assert.Equal("New", node.GetAttribute("ope"));
+            }
+            Assert.NotEqual(docid, fileReuse.GetAttribute("docid"));
+            Assert.NotEqual(docid, nodeReuse.GetAttribute("docid"));
+            Assert.Equal("Synopses of Individual Studies", fileReuse.DocumentTitle());
+            Assert.Equal(@"m2\27-clin-sum", fileReuse.OutputPath(""));
+            Assert.Equal("2000", fileReuse.GetAttribute("priorityNumber"));
+            Assert.Equal(4, staticData.db.DocumentUses.Count(r => r.FileName == filename));
+            Assert.Equal(1, staticData.db.DocumentUses.Count(r => r.FileName == filename && r.IsOriginal));
+        }
+
+        [Fact]
+        public void ChangePropertyKeepsOnePropertyHistoryPerSequence()
+        {
+            var doc = NewDoc();
+            var node = CoU(doc, "ich 2.2").AddDocument(NewFile("i.pdf"), "");
+
+            // In the sequence that added it, the New history takes the change.
+            node.ChangeProperty("priorityNumber", "3000", "1000");
+            Assert.Equal("3000", node.fileHistories().Single().GetAttribute("priorityNumber"));
+            Assert.Empty(node.SelectNodes("histories/propertyhistory"));
+
+            NextSequence(doc);
+            node.ChangeProperty("priorityNumber", "5000", "3000");
+            node.ChangeProperty("priorityNumber", "7000", "5000");
+            node.ChangeProperty("title", "Intro", "Introduction");
+            var pn = node.propertyHistories().Single(n => n.GetAttribute("propName") == "priorityNumber");
+            Assert.Equal(new[] { "2", "PN update", "3000", "7000" }, new[] { "sequence", "ope", "from", "to" }.Select(pn.GetAttribute));
+            Assert.Equal("Intro", node.DocumentTitle());
+            Assert.Equal(2, node.propertyHistories().Count());
+
+            // Back to the first value of the sequence: the entry goes.
+            node.ChangeProperty("priorityNumber", "3000", "7000");
+            node.ChangeProperty("title", "Introduction", "Intro");
+            Assert.Empty(node.propertyHistories());
+            Assert.Equal("3000", node.GetAttribute("priorityNumber"));
+        }
+
+        [Fact]
+        public void OutputPathFillsNumberAndStudyId()
+        {
+            var doc = NewDoc();
+            var m32s = doc.m32s;
+            XmlNode first = null, second = null;
+            foreach (var substance in new[] { "SUB-001|1.2.3.4.3.2", "SUB-002|1.2.3.4.3.2" })
+            {
+                // As the repeated-structure dialog adds a substance.
+                var vfolder = m32s.SelectSingleNode("vfolder").Clone();
+                vfolder.SetAttribute("substance", substance);
+                m32s.AppendChild(vfolder);
+                if (first == null) first = vfolder; else second = vfolder;
+            }
+            Assert.Equal(2, m32s.vfolders().Count());
+            Assert.NotNull(second.SelectSingleNode("descendant::*[@code='ich 3.2.s.7.3.parent']/vfolder[@droppable]"));
+
+            // Only vfolders holding documents of this sequence are numbered.
+            var spec = CoU(second, "ich 3.2.s.4.1");
+            var node = spec.AddDocument(NewFile("spec.pdf"), "");
+            Assert.Equal(@"m3\32-body-data\32s-drug-sub\substance-1\32s4-contr-drug-sub\32s41-spec", node.OutputPath(""));
+            Assert.Equal("SUB-002|1.2.3.4.3.2", node.GetKeywordValue(2));
+            CoU(first, "ich 3.2.s.1.1").AddDocument(NewFile("nom.pdf"), "");
+            Assert.Equal(@"m3\32-body-data\32s-drug-sub\substance-2\32s4-contr-drug-sub\32s41-spec", node.OutputPath(""));
+
+            var report = CoU(doc, "ich 5.3.1.1").AddDocument(NewFile("report.pdf"), "");
+            Assert.Equal(@"m5\53-clin-stud-rep\531-rep-biopharm-stud\5311-ba-stud-rep", report.OutputPath(""));
+            report.ChangeKeyword("study_id", "STUDY-001|1.2.3.4.3.9");
+            Assert.Equal(@"m5\53-clin-stud-rep\531-rep-biopharm-stud\5311-ba-stud-rep\Study 001", report.OutputPath(""));
+        }
+
+        [Fact]
+        public void SchemaLabelsEveryTemplateCoU()
+        {
+            var dict = eCTDSchema.EnumDictionary;
+            Assert.Equal("ich 3.2.s.4.1 : Specification", dict.GetCoUDescription("ich 3.2.s.4.1"));
+            Assert.Equal("Specification", dict.GetDefaultTitle("ich 3.2.s.4.1"));
+            Assert.Equal("Package Insert (Draft)", dict.GetDefaultTitle("jp 1.8"));
+            Assert.Equal(@"m1\jp", dict.GetOutputPath("jp 1.8"));
+            Assert.Equal(@"m3\32-body-data\32p-drug-prod\product-[num]\32p8-stab", dict.GetOutputPath("ich 3.2.p.8.3.parent"));
+            Assert.Null(dict.GetLabel("ich-cou", "ich 9.9"));
+
+            var doc = NewDoc();
+            foreach (XmlNode cou in doc.SelectNodes("//*[@code]"))
+            {
+                string code = cou.GetAttribute("code");
+                Assert.False(string.IsNullOrEmpty(dict.GetDefaultTitle(code)), code);
+                Assert.False(string.IsNullOrEmpty(dict.GetOutputPath(code)), code);
+            }
+            // The repeated-structure sections and their templates.
+            foreach (var section in new[] { doc.m23s, doc.m32s, doc.m23p, doc.m32p, doc.m32a3, doc.m273, doc.m535 })
+            {
+                Assert.NotNull(section.SelectSingleNode("vfolder"));
+                Assert.Empty(section.vfolders());
+            }
+            foreach (var code in new[] { "ich 3.2.p.4.parent", "ich 3.2.p.7.parent", "ich 3.2.p.8.3.parent" })
+                Assert.NotNull(doc.m32p.SelectSingleNode(string.Format("vfolder/*[@code='{0}']/vfolder", code)));
+        }
+
+        [Fact]
+        public void CopyDocumentDuplicatesThePoolFile()
+        {
+            var doc = NewDoc();
+            var node = CoU(doc, "ich 3.3").AddDocument(NewFile("ref.pdf", "reference"), "");
+            node.ChangeProperty("title", "References", node.DocumentTitle());
+
+            var copy = DocumentPool.CopyDocument(node.GetAttribute("filename"));
+            staticData.db.SaveChanges();
+            Assert.NotEqual(node.GetAttribute("docid"), copy.DocumentID);
+            Assert.Equal(copy.DocumentID + ".pdf", copy.FileName);
+            Assert.Equal("reference", File.ReadAllText(Path.Combine(DocumentPool.FolderPath, copy.FileName)));
+            Assert.Equal(node.Hash(), copy.Hash);
+            Assert.Equal("References", staticData.db.DocumentTitles.Single(r => r.DocumentID == copy.DocumentID).Title);
+        }
+    }
+}
