@@ -44,7 +44,6 @@ namespace eCTDTool
         public XmlNode ReplaceDocument(XmlElement target, Document source, ReuseMode mode, string couID, string docid) { throw new NotImplementedException(); }
         public XmlNode SuspendDocument(XmlElement target) { throw new NotImplementedException(); }
 
-        public void DeployFiles(IWin32Window parent, string outputFolder, string receiptNumber, string sequence, HL7OutputMode outputMode, bool flag) { throw new NotImplementedException(); }
         public static eCTDDocument ImportHL7(IWin32Window parent, string xmlPath, string ichCV, string regionalCV, string userCV, bool createUserCV, ref bool hasWarning) { throw new NotImplementedException(); }
     }
 }
