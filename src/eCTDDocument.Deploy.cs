@@ -27,13 +27,12 @@ namespace eCTDTool
         public XmlBindModel CategoryEventOID { get { return RootValue("CategoryEventOID"); } }
 
         /// <summary>
-        /// Keyword definitions sent with the current sequence: UserDefinedCV elements below the last
-        /// sequence entry, with the attributes HL7Document.UserDefinedCVs reads (KWDefCode,
-        /// KWDefCodeSystemOID, status, Code, CodeSystemOID, Description, updateMode).
+        /// Keyword definitions sent with the current sequence: root UserDefinedCVs/UserDefinedCV
+        /// elements stamped with their sequence, with the attributes HL7Document.UserDefinedCVs reads.
         /// </summary>
         public IEnumerable<XmlNode> UserDefinedCVs
         {
-            get { return SelectNodes("/eCTD/sequences/sequence[last()]/UserDefinedCVs/UserDefinedCV").AsEnumerable(); }
+            get { return DocumentElement.SelectNodes("UserDefinedCVs/UserDefinedCV").Cast<XmlNode>().Where(n => n.GetAttribute("sequence") == this.sequence()); }
         }
 
         private XmlBindModel RootValue(string name)
