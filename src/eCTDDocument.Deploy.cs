@@ -16,16 +16,6 @@ namespace eCTDTool
         /// </summary>
         public const string SubmissionUnitFileName = "submissionunit.xml";
 
-        // The codes HL7Document writes, kept as elements below the root (created when first read).
-        public XmlBindModel ApplicationCode { get { return RootValue("ApplicationCode"); } }
-        public XmlBindModel ApplicationCodeOID { get { return RootValue("ApplicationCodeOID"); } }
-        public XmlBindModel SubmissionCode { get { return RootValue("SubmissionCode"); } }
-        public XmlBindModel SubmissionCodeOID { get { return RootValue("SubmissionCodeOID"); } }
-        public XmlBindModel SubmissionUnitCode { get { return RootValue("SubmissionUnitCode"); } }
-        public XmlBindModel SubmissionUnitCodeOID { get { return RootValue("SubmissionUnitCodeOID"); } }
-        public XmlBindModel CategoryEvent { get { return RootValue("CategoryEvent"); } }
-        public XmlBindModel CategoryEventOID { get { return RootValue("CategoryEventOID"); } }
-
         /// <summary>
         /// Keyword definitions sent with the current sequence: root UserDefinedCVs/UserDefinedCV
         /// elements stamped with their sequence, with the attributes HL7Document.UserDefinedCVs reads.
@@ -33,16 +23,6 @@ namespace eCTDTool
         public IEnumerable<XmlNode> UserDefinedCVs
         {
             get { return DocumentElement.SelectNodes("UserDefinedCVs/UserDefinedCV").Cast<XmlNode>().Where(n => n.GetAttribute("sequence") == this.sequence()); }
-        }
-
-        private XmlBindModel RootValue(string name)
-        {
-            XmlNode node = DocumentElement.SelectSingleNode(name);
-            if (node == null)
-            {
-                node = DocumentElement.AppendChild(CreateElement(name));
-            }
-            return new XmlBindModel(node);
         }
 
         /// <summary>
