@@ -186,7 +186,6 @@ namespace eCTDTool
             return node;
         }
 
-        public void DeployFiles(IWin32Window parent, string outputFolder, string receiptNumber, string sequence, HL7OutputMode outputMode, bool flag) { throw new NotImplementedException(); }
         public static eCTDDocument ImportHL7(IWin32Window parent, string xmlPath, string ichCV, string regionalCV, string userCV, bool createUserCV, ref bool hasWarning) { throw new NotImplementedException(); }
     }
 }
