@@ -16,10 +16,4 @@ namespace eCTDTool
     // issue 10
     public class frmSelectImport : Form { public List<string> submissionUnitXmlPathList; }
     public class frmSelectCVforImport : Form { public frmSelectCVforImport(eCTDDocument d, frmSelectImport f) { } public bool UseUserCV; }
-    // issue 7
-    public static class TreeNodeExtension
-    {
-        public static void SetActive(this TreeNode n) { }
-        public static IEnumerable<TreeNode> AllNodes(this TreeNode n) { yield return n; }
-    }
 }

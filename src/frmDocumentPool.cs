@@ -7,13 +7,15 @@ namespace eCTDTool
 {
     /// <summary>
     /// The document pool: one row per use of a pooled document. Each item's Tag holds its
-    /// DocumentPoolView. Browse only shows the list.
+    /// DocumentPoolView. Browse only shows the list; Pick returns the row chosen with OK (or a
+    /// double-click) as Selected.
     /// </summary>
     public class frmDocumentPool : Form
     {
         public enum Mode
         {
-            Browse
+            Browse,
+            Pick
         }
 
         private Mode mode;
@@ -25,6 +27,19 @@ namespace eCTDTool
         {
             InitializeComponent();
             this.mode = mode;
+            if (mode == Mode.Pick)
+            {
+                Button btnOK = new Button { Anchor = AnchorStyles.Bottom | AnchorStyles.Right, DialogResult = DialogResult.OK, Location = new Point(816, 426), Size = new Size(75, 23), Text = "OK" };
+                this.Controls.Add(btnOK);
+                this.AcceptButton = btnOK;
+                btnClose.Text = "Cancel";
+                listDocuments.DoubleClick += (s, e) => btnOK.PerformClick();
+            }
+        }
+
+        public DocumentPoolView Selected
+        {
+            get { return listDocuments.SelectedItems.Count == 1 ? (DocumentPoolView)listDocuments.SelectedItems[0].Tag : null; }
         }
 
         private void frmDocumentPool_Load(object sender, EventArgs e)
