@@ -1112,7 +1112,5 @@ namespace eCTDTool
         private System.Windows.Forms.ImageList smallImageListForDocumentList;
         private System.Windows.Forms.Panel panel3;
         private System.Windows.Forms.Label lblFocusNode;
-        private System.Drawing.SizeF AutoScaleDimensions;
-        private System.Drawing.Size ClientSize;
     }
 }
