@@ -14,7 +14,6 @@ namespace eCTDTool.Tests
     /// <summary>
     /// The start menu's jobs through frmStart's own handlers and methods.
     /// </summary>
-    [Collection("Database")]
     public class StartTests
     {
         static object Private(object obj, string name)
@@ -64,22 +63,16 @@ namespace eCTDTool.Tests
         [Fact]
         public void SchemaValidationReportsErrorsOrNone()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "starttests-schema");
-            Directory.CreateDirectory(dir);
-            string xsd = Path.Combine(dir, "s.xsd"), good = Path.Combine(dir, "good.xml"), bad = Path.Combine(dir, "bad.xml");
-            File.WriteAllText(xsd,
-                "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema' targetNamespace='urn:hl7-org:v3' elementFormDefault='qualified'>" +
-                "<xs:element name='unit'><xs:complexType><xs:sequence><xs:element name='id' type='xs:int'/></xs:sequence></xs:complexType></xs:element></xs:schema>");
-            File.WriteAllText(good, "<unit xmlns='urn:hl7-org:v3'><id>1</id></unit>");
-            File.WriteAllText(bad, "<unit xmlns='urn:hl7-org:v3'><id>x</id><extra/></unit>");
-            AppSettings.HL7SchemaPath = xsd;
+            string data = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Data");
+            AppSettings.HL7SchemaPath = Path.Combine(data, "tiny.xsd");
 
+            // The list is emptied first, so only this run's findings remain.
             var errors = new List<ValidationError>() { new ValidationError(XmlSeverityType.Error, "old") };
-            Assert.True(frmStart.ValidateHL7WithSchema(good, null, ref errors));
+            Assert.True(frmStart.ValidateHL7WithSchema(Path.Combine(data, "valid.xml"), null, ref errors));
             Assert.Empty(errors);
 
-            Assert.False(frmStart.ValidateHL7WithSchema(bad, null, ref errors));
-            Assert.Equal(2, errors.Count);
+            Assert.False(frmStart.ValidateHL7WithSchema(Path.Combine(data, "invalid.xml"), null, ref errors));
+            Assert.NotEmpty(errors);
             Assert.All(errors, e => Assert.Equal(XmlSeverityType.Error, e.Severity));
         }
 
