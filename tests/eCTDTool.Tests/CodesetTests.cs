@@ -10,7 +10,6 @@ namespace eCTDTool.Tests
     /// Codeset Setup through frmEditCV and the entry dialogs, against the seeded CVMaster.sqlite.
     /// Modal dialogs are answered by a timer that runs inside their message loop.
     /// </summary>
-    [Collection("Forms")]
     public class CodesetTests
     {
         const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
