@@ -26,6 +26,81 @@ namespace eCTDTool.Tests
             return obj.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(obj, args);
         }
 
+        /// <summary>
+        /// Runs a handler while a timer answers, in order, each dialog it opens.
+        /// </summary>
+        static void Answering(Action handler, params Func<Form, bool>[] answers)
+        {
+            var queue = new Queue<Func<Form, bool>>(answers);
+            using (var timer = new Timer() { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    if (queue.Count > 0 && Application.OpenForms.Cast<Form>().ToList().Any(f => f.Visible && queue.Peek()(f))) queue.Dequeue();
+                };
+                timer.Start();
+                handler();
+            }
+            Assert.Empty(queue);
+        }
+
+        static bool Confirm(Form f)
+        {
+            if (f.GetType().Name != "MessageBoxForm") return false;
+            f.DialogResult = DialogResult.OK;
+            return true;
+        }
+
+        static Func<Form, bool> Delete(string choice)
+        {
+            return f =>
+            {
+                if (!(f is frmDelete)) return false;
+                ((RadioButton)Private(f, choice)).Checked = true;
+                ((Button)Private(f, "btnOK")).PerformClick();
+                return true;
+            };
+        }
+
+        static string NewFile(string name)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, name), Guid.NewGuid().ToString());
+            return Path.Combine(dir, name);
+        }
+
+        static string PoolFile(XmlNode document) { return Path.Combine(DocumentPool.FolderPath, document.GetAttribute("filename")); }
+
+        /// <summary>
+        /// A saved submission of two units: the first adds a; the second adds x and file-reuses a,
+        /// so a's pool file has two uses.
+        /// </summary>
+        static XmlNode[] SavedSubmission()
+        {
+            AppSettings.XMLOutputPath = "";
+            DataPool.DeleteAll();
+            var doc = new eCTDDocument();
+            doc.CreateFirstSequence();
+            doc.ApplicationUUID.innerText = DataPool.NewGuid();
+            doc.SubmissionUUID.innerText = DataPool.NewGuid();
+            doc.SubmissionUnitUUID.innerText = DataPool.NewGuid();
+            doc.ectdReceiptNumber.innerText = "R1";
+            doc.ApplicationExtension.innerText = "A";
+            doc.SubmissionExtension.innerText = "S";
+            doc.UserCV.innerText = "User Defined CV";
+            var cou = doc.SelectSingleNode("//*[@code='ich 2.5']");
+            var a = cou.AddDocument(NewFile("a.pdf"), "");
+            DataPool.SaveSubmission(null, doc);
+
+            doc.AddSequence("unit2");
+            var x = doc.SelectSingleNode("//*[@code='ich 2.4']").AddDocument(NewFile("x.pdf"), "");
+            string docid = a.GetAttribute("docid");
+            var reuse = cou.AddReuseDocument(staticData.db.Documents.Single(r => r.DocumentID == docid), "", ReuseMode.FileReuse, null, DataPool.NewGuid());
+            DataPool.SaveSubmission(null, doc);
+            return new[] { a, x, reuse };
+        }
+
         static Submission Row(string app, string appExt, string sub, string subExt, int seq)
         {
             return new Submission()
@@ -99,6 +174,86 @@ namespace eCTDTool.Tests
                 Assert.Equal(new[] { "\"title\" is hit by R2. But value \"T\" doesn't match allow list.", "\"title\" is hit by R2." },
                     check(doc.SelectSingleNode("/unit/title")));
             }
+        }
+
+        [Fact]
+        public void DeleteReleasesPoolFilesAndRowsOnlyWhenNoOtherUseRemains()
+        {
+            var nodes = SavedSubmission();
+            string a = nodes[0].GetAttribute("filename"), x = nodes[1].GetAttribute("filename");
+            string xid = nodes[1].GetAttribute("docid");
+
+            using (var frm = new frmStart())
+            {
+                frm.Show();
+                var list = (ListView)Private(frm, "SubmissionListView");
+                list.SelectedIndices.Add(0);
+                Answering(() => Invoke(frm, "btnDeleteSubmission_Click", frm, EventArgs.Empty), Delete("rdoLatestSubmissionUnit"), Confirm);
+
+                // x had no other use: its file and rows go. a keeps its first unit's use.
+                Assert.False(File.Exists(PoolFile(nodes[1])));
+                Assert.Empty(staticData.db.Documents.Where(r => r.FileName == x));
+                Assert.Empty(staticData.db.DocumentTitles.Where(r => r.DocumentID == xid));
+                Assert.True(File.Exists(PoolFile(nodes[0])));
+                Assert.Single(staticData.db.DocumentUses.Where(r => r.FileName == a));
+                Assert.Equal(1, staticData.db.Submissions.Single().Sequence);
+                Assert.Equal("1", list.Items[0].SubItems[4].Text);
+
+                list.SelectedIndices.Add(0);
+                Answering(() => Invoke(frm, "btnDeleteSubmission_Click", frm, EventArgs.Empty), Delete("rdoSubmission"), Confirm);
+
+                Assert.False(File.Exists(PoolFile(nodes[0])));
+                Assert.Empty(staticData.db.Documents);
+                Assert.Empty(staticData.db.DocumentUses);
+                Assert.Empty(staticData.db.Submissions);
+                Assert.Empty(staticData.db.UUIDs);
+                Assert.Empty(Directory.GetFiles(DataPool.FolderPath));
+                Assert.Equal(0, list.VirtualListSize);
+            }
+        }
+
+        [Fact]
+        public void CopyMakesANewApplicationWithNewIdsPoolFilesAndUses()
+        {
+            var nodes = SavedSubmission();
+            var source = staticData.db.Submissions.OrderBy(r => r.Sequence).ToList();
+
+            using (var frm = new frmStart())
+            {
+                frm.Show();
+                ((ListView)Private(frm, "SubmissionListView")).SelectedIndices.Add(0);
+                Func<Form, bool> target = f =>
+                {
+                    if (!(f is frmCopyTarget)) return false;
+                    ((TextBox)Private(f, "txtApplicationExtension")).Text = "A2";
+                    ((DataGridView)Private(f, "gridSubmissions")).Rows[0].Cells[4].Value = "S2";
+                    ((Button)Private(f, "btnOK")).PerformClick();
+                    return true;
+                };
+                Answering(() => Invoke(frm, "btnCopySubmissoin_Click", frm, EventArgs.Empty), target, Confirm);
+            }
+
+            string sourceApp = source[0].ApplicationUUID;
+            var copies = staticData.db.Submissions.Where(r => r.ApplicationUUID != sourceApp).OrderBy(r => r.Sequence).ToList();
+            Assert.Equal(2, copies.Count);
+            Assert.Single(copies.Select(r => r.ApplicationUUID).Distinct());
+            Assert.NotEqual(source[0].SubmissionUUID, copies[0].SubmissionUUID);
+            Assert.Empty(copies.Select(r => r.SubmissionUnitUUID).Intersect(source.Select(r => r.SubmissionUnitUUID)));
+            // Only the latest unit takes the new extensions.
+            Assert.Equal(new[] { "A|S", "A2|S2" }, copies.Select(r => r.ApplicationExtension + "|" + r.SubmissionExtension));
+
+            // a and x are copied to new pool files; the copy's file reuse points at a's copy.
+            string app = copies[0].ApplicationUUID;
+            var uses = staticData.db.DocumentUses.Where(r => r.ApplicationUUID == app).ToList();
+            Assert.Equal(3, uses.Count);
+            var originals = uses.Where(r => r.IsOriginal).ToList();
+            Assert.Equal(2, originals.Count);
+            Assert.All(originals, u => Assert.True(File.Exists(Path.Combine(DocumentPool.FolderPath, u.FileName))));
+            Assert.Empty(originals.Select(u => u.FileName).Intersect(nodes.Select(n => n.GetAttribute("filename"))));
+            var reuse = uses.Single(r => !r.IsOriginal);
+            Assert.Equal(File.ReadAllText(PoolFile(nodes[0])), File.ReadAllText(Path.Combine(DocumentPool.FolderPath, reuse.FileName)));
+            Assert.Contains(reuse.FileName, originals.Select(u => u.FileName));
+            DataPool.DeleteAll();
         }
     }
 }
