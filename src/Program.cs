@@ -21,7 +21,7 @@ namespace eCTDTool
             {
                 // Timeout 0 makes a second copy exit at once instead of waiting. Debug builds skip
                 // the check, so several copies can run.
-                if (mutex.WaitOne(0, true) == false)
+                if (mutex.WaitOne(0, true) == false || !LockUnderMono())
                 {
                     MessageBox.Show("eCTDTool is already running.", "eCTDTool",
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -39,6 +39,28 @@ namespace eCTDTool
             // above.
             if (!AppSettings.IsDebug)
                 mutex.ReleaseMutex();
+        }
+
+        static System.IO.FileStream lockFile;
+
+        /// <summary>
+        /// Under Mono a named mutex is seen only by its own process, so a locked file beside the
+        /// executable also marks the running copy. The lock goes when the process ends.
+        /// </summary>
+        static bool LockUnderMono()
+        {
+            if (Type.GetType("Mono.Runtime") == null) return true;
+            try
+            {
+                lockFile = new System.IO.FileStream(System.IO.Path.ChangeExtension(Application.ExecutablePath, ".lock"),
+                    System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite);
+                lockFile.Lock(0, 1);
+                return true;
+            }
+            catch (System.IO.IOException)
+            {
+                return false;
+            }
         }
 
         public static void ShowStartMenu(bool bShow)

@@ -20,6 +20,8 @@ namespace eCTDTool
         private Button btnOK;
         private Button btnCancel;
 
+        public event EventHandler DataDeleted;
+
         public frmConfiguration()
         {
             InitializeComponent();
@@ -65,6 +67,8 @@ namespace eCTDTool
 
             if (DataPool.DeleteAll())
             {
+                // Lists of the deleted rows must reload before they repaint.
+                if (DataDeleted != null) DataDeleted(this, EventArgs.Empty);
                 Utilities.MessageBox.Show(this, "All data was deleted.", "Delete All Data", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
             }
         }

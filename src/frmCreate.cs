@@ -147,7 +147,6 @@ namespace eCTDTool
             if (string.IsNullOrEmpty(txteCTDReceiptNumber.Text))
             {
                 Utilities.MessageBox.Show(this, "eCTD Receipt Number is required.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-                this.DialogResult = DialogResult.None;
                 return;
             }
             foreach (TextBox txt in new[] { txteCTDReceiptNumber, txtApplicationExtension, txtSubmissionExtension, txtSubmissionUnitExtension })
@@ -155,7 +154,6 @@ namespace eCTDTool
                 if (!txt.Text.CheckAN(this))
                 {
                     txt.Focus();
-                    this.DialogResult = DialogResult.None;
                     return;
                 }
             }
@@ -171,6 +169,7 @@ namespace eCTDTool
             SetCode(cmbSubmissionCode, ectdDoc.SubmissionCode, ectdDoc.SubmissionCodeOID);
             SetCode(cmbSubmissionUnitCode, ectdDoc.SubmissionUnitCode, ectdDoc.SubmissionUnitCodeOID);
             SetCode(cmbCategoryEvent, ectdDoc.CategoryEvent, ectdDoc.CategoryEventOID);
+            this.DialogResult = DialogResult.OK;
         }
 
         private static void SetCode(ComboBox cmb, XmlBindModel code, XmlBindModel oid)
@@ -230,7 +229,6 @@ namespace eCTDTool
             this.btnRemoveRelatedApplication.Text = "Remove";
             this.btnRemoveRelatedApplication.Click += new EventHandler(this.btnRemoveRelatedApplication_Click);
 
-            this.btnOK.DialogResult = DialogResult.OK;
             this.btnOK.Location = new Point(364, 365);
             this.btnOK.Size = new Size(75, 23);
             this.btnOK.TabIndex = 11;

@@ -71,7 +71,10 @@ namespace eCTDTool
 
             // This blank first row lets the combo start with nothing selected. It also yields the
             // empty value that the OK check treats as "not chosen".
+            // Its value is an empty string rather than DBNull, which the binding to the string
+            // property could not take, keeping the focus in the combo.
             DataRow dr = dtRelatedApplication.NewRow();
+            dr["ApplicationUUID"] = string.Empty;
             dtRelatedApplication.Rows.Add(dr);
 
             var submissions = DataPool.LatestSubmissions();
@@ -105,6 +108,8 @@ namespace eCTDTool
             // This blank first row plays the same role for the reason code: it is the "not chosen"
             // entry.
             DataRow dr2 = dtRefReasonCode.NewRow();
+            dr2["Code"] = string.Empty;
+            dr2["CodeSystemOID"] = string.Empty;
             dtRefReasonCode.Rows.Add(dr2);
             var codes = from r in staticData.cv.RegionalCVs
                         where r.CodesetName == this.ectdDoc.RegionalCV.innerText &&

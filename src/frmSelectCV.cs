@@ -51,13 +51,13 @@ namespace eCTDTool
             if (cmbICHCV.SelectedIndex < 0 || cmbRegionalCV.SelectedIndex < 0 || cmbUserCV.SelectedIndex < 0)
             {
                 Utilities.MessageBox.Show(this, "Select all code sets.", "Select CV", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-                this.DialogResult = DialogResult.None;
                 return;
             }
 
             ectdDoc.ICHCV.innerText = (string)cmbICHCV.SelectedItem;
             ectdDoc.RegionalCV.innerText = (string)cmbRegionalCV.SelectedItem;
             ectdDoc.UserCV.innerText = (string)cmbUserCV.SelectedItem;
+            this.DialogResult = DialogResult.OK;
         }
 
         private void InitializeComponent()
@@ -96,7 +96,6 @@ namespace eCTDTool
             this.cmbUserCV.Size = new Size(240, 20);
             this.cmbUserCV.TabIndex = 2;
 
-            this.btnOK.DialogResult = DialogResult.OK;
             this.btnOK.Location = new Point(214, 110);
             this.btnOK.Size = new Size(75, 23);
             this.btnOK.TabIndex = 3;

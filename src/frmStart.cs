@@ -492,11 +492,14 @@ namespace eCTDTool
         private void btnConfiguration_Click(object sender, EventArgs e)
         {
             frmConfiguration frmConfiguration = new frmConfiguration();
+            // Delete All Data there empties the list.
+            frmConfiguration.DataDeleted += (s, args) =>
+            {
+                SubmissionListView.VirtualListSize = DataPool.LatestSubmissions().Count();
+                SubmissionListView.Refresh();
+                EnableButtons(false);
+            };
             frmConfiguration.ShowDialog(this);
-            // Delete All Data there may have emptied the list.
-            SubmissionListView.VirtualListSize = DataPool.LatestSubmissions().Count();
-            SubmissionListView.Refresh();
-            EnableButtons(false);
         }
 
 
