@@ -126,7 +126,8 @@ namespace eCTDTool.Tests
             string copy = Path.Combine(SequenceFolder(doc), "m2", "25-clin-over", "Clinicaloverview.pdf");
             Assert.Equal(File.ReadAllText(Path.Combine(DocumentPool.FolderPath, overview.filename())), File.ReadAllText(copy));
             Assert.True(File.Exists(Path.Combine(SequenceFolder(doc), "m1", "jp", "form.pdf")));
-            Assert.Equal(copy, staticData.db.OutputDocuments.Single(r => r.DocumentID == overview.GetAttribute("docid")).OutputPath);
+            string docid = overview.GetAttribute("docid");
+            Assert.Equal(copy, staticData.db.OutputDocuments.Single(r => r.DocumentID == docid).OutputPath);
         }
 
         [Fact]
@@ -173,7 +174,8 @@ namespace eCTDTool.Tests
             DataPool.SaveSubmission(null, doc);
 
             NextSequence(doc);
-            var pooled = staticData.db.Documents.Single(r => r.DocumentID == first.GetAttribute("docid"));
+            string docid = first.GetAttribute("docid");
+            var pooled = staticData.db.Documents.Single(r => r.DocumentID == docid);
             var reuse = CoU(doc, "jp 1.2").AddReuseDocument(pooled, "", ReuseMode.FileReuse, null, DataPool.NewGuid());
             DataPool.SaveSubmission(null, doc);
 
