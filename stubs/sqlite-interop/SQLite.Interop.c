@@ -15,39 +15,25 @@
 #include <string.h>
 #include <sqlite3.h>
 
-/* Plain forwards, named by their hashed entry points. */
+/* Plain forwards, each named by its hashed entry point. */
 int SI9c6d7cd7b7d38055(sqlite3_stmt *s) { return sqlite3_step(s); }
 int SIf8ee6276be88ce12(sqlite3_stmt *s) { return sqlite3_column_count(s); }
 int SI4983499b64278231(sqlite3_stmt *s, int i) { return sqlite3_column_type(s, i); }
-sqlite3_int64 SIf8364af380546f2d(sqlite3_stmt *s, int i) { return sqlite3_column_int64(s, i); }
 int SIbff6307869d58daf(sqlite3_stmt *s, int i) { return sqlite3_column_int(s, i); }
-double SIa3f7b31190ce0815(sqlite3_stmt *s, int i) { return sqlite3_column_double(s, i); }
-const void *SIbc9b0b73a965892b(sqlite3_stmt *s, int i) { return sqlite3_column_blob(s, i); }
-int SId99ac2a61d035e11(sqlite3_stmt *s, int i) { return sqlite3_column_bytes(s, i); }
+sqlite3_int64 SIf8364af380546f2d(sqlite3_stmt *s, int i) { return sqlite3_column_int64(s, i); }
 int SIde347320a2d725fa(sqlite3_stmt *s, int i, int v) { return sqlite3_bind_int(s, i, v); }
-int SI46481015c7f49c68(sqlite3_stmt *s, int i, sqlite3_int64 v) { return sqlite3_bind_int64(s, i, v); }
-int SI5b7374ef2d63d8eb(sqlite3_stmt *s, int i, double v) { return sqlite3_bind_double(s, i, v); }
 int SIa618e7f1e95b5c32(sqlite3_stmt *s, int i) { return sqlite3_bind_null(s, i); }
 int SI2bc16556d60ccfcd(sqlite3_stmt *s, int i, const char *v, int n, void (*d)(void *)) { return sqlite3_bind_text(s, i, v, n, d); }
-int SId6deafdcc0c75049(sqlite3_stmt *s, int i, const void *v, int n, void (*d)(void *)) { return sqlite3_bind_blob(s, i, v, n, d); }
 int SI31a566678d8c54ab(sqlite3_stmt *s) { return sqlite3_bind_parameter_count(s); }
-int SIf216ef3874529d42(sqlite3 *db) { return sqlite3_changes(db); }
-int SI6e6c544c028b2de9(sqlite3 *db) { return sqlite3_changes(db); }
-sqlite3_int64 SI3f596ca698b243fc(sqlite3 *db) { return sqlite3_last_insert_rowid(db); }
+int SIb4089165600bb7f5(sqlite3_stmt *s) { return sqlite3_stmt_readonly(s); }
 int SI3d45b939740dff51(sqlite3 *db) { return sqlite3_get_autocommit(db); }
 int SI8e33e5864c547f3f(sqlite3 *db, int ms) { return sqlite3_busy_timeout(db, ms); }
-int SI45d842f2d2322061(sqlite3 *db) { return sqlite3_errcode(db); }
-int SI03ee1370ff2172fd(sqlite3 *db) { return sqlite3_extended_errcode(db); }
-int SI07646c0ac405baf1(sqlite3 *db, int on) { return sqlite3_extended_result_codes(db, on); }
-const char *SI32b0162a49ae8729(void) { return sqlite3_libversion(); }
-const char *SI609efcf96ea8408a(void) { return sqlite3_sourceid(); }
 int SI00b5de0dbe05adc8(void) { return sqlite3_libversion_number(); }
 const char *SIdfd4d81e1791b463(int rc) { return sqlite3_errstr(rc); }
-int SIdbbe1b52f304f379(sqlite3_stmt *s) { return sqlite3_finalize(s); }   /* finalize_interop */
-int SI7a4943591207dd14(sqlite3_stmt *s) { return sqlite3_reset(s); }      /* reset_interop */
-int SIa1d7e21a548b910c(sqlite3 *db) { return sqlite3_close_v2(db); }      /* close_interop */
-int SIb4089165600bb7f5(sqlite3_stmt *s) { return sqlite3_stmt_readonly(s); }
-/* Hooks: the managed side sets and clears them (clears on close). */
+/* sqlite3_config is variadic; it is called with no argument, one int or two pointers. */
+int SIa069da76968b7553(int op, void *a, void *b) { return sqlite3_config(op, a, b); }
+
+/* Hooks: the managed side sets and clears them (all are cleared on close). */
 void *SIfd52d1389825aac4(sqlite3 *db, int (*f)(void *), void *p) { return sqlite3_commit_hook(db, f, p); }
 void *SIea4313bfab0cfe57(sqlite3 *db, void (*f)(void *), void *p) { return sqlite3_rollback_hook(db, f, p); }
 void *SI546abd8b90c0f48d(sqlite3 *db, void (*f)(void *, int, const char *, const char *, sqlite3_int64), void *p) { return sqlite3_update_hook(db, f, p); }
@@ -55,22 +41,28 @@ int SI2c7820fd77bf7594(sqlite3 *db, int (*f)(void *, int, const char *, const ch
 int SI4ceb9ee614df7639(sqlite3 *db, int (*f)(void *, int), void *p) { return sqlite3_busy_handler(db, f, p); }
 void SI0a8f1a0337a9feb7(sqlite3 *db, int n, int (*f)(void *), void *p) { sqlite3_progress_handler(db, n, f, p); }
 int SI3f8b1cdb4dc92eff(sqlite3 *db, unsigned mask, int (*f)(unsigned, void *, void *, void *), void *p) { return sqlite3_trace_v2(db, mask, f, p); }
-/* sqlite3_config is variadic; managed code calls it with no, one int or two pointer arguments. */
-int SIa069da76968b7553(int op, void *a, void *b) { return sqlite3_config(op, a, b); }
 
-/* Strings as pointer + byte length (len < 0 would make the managed side count them). */
+/* The *_interop helpers. */
+int SIdbbe1b52f304f379(sqlite3_stmt *s) { return sqlite3_finalize(s); }   /* finalize_interop */
+int SI7a4943591207dd14(sqlite3_stmt *s) { return sqlite3_reset(s); }      /* reset_interop */
+int SI6e6c544c028b2de9(sqlite3 *db) { return sqlite3_changes(db); }       /* changes_interop */
+int SIa1d7e21a548b910c(sqlite3 *db) { return sqlite3_close_v2(db); }      /* close_interop */
+
+/* Strings go back as pointer + byte length. */
 static const char *with_len(const char *p, int *len)
 {
     *len = p ? (int)strlen(p) : 0;
     return p;
 }
 
+/* errmsg_interop, column_name_interop, column_decltype_interop, bind_parameter_name_interop */
 const char *SI9bf461db9bf83c22(sqlite3 *db, int *len) { return with_len(sqlite3_errmsg(db), len); }
 const char *SI64119fb980b7e962(sqlite3_stmt *s, int i, int *len) { return with_len(sqlite3_column_name(s, i), len); }
 const char *SI8dd2c969f2a6a31e(sqlite3_stmt *s, int i, int *len) { return with_len(sqlite3_column_decltype(s, i), len); }
 const char *SIa9b758d3ae2e9aea(sqlite3_stmt *s, int i, int *len) { return with_len(sqlite3_bind_parameter_name(s, i), len); }
 
-const unsigned char *SIe2cb515ade8c0235(sqlite3_stmt *s, int i, int *len)   /* column_text_interop */
+/* column_text_interop */
+const unsigned char *SIe2cb515ade8c0235(sqlite3_stmt *s, int i, int *len)
 {
     const unsigned char *p = sqlite3_column_text(s, i);
     *len = sqlite3_column_bytes(s, i);
