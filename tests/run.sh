@@ -6,4 +6,4 @@ dotnet build src/eCTDTool.csproj -nologo -v q
 dotnet build tests/eCTDTool.Tests/eCTDTool.Tests.csproj -nologo -v q
 out=tests/eCTDTool.Tests/bin/Debug/net48
 # -noshadow: the runner must load eCTDTool.exe where its .config (dllmap) and native files are.
-xvfb-run -a mono "$out/xunit.console.exe" "$out/eCTDTool.Tests.dll" -noshadow
+timeout 1800 xvfb-run -a mono "$out/xunit.console.exe" "$out/eCTDTool.Tests.dll" -noshadow

@@ -132,7 +132,7 @@ namespace eCTDTool.Tests
 
             // Each unit is its own file and row; the latest is the new one.
             var rows = staticData.db.Submissions.Where(r => r.SubmissionUUID == doc.SubmissionUUID.innerText).OrderBy(r => r.Sequence).ToList();
-            Assert.Equal(new long[] { 1, 2 }, rows.Select(r => r.Sequence).ToArray());
+            Assert.Equal(new decimal[] { 1, 2 }, rows.Select(r => r.Sequence).ToArray());
             Assert.Equal(firstUnit, rows[0].SubmissionUnitUUID);
             Assert.Equal("1", DataPool.GetSubmission(doc.ApplicationUUID.innerText, doc.SubmissionUUID.innerText, "1").sequence.innerText);
             Assert.Equal(2, DataPool.LatestSubmissions().Single(r => r.SubmissionUUID == doc.SubmissionUUID.innerText).Sequence);
