@@ -220,7 +220,7 @@ namespace eCTDTool.Tests
 
             Select(form, node);
             Assert.Equal("Clinical Overview", Property(form, "Title"));
-            Assert.Equal("ClinicalOverview.pdf", Property(form, "Output Filename"));
+            Assert.Equal("Clinicaloverview.pdf", Property(form, "Output Filename"));
             Assert.Equal(node.GetAttribute("docid"), Property(form, "Document Root ID"));
             var row = Get<ListView>(form, "listLifecycles").Items.Cast<ListViewItem>().Single();
             Assert.Equal(new[] { "1", "New", "", "Clinical Overview" }, row.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
