@@ -296,7 +296,7 @@ namespace eCTDTool
         {
             foreach (ListViewItem item in listProperties.Items)
             {
-                if ((item.Tag as string ?? item.Text) == key || item.Text == key)
+                if (item.Tag as string == key || item.Text == key)
                 {
                     SetProperty(item, value);
                 }
