@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -14,9 +15,18 @@ namespace eCTDTool.Tests
     /// drops aimed at tree nodes by their screen position, and its dialogs answered by a timer.
     /// </summary>
     [Collection("Forms")]
-    public class MainWindowTests
+    public class MainWindowTests : IDisposable
     {
         const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        readonly List<frmMain> opened = new List<frmMain>();
+
+        // A failed test's window goes too (unsaved), so no later test finds a main window open.
+        public void Dispose()
+        {
+            foreach (var form in opened.Where(f => !f.IsDisposed))
+                Close(form);
+        }
 
         static object Call(object form, string method, params object[] args)
         {
@@ -103,9 +113,10 @@ namespace eCTDTool.Tests
 
         static XmlNode CoU(XmlNode root, string code) { return root.SelectSingleNode(string.Format("descendant::*[@code='{0}']", code)); }
 
-        static frmMain Open(eCTDDocument doc, frmMain.ViewMode mode = frmMain.ViewMode.Edit)
+        frmMain Open(eCTDDocument doc, frmMain.ViewMode mode = frmMain.ViewMode.Edit)
         {
             var form = new frmMain(doc, mode);
+            opened.Add(form);
             form.Show();
             Application.DoEvents();
             return form;
@@ -344,7 +355,7 @@ namespace eCTDTool.Tests
             Close(form);
         }
 
-        static System.Collections.Generic.IEnumerable<Control> AllControls(Control c)
+        static IEnumerable<Control> AllControls(Control c)
         {
             return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(AllControls(x)));
         }
