@@ -79,6 +79,11 @@ namespace eCTDTool.Tests
             });
         }
 
+        static IEnumerable<Control> AllControls(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(AllControls(x)));
+        }
+
         static eCTDDocument NewDoc()
         {
             var doc = new eCTDDocument();
@@ -353,11 +358,6 @@ namespace eCTDTool.Tests
             Assert.Equal(2, cou.SelectNodes("group/document").Count);
             Assert.Equal("", a.GetAttribute("refid") + b.GetAttribute("refid"));
             Close(form);
-        }
-
-        static IEnumerable<Control> AllControls(Control c)
-        {
-            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(AllControls(x)));
         }
 
         [Fact]
