@@ -11,15 +11,17 @@ namespace eCTDTool
     public partial class frmMain
     {
         /// <summary>
-        /// Shows the submission again after a job changed it: the info panel and the current tree.
+        /// Shows a dialog that edits the document in place; a change is unsaved and shown.
         /// </summary>
-        private void RefreshSubmission()
+        private void EditInPlace(Form dialog, XmlNode select = null)
         {
-            txteCTDReceiptNumber.Text = ectdDoc.ectdReceiptNumber.innerText;
-            txtApplicationExtension.Text = ectdDoc.ApplicationExtension.innerText;
-            txtSubmissionExtension.Text = ectdDoc.SubmissionExtension.innerText;
-            txtSubmissionUnitExtension.Text = ectdDoc.SubmissionUnitExtension.innerText;
-            treeView.constructTree(ectdDoc);
+            string before = ectdDoc.OuterXml;
+            dialog.ShowDialog(this);
+            if (ectdDoc.OuterXml != before)
+            {
+                ShowSubmissionInfo();
+                Changed(select);
+            }
         }
 
         private void tbtnGenerateECTD_Click(object sender, EventArgs e)
@@ -36,28 +38,25 @@ namespace eCTDTool
         {
             if (viewMode != ViewMode.Edit) return;
             // The create dialog edits the open unit's receipt number, extensions and codes.
-            frmCreate frmCreate = new frmCreate(ectdDoc, frmCreate.Mode.Create) { Text = "Edit eCTD Extension" };
-            if (frmCreate.ShowDialog(this) != DialogResult.OK) return;
-            RefreshSubmission();
+            EditInPlace(new frmCreate(ectdDoc, frmCreate.Mode.Create) { Text = "Edit eCTD Extension" });
         }
 
         private void tbtnEditReview_Click(object sender, EventArgs e)
         {
             if (viewMode != ViewMode.Edit) return;
-            new frmReview(ectdDoc).ShowDialog(this);
+            EditInPlace(new frmReview(ectdDoc));
         }
 
         private void tbtnEditRepeatedKeywords_Click(object sender, EventArgs e)
         {
             if (viewMode != ViewMode.Edit) return;
-            new frmRepeatedStructureKeywords(ectdDoc).ShowDialog(this);
-            RefreshSubmission();
+            EditInPlace(new frmRepeatedStructureKeywords(ectdDoc));
         }
 
         private void mnuStudyKeywords_Click(object sender, EventArgs e)
         {
-            if (viewMode != ViewMode.Edit || treeView.SelectedNode == null) return;
-            XmlNode node = (XmlNode)treeView.SelectedNode.Tag;
+            XmlNode node = NodeOf(CurrentTree.SelectedNode);
+            if (!CanEdit(node)) return;
             if (node.Name == "group") node = node.ParentNode;
 
             if (node.SelectSingleNode("ancestor-or-self::m4 | ancestor-or-self::m5") == null)
@@ -71,10 +70,7 @@ namespace eCTDTool
                 return;
             }
 
-            if (new frmStudyKeywords(node, ectdDoc).ShowDialog(this) == DialogResult.OK)
-            {
-                RefreshSubmission();
-            }
+            EditInPlace(new frmStudyKeywords(node, ectdDoc), node);
         }
 
         private void tbtnAddSubmissionUnit_Click(object sender, EventArgs e)
@@ -85,14 +81,11 @@ namespace eCTDTool
             if (frmAdd.ShowDialog(this) != DialogResult.OK) return;
 
             // The open unit is saved as it is, then the new unit as its own file.
-            Cursor.Current = Cursors.WaitCursor;
-            DataPool.SaveSubmission(this, ectdDoc);
-            staticData.Commit();
+            if (!Save()) return;
             ectdDoc.AddSequence(frmAdd.SubmissionUnitExtension);
-            DataPool.SaveSubmission(this, ectdDoc);
-            staticData.Commit();
-            Cursor.Current = Cursors.Default;
-            RefreshSubmission();
+            Save();
+            ShowSubmissionInfo();
+            RefreshTrees(null);
         }
 
         private void mnuViewOtherSubmission_Click(object sender, EventArgs e)
@@ -109,7 +102,7 @@ namespace eCTDTool
 
         private void tbtnKeywordDefinition_Click(object sender, EventArgs e)
         {
-            new frmKeywordDefinition(ectdDoc, viewMode != ViewMode.Edit).ShowDialog(this);
+            EditInPlace(new frmKeywordDefinition(ectdDoc, viewMode != ViewMode.Edit));
         }
 
         private void btnStudyKeyword_Click(object sender, EventArgs e)
