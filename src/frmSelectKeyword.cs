@@ -66,7 +66,7 @@ namespace eCTDTool
         internal static ComboBox AddCombo(Form form, string label, string KWDefDescription, eCTDDocument ectdDoc, string value, ref int y)
         {
             form.Controls.Add(new Label { Text = label + " :", Location = new Point(12, y + 3), AutoSize = true });
-            var cmb = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(130, y), Width = 330 };
+            var cmb = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(150, y), Width = 310 };
             cmb.Items.AddRange(Items(KWDefDescription, ectdDoc, new[] { value }).ToArray());
             cmb.SelectedItem = cmb.Items.Cast<CVItem>().FirstOrDefault(i => i.Value == value);
             form.Controls.Add(cmb);
@@ -80,7 +80,7 @@ namespace eCTDTool
         internal static CheckedListBox AddCheckedList(Form form, string label, string KWDefDescription, eCTDDocument ectdDoc, List<string> values, ref int y)
         {
             form.Controls.Add(new Label { Text = label + " :", Location = new Point(12, y + 3), AutoSize = true });
-            var list = new CheckedListBox { CheckOnClick = true, Location = new Point(130, y), Size = new Size(330, 80) };
+            var list = new CheckedListBox { CheckOnClick = true, Location = new Point(150, y), Size = new Size(310, 80) };
             foreach (var item in Items(KWDefDescription, ectdDoc, values))
                 list.Items.Add(item, values.Contains(item.Value));
             form.Controls.Add(list);
