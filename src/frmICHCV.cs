@@ -52,7 +52,6 @@ namespace eCTDTool
             if (error != null)
             {
                 Utilities.MessageBox.Show(this, error, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-                this.DialogResult = DialogResult.None;
                 return;
             }
 
@@ -65,6 +64,8 @@ namespace eCTDTool
             cv.Description = desc;
             if (isNew)
                 staticData.cv.ICHCVs.Add(cv);
+            // Set here rather than on the button, so that a refused entry keeps the dialog open.
+            this.DialogResult = DialogResult.OK;
         }
 
         private void InitializeComponent()
@@ -80,7 +81,7 @@ namespace eCTDTool
                 y += 28;
             }
 
-            this.txtCodesetName = new TextBox() { ReadOnly = true };
+            this.txtCodesetName = new TextBox() { ReadOnly = true, TabStop = false };
             this.cmbKWDefType = new ComboBox() { DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "KWDefDescription" };
             this.txtCode = new TextBox();
             this.txtCodeSystemOID = new TextBox();
@@ -91,7 +92,7 @@ namespace eCTDTool
             AddRow("Keyword CodeSystem OID :", this.txtCodeSystemOID);
             AddRow("Keyword Description :", this.txtDescription);
 
-            this.btnOK = new Button() { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(314, y + 8), Size = new Size(75, 23), TabIndex = 20 };
+            this.btnOK = new Button() { Text = "OK", Location = new Point(314, y + 8), Size = new Size(75, 23), TabIndex = 20 };
             this.btnCancel = new Button() { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(395, y + 8), Size = new Size(75, 23), TabIndex = 21 };
             this.btnOK.Click += new EventHandler(this.btnOK_Click);
             this.Controls.Add(this.btnOK);

@@ -54,7 +54,6 @@ namespace eCTDTool
             if (error != null)
             {
                 Utilities.MessageBox.Show(this, error, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-                this.DialogResult = DialogResult.None;
                 return;
             }
 
@@ -68,6 +67,8 @@ namespace eCTDTool
             cv.DescriptionJP = txtDescriptionJP.Text.Trim();
             if (isNew)
                 staticData.cv.RegionalCVs.Add(cv);
+            // Set here rather than on the button, so that a refused entry keeps the dialog open.
+            this.DialogResult = DialogResult.OK;
         }
 
         private void InitializeComponent()
@@ -83,7 +84,7 @@ namespace eCTDTool
                 y += 28;
             }
 
-            this.txtCodesetName = new TextBox() { ReadOnly = true };
+            this.txtCodesetName = new TextBox() { ReadOnly = true, TabStop = false };
             this.cmbCodeSystemName = new ComboBox();
             this.txtCode = new TextBox();
             this.txtCodeSystemOID = new TextBox();
@@ -96,7 +97,7 @@ namespace eCTDTool
             AddRow("Description :", this.txtDescription);
             AddRow("Description JP :", this.txtDescriptionJP);
 
-            this.btnOK = new Button() { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(314, y + 8), Size = new Size(75, 23), TabIndex = 20 };
+            this.btnOK = new Button() { Text = "OK", Location = new Point(314, y + 8), Size = new Size(75, 23), TabIndex = 20 };
             this.btnCancel = new Button() { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(395, y + 8), Size = new Size(75, 23), TabIndex = 21 };
             this.btnOK.Click += new EventHandler(this.btnOK_Click);
             this.Controls.Add(this.btnOK);

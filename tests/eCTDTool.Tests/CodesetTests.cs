@@ -139,21 +139,26 @@ namespace eCTDTool.Tests
             string codeset = "Test-Refuse";
             Reset(codeset, new UserDefinedCV() { CodesetName = codeset, KWDefCode = 2, KWDefDescription = "substance", Code = "S1", CodeSystemOID = "9.9.3", Description = "S" });
 
-            using (var dialog = new frmUserCV(codeset))
+            // A missing description, then the code already there for the same keyword type; each
+            // is refused with a message and the dialog stays open until Cancel.
+            int answered = 0;
+            Action<frmUserCV, string> tryOK = (d, desc) =>
             {
-                dialog.Show();
-                SelectType(dialog, "substance");
-                // A missing description, then the code already there for the same keyword type.
-                foreach (var desc in new[] { "", "Duplicate" })
+                answered++;
+                SelectType(d, "substance");
+                AnswerMessageBox(DialogResult.OK);
+                Fill(d, "txtCode", "S1", "txtCodeSystemOID", "9.9.3", "txtDescription", desc);
+            };
+            using (var frm = OpenEditCV(tableType.UserDefinedCV, codeset))
+            {
+                Answer<frmUserCV>(d =>
                 {
-                    Get<TextBox>(dialog, "txtCode").Text = "S1";
-                    Get<TextBox>(dialog, "txtCodeSystemOID").Text = "9.9.3";
-                    Get<TextBox>(dialog, "txtDescription").Text = desc;
-                    AnswerMessageBox(DialogResult.OK);
-                    Get<Button>(dialog, "btnOK").PerformClick();
-                    Assert.Equal(DialogResult.None, dialog.DialogResult);
-                }
+                    tryOK(d, "");
+                    Answer<frmUserCV>(d2 => { tryOK(d2, "Duplicate"); Answer<frmUserCV>(d3 => { answered++; d3.Close(); }); });
+                });
+                Click(frm, "btnAdd_Click");
             }
+            Assert.Equal(3, answered);
             staticData.cv.SaveChanges();
             Assert.Equal(1, staticData.cv.UserDefinedCVs.Count(r => r.CodesetName == codeset));
         }
