@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 using System.Xml;
-using System.Windows.Forms;
 
 namespace eCTDTool
 {
@@ -185,8 +184,6 @@ namespace eCTDTool
             node.SetAttribute("refid", target.GetAttribute("docid"));
             return node;
         }
-
-        public static eCTDDocument ImportHL7(IWin32Window parent, string xmlPath, string ichCV, string regionalCV, string userCV, bool createUserCV, ref bool hasWarning) { throw new NotImplementedException(); }
     }
 }
 namespace eCTDTool.Utility { }

@@ -38,7 +38,7 @@ namespace eCTDTool
         /// <summary>
         /// The current name is selected when it exists, otherwise the first one.
         /// </summary>
-        private static void FillNames(ComboBox cmb, System.Collections.Generic.List<string> names, string current)
+        internal static void FillNames(ComboBox cmb, System.Collections.Generic.List<string> names, string current)
         {
             cmb.Items.AddRange(names.ToArray());
             int index = names.IndexOf(current);
