@@ -19,7 +19,7 @@ namespace eCTDTool.Tests
             form.GetType().GetMethod(handler, Private).Invoke(form, new object[] { null, EventArgs.Empty });
         }
 
-        static T Get<T>(object form, string field)
+        internal static T Get<T>(object form, string field)
         {
             return (T)form.GetType().GetField(field, Private).GetValue(form);
         }
@@ -27,7 +27,7 @@ namespace eCTDTool.Tests
         /// <summary>
         /// Runs answer on the next visible form of type T (the dialog a handler is about to show).
         /// </summary>
-        static void Answer<T>(Action<T> answer, Func<T, bool> which = null) where T : Form
+        internal static void Answer<T>(Action<T> answer, Func<T, bool> which = null) where T : Form
         {
             var timer = new Timer() { Interval = 50 };
             timer.Tick += (s, e) =>
@@ -60,7 +60,7 @@ namespace eCTDTool.Tests
         /// <summary>
         /// Answers the next message box (a form of the Windows Forms library itself).
         /// </summary>
-        static void AnswerMessageBox(DialogResult result)
+        internal static void AnswerMessageBox(DialogResult result)
         {
             Answer<Form>(f => f.DialogResult = result, f => f.GetType().Assembly == typeof(Form).Assembly);
         }

@@ -14,9 +14,9 @@ namespace eCTDTool.Tests
     /// </summary>
     public class DeployTests
     {
-        static readonly string Output = Path.Combine(Path.GetTempPath(), "deploy-tests");
+        internal static readonly string Output = Path.Combine(Path.GetTempPath(), "deploy-tests");
 
-        static eCTDDocument NewSubmission()
+        internal static eCTDDocument NewSubmission()
         {
             AppSettings.XMLOutputPath = Output;
             var doc = new eCTDDocument();
@@ -41,7 +41,7 @@ namespace eCTDTool.Tests
             doc.SubmissionUnitUUID.innerText = DataPool.NewGuid();
         }
 
-        static string NewFile(string name)
+        internal static string NewFile(string name)
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(dir);
@@ -50,7 +50,7 @@ namespace eCTDTool.Tests
             return path;
         }
 
-        static XmlNode CoU(eCTDDocument doc, string code) { return doc.SelectSingleNode(string.Format("descendant::*[@code='{0}']", code)); }
+        internal static XmlNode CoU(XmlNode doc, string code) { return doc.SelectSingleNode(string.Format("descendant::*[@code='{0}']", code)); }
 
         static string SequenceFolder(eCTDDocument doc) { return Path.Combine(Output, doc.SubmissionExtension.innerText, doc.sequence.innerText); }
 

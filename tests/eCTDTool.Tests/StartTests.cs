@@ -21,7 +21,7 @@ namespace eCTDTool.Tests
             return obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
         }
 
-        static object Invoke(object obj, string name, params object[] args)
+        internal static object Invoke(object obj, string name, params object[] args)
         {
             return obj.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(obj, args);
         }

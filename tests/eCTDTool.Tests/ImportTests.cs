@@ -1,0 +1,102 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using eCTDTool;
+using Xunit;
+
+namespace eCTDTool.Tests
+{
+    /// <summary>
+    /// Import from the start menu (frmStart.btnImport_Click, eCTDDocument.ImportHL7) of what Save
+    /// and Generate eCTD wrote, into an emptied database.
+    /// </summary>
+    public class ImportTests
+    {
+        // Each document: where it sits, ids, state, title, file and keywords.
+        static string[] Snapshot(eCTDDocument doc)
+        {
+            return doc.AllDocuments(false).Select(n => string.Join("|", n.GetParentCoU().GetAttribute("code"),
+                string.Join(",", n.SelectNodes("ancestor::vfolder/@*").AsEnumerable().Select(a => a.Value)), n.ParentNode.GetAttribute("title"),
+                n.GetAttribute("docid"), n.GetAttribute("couID"), n.GetAttribute("ope"), n.GetAttribute("refid"), n.sequence(), n.GetAttribute("priorityNumber"),
+                n.DocumentTitle(), n.Hash(), string.Join(",", n.Keywords().Select(k => k.GetAttribute("code") + "=" + k.GetAttribute("value"))))).ToArray();
+        }
+
+        static string Part(XmlDocument doc, string xpath) { return doc.SelectSingleNode(xpath).OuterXml; }
+
+        [Fact]
+        public void ImportGivesBackTwoExportedUnitsInANewImportCodeSetAndOnlyOnce()
+        {
+            // Unit 1: a retitled document in a group, one in a 3.2.S set, a review, the definitions used.
+            var doc = DeployTests.NewSubmission();
+            doc.ICHCV.innerText = "ICH CV";
+            doc.RegionalCV.innerText = "JP Regional CV";
+            foreach (var cv in staticData.cv.UserDefinedCVs.Where(r => r.CodesetName == "User Defined CV" && (r.KWDefCode == 2 || r.KWDefCode == 3 || r.Code == "GRP-001")).ToList())
+                frmKeywordDefinition.AddDefinition(doc, cv);
+            var review = frmReview.AddReview(doc);
+            review.ManufacturedProduct = "Product A";
+            review.Applicant = "Applicant A";
+            review.AddIngredient("Lactose", "EXC-001", "1.2.3.4.3.6");
+            var a = DeployTests.CoU(doc, "ich 2.5").AddDocument(DeployTests.NewFile("a.pdf"), "GRP-001|1.2.3.4.3.13");
+            a.ChangeProperty("title", "Overview A", a.DocumentTitle());
+            var set = doc.m32s.SelectSingleNode("vfolder").Clone();
+            set.SetAttribute("substance", "SUB-001|1.2.3.4.3.2");
+            set.SetAttribute("manufacturer", "MAN-001|1.2.3.4.3.3");
+            doc.m32s.AppendChild(set);
+            var s = DeployTests.CoU(set, "ich 3.2.s.1.1").AddDocument(DeployTests.NewFile("s.pdf"), "");
+            DataPool.SaveSubmission(null, doc);
+            // Unit 2 replaces the first and suspends the second.
+            doc.AddSequence("UNIT2");
+            a.ReplaceDocument(DeployTests.NewFile("a 2.pdf"));
+            s.SuspendDocument();
+            DataPool.SaveSubmission(null, doc);
+            string folder = Path.Combine(DeployTests.Output, doc.SubmissionExtension.innerText);
+
+            DataPool.DeleteAll();
+            using (var start = new frmStart())
+            {
+                start.Show();
+                CodesetTests.Answer<frmSelectImport>(f =>
+                {
+                    f.submissionUnitXmlPathList.AddRange(Directory.GetFiles(folder, eCTDDocument.SubmissionUnitFileName, SearchOption.AllDirectories));
+                    ((Button)f.AcceptButton).PerformClick();
+                });
+                CodesetTests.Answer<frmSelectCVforImport>(f =>
+                {
+                    CodesetTests.Get<ComboBox>(f, "cmbICHCV").SelectedItem = "ICH CV";
+                    CodesetTests.Get<ComboBox>(f, "cmbRegionalCV").SelectedItem = "JP Regional CV";
+                    ((Button)f.AcceptButton).PerformClick();
+                });
+                CodesetTests.AnswerMessageBox(DialogResult.OK);
+                StartTests.Invoke(start, "btnImport_Click", null, EventArgs.Empty);
+            }
+
+            var imported = DataPool.GetSubmission(doc.ApplicationUUID.innerText, doc.SubmissionUUID.innerText, "2");
+            Assert.Equal(Snapshot(doc), Snapshot(imported));
+            foreach (var xpath in new[] { "/eCTD/sequences", "/eCTD/reviews", "/eCTD/UserDefinedCVs", "/eCTD/header/SubmissionCode" })
+                Assert.Equal(Part(doc, xpath), Part(imported, xpath));
+            // The definitions make the first free Import code set, which the submission uses.
+            Assert.Equal("Import-0001", imported.UserCV.innerText);
+            Assert.Equal(new[] { "GRP-001", "MAN-001", "SUB-001" }, staticData.cv.UserDefinedCVs.Where(r => r.CodesetName == "Import-0001").Select(r => r.Code).OrderBy(c => c));
+
+            using (var form = new Form())
+            {
+                form.Show();
+                bool warning = false;
+                // A unit already there is refused by the UUID checks.
+                CodesetTests.AnswerMessageBox(DialogResult.OK);
+                Assert.Null(eCTDDocument.ImportHL7(form, Path.Combine(folder, "2", eCTDDocument.SubmissionUnitFileName), "ICH CV", "JP Regional CV", "Import-0002", true, ref warning));
+                Assert.False(warning);
+
+                // A file changed since the export is imported with a warning.
+                DataPool.DeleteAll();
+                File.AppendAllText(Path.Combine(folder, "1", "m2", "25-clin-over", "a.pdf"), "changed");
+                CodesetTests.AnswerMessageBox(DialogResult.OK);
+                Assert.NotNull(eCTDDocument.ImportHL7(form, Path.Combine(folder, "1", eCTDDocument.SubmissionUnitFileName), "ICH CV", "JP Regional CV", "Import-0001", true, ref warning));
+                Assert.True(warning);
+            }
+            DataPool.DeleteAll();
+        }
+    }
+}
