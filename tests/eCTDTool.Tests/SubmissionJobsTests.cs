@@ -120,7 +120,10 @@ namespace eCTDTool.Tests
             using (var main = new frmMain(doc, frmMain.ViewMode.Edit))
             {
                 Answer<frmAddSubmissionUnit>(f => { Get<TextBox>(f, "txtSubmissionUnitExtension").Text = "U2"; ((Button)f.AcceptButton).PerformClick(); });
+                main.Show();
                 main.GetType().GetMethod("tbtnAddSubmissionUnit_Click", Private).Invoke(main, new object[] { null, EventArgs.Empty });
+                // Closed, not only disposed, so the open-window count falls back.
+                main.Close();
             }
 
             Assert.Equal(new[] { "1", "2" }, doc.Sequences().ToArray());
