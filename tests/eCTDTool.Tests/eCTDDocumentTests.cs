@@ -44,6 +44,8 @@ namespace eCTDTool.Tests
 
         static XmlNode CoU(XmlNode root, string code) { return root.SelectSingleNode(string.Format("descendant::*[@code='{0}']", code)); }
 
+        // Nodes are compared by reference (SequenceEqual, predicates): xunit's collection asserts
+        // would compare XmlNodes as lists of their children.
         [Fact]
         public void AddDocumentPoolsTheFileAndRecordsIt()
         {
@@ -77,7 +79,7 @@ namespace eCTDTool.Tests
             Assert.Equal("Clinical Overview", history.GetAttribute("title"));
 
             // Both sit in the untitled group, the later one 1000 further on.
-            Assert.Equal(new[] { first, second }, cou.SelectNodes("group[@title='']/document").AsEnumerable());
+            Assert.True(cou.SelectNodes("group[@title='']/document").AsEnumerable().SequenceEqual(new[] { first, second }));
             Assert.Equal("1000", first.GetAttribute("priorityNumber"));
             Assert.Equal("2000", second.GetAttribute("priorityNumber"));
         }
@@ -107,7 +109,7 @@ namespace eCTDTool.Tests
             Assert.NotEqual(old.GetAttribute("couID"), rep.GetAttribute("couID"));
             var replaced = rep.SelectSingleNode("histories/history[last()]/document");
             Assert.Equal(old.GetAttribute("couID"), replaced.GetAttribute("couID"));
-            Assert.Equal(new[] { other, rep }, group.Documents());
+            Assert.True(group.Documents().SequenceEqual(new[] { other, rep }));
             Assert.Equal(1, rep.StateIndex());
             Assert.Equal("1", rep.GetSequencedDocument("1").GetAttribute("sequence"));
 
@@ -118,9 +120,9 @@ namespace eCTDTool.Tests
             Assert.Equal("Suspend", suspend.fileHistories().Last().GetAttribute("ope"));
             Assert.Equal(other.DocumentTitle(), suspend.LatestActiveDocument().DocumentTitle());
             Assert.Equal(2, other.StateIndex());
-            Assert.DoesNotContain(suspend, group.Documents());
-            Assert.DoesNotContain(suspend, group.AllDocuments(true));
-            Assert.DoesNotContain(other, group.LiveDocuments());
+            Assert.True(group.Documents().SequenceEqual(new[] { other, rep }));
+            Assert.DoesNotContain(group.AllDocuments(true), n => n == suspend);
+            Assert.DoesNotContain(group.LiveDocuments(), n => n == other);
             Assert.True(suspend.IsDeletedDocument());
         }
 
