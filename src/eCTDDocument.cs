@@ -10,7 +10,8 @@ namespace eCTDTool
     /// <summary>
     /// One submission unit's state as an XML document (layout in Resources/Template.xml): the
     /// header ids and code set names, the sequences (the last one is the current unit), the
-    /// reviews, and modules m1-m5 with their CoUs, vfolders, groups and documents.
+    /// reviews, and modules m1-m5 with their CoUs, vfolders, groups and documents. Root children
+    /// other than the modules carry visible="false", which keeps them out of the tree.
     /// </summary>
     public partial class eCTDDocument : XmlDocument
     {
