@@ -77,8 +77,8 @@ namespace eCTDTool
             void AddRow(string text, Control c)
             {
                 this.Controls.Add(new Label() { Text = text, AutoSize = true, Location = new Point(12, y + 3) });
-                c.Location = new Point(170, y);
-                c.Width = 300;
+                c.Location = new Point(180, y);
+                c.Width = 290;
                 c.TabIndex = this.Controls.Count;
                 this.Controls.Add(c);
                 y += 28;

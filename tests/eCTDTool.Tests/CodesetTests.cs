@@ -10,9 +10,16 @@ namespace eCTDTool.Tests
     /// Codeset Setup through frmEditCV and the entry dialogs, against the seeded CVMaster.sqlite.
     /// Modal dialogs are answered by a timer that runs inside their message loop.
     /// </summary>
-    public class CodesetTests
+    public class CodesetTests : IDisposable
     {
         const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        // The test code sets leave the shared database as seeded for the other tests.
+        public void Dispose()
+        {
+            foreach (var codeset in new[] { "Test-Add", "Test-Refuse", "Test-Edit", "Test-Delete", "Test-Copy" })
+                Reset(codeset);
+        }
 
         static void Click(object form, string handler)
         {
