@@ -131,11 +131,16 @@ namespace eCTDTool.Tests
                 Click(frm, "btnAdd_Click");
             }
 
-            // The user entry takes the keyword definition of its type, so UserCVUtil finds it by description.
+            // The user entry takes the keyword definition of its type, so a document using the code
+            // set finds it by keyword description at once (as the repeated-structure dialogs do).
             var type = staticData.cv.ICHCoUKWDefTypes.First(r => r.KWDefDescription == "substance");
             var user = staticData.cv.UserDefinedCVs.Single(r => r.CodesetName == codeset);
             Assert.Equal(new object[] { type.KWDefCode, "substance", type.KWDefCodeSystemOID, "SUB-T1", "9.9.1", "Substance T" },
                 new object[] { user.KWDefCode, user.KWDefDescription, user.KWDefCodeSystemOID, user.Code, user.CodeSystemOID, user.Description });
+            var doc = new eCTDDocument();
+            doc.CreateFirstSequence();
+            doc.UserCV.innerText = codeset;
+            Assert.Equal("Substance T", UserCVUtil.GetDescription("substance", "SUB-T1|9.9.1", doc));
             Assert.Equal(114m, staticData.cv.ICHCVs.Single(r => r.CodesetName == codeset && r.Code == "mid").KWDefCode);
             Assert.Equal("Other", staticData.cv.RegionalCVs.Single(r => r.CodesetName == codeset && r.CodeSystemName == "JP Study Type").Description);
         }
