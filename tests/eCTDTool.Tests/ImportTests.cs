@@ -52,6 +52,7 @@ namespace eCTDTool.Tests
             s.SuspendDocument();
             DataPool.SaveSubmission(null, doc);
             string folder = Path.Combine(DeployTests.Output, doc.SubmissionExtension.innerText);
+            var expected = Snapshot(doc);
 
             DataPool.DeleteAll();
             using (var start = new frmStart())
@@ -70,30 +71,26 @@ namespace eCTDTool.Tests
                 });
                 CodesetTests.AnswerMessageBox(DialogResult.OK);
                 StartTests.Invoke(start, "btnImport_Click", null, EventArgs.Empty);
-            }
 
-            var imported = DataPool.GetSubmission(doc.ApplicationUUID.innerText, doc.SubmissionUUID.innerText, "2");
-            Assert.Equal(Snapshot(doc), Snapshot(imported));
-            foreach (var xpath in new[] { "/eCTD/sequences", "/eCTD/reviews", "/eCTD/UserDefinedCVs", "/eCTD/header/SubmissionCode" })
-                Assert.Equal(Part(doc, xpath), Part(imported, xpath));
-            // The definitions make the first free Import code set, which the submission uses.
-            Assert.Equal("Import-0001", imported.UserCV.innerText);
-            Assert.Equal(new[] { "GRP-001", "MAN-001", "SUB-001" }, staticData.cv.UserDefinedCVs.Where(r => r.CodesetName == "Import-0001").Select(r => r.Code).OrderBy(c => c));
+                var imported = DataPool.GetSubmission(doc.ApplicationUUID.innerText, doc.SubmissionUUID.innerText, "2");
+                Assert.Equal(expected, Snapshot(imported));
+                foreach (var xpath in new[] { "/eCTD/sequences", "/eCTD/reviews", "/eCTD/UserDefinedCVs", "/eCTD/header/SubmissionCode" })
+                    Assert.Equal(Part(doc, xpath), Part(imported, xpath));
+                // The definitions make the first free Import code set, which the submission uses.
+                Assert.Equal("Import-0001", imported.UserCV.innerText);
+                Assert.Equal(new[] { "GRP-001", "MAN-001", "SUB-001" }, staticData.cv.UserDefinedCVs.Where(r => r.CodesetName == "Import-0001").Select(r => r.Code).OrderBy(c => c));
 
-            using (var form = new Form())
-            {
-                form.Show();
                 bool warning = false;
                 // A unit already there is refused by the UUID checks.
                 CodesetTests.AnswerMessageBox(DialogResult.OK);
-                Assert.Null(eCTDDocument.ImportHL7(form, Path.Combine(folder, "2", eCTDDocument.SubmissionUnitFileName), "ICH CV", "JP Regional CV", "Import-0002", true, ref warning));
+                Assert.Null(eCTDDocument.ImportHL7(start, Path.Combine(folder, "2", eCTDDocument.SubmissionUnitFileName), "ICH CV", "JP Regional CV", "Import-0002", true, ref warning));
                 Assert.False(warning);
 
                 // A file changed since the export is imported with a warning.
                 DataPool.DeleteAll();
                 File.AppendAllText(Path.Combine(folder, "1", "m2", "25-clin-over", "a.pdf"), "changed");
                 CodesetTests.AnswerMessageBox(DialogResult.OK);
-                Assert.NotNull(eCTDDocument.ImportHL7(form, Path.Combine(folder, "1", eCTDDocument.SubmissionUnitFileName), "ICH CV", "JP Regional CV", "Import-0001", true, ref warning));
+                Assert.NotNull(eCTDDocument.ImportHL7(start, Path.Combine(folder, "1", eCTDDocument.SubmissionUnitFileName), "ICH CV", "JP Regional CV", "Import-0001", true, ref warning));
                 Assert.True(warning);
             }
             DataPool.DeleteAll();
