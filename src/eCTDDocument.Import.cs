@@ -318,17 +318,18 @@ namespace eCTDTool
 
         /// <summary>
         /// The keyword of a code and code system: an entry of the ICH, the regional or the user
-        /// code set (or a definition of the message), as ChangeKeyword stores it.
+        /// code set (or a definition of the message), with the value and display name
+        /// ChangeKeyword stores.
         /// </summary>
         private static KeywordDefinition FindKeyword(string code, string oid, string ichCV, string regionalCV, string userCV, List<UserDefinedCV> definitions)
         {
             var ich = staticData.cv.ICHCVs.FirstOrDefault(r => r.CodesetName == ichCV && r.Code == code && r.CodeSystemOID == oid);
-            if (ich != null) return new KeywordDefinition(ich);
+            if (ich != null) return new KeywordDefinition(ich) { Description = string.Format("{0} ({1})", ich.Description, ich.CodeSystemOID) };
             var regional = staticData.cv.RegionalCVs.FirstOrDefault(r => r.CodesetName == regionalCV && r.Code == code && r.CodeSystemOID == oid);
             if (regional != null) return new KeywordDefinition(regional);
             var user = definitions.FirstOrDefault(r => r.Code == code && r.CodeSystemOID == oid)
                 ?? staticData.cv.UserDefinedCVs.FirstOrDefault(r => r.CodesetName == userCV && r.Code == code && r.CodeSystemOID == oid);
-            return user == null ? null : new KeywordDefinition(user);
+            return user == null ? null : new KeywordDefinition(user) { Description = user.GetDescription() };
         }
 
         /// <summary>
