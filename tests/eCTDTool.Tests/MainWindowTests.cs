@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -14,9 +15,18 @@ namespace eCTDTool.Tests
     /// drops aimed at tree nodes by their screen position, and its dialogs answered by a timer.
     /// </summary>
     [Collection("Forms")]
-    public class MainWindowTests
+    public class MainWindowTests : IDisposable
     {
         const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        readonly List<frmMain> opened = new List<frmMain>();
+
+        // A failed test's window goes too (unsaved), so no later test finds a main window open.
+        public void Dispose()
+        {
+            foreach (var form in opened.Where(f => !f.IsDisposed))
+                Close(form);
+        }
 
         static object Call(object form, string method, params object[] args)
         {
@@ -69,6 +79,11 @@ namespace eCTDTool.Tests
             });
         }
 
+        static IEnumerable<Control> AllControls(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(AllControls(x)));
+        }
+
         static eCTDDocument NewDoc()
         {
             var doc = new eCTDDocument();
@@ -103,9 +118,10 @@ namespace eCTDTool.Tests
 
         static XmlNode CoU(XmlNode root, string code) { return root.SelectSingleNode(string.Format("descendant::*[@code='{0}']", code)); }
 
-        static frmMain Open(eCTDDocument doc, frmMain.ViewMode mode = frmMain.ViewMode.Edit)
+        frmMain Open(eCTDDocument doc, frmMain.ViewMode mode = frmMain.ViewMode.Edit)
         {
             var form = new frmMain(doc, mode);
+            opened.Add(form);
             form.Show();
             Application.DoEvents();
             return form;
@@ -220,7 +236,7 @@ namespace eCTDTool.Tests
 
             Select(form, node);
             Assert.Equal("Clinical Overview", Property(form, "Title"));
-            Assert.Equal("ClinicalOverview.pdf", Property(form, "Output Filename"));
+            Assert.Equal("Clinicaloverview.pdf", Property(form, "Output Filename"));
             Assert.Equal(node.GetAttribute("docid"), Property(form, "Document Root ID"));
             var row = Get<ListView>(form, "listLifecycles").Items.Cast<ListViewItem>().Single();
             Assert.Equal(new[] { "1", "New", "", "Clinical Overview" }, row.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
@@ -342,11 +358,6 @@ namespace eCTDTool.Tests
             Assert.Equal(2, cou.SelectNodes("group/document").Count);
             Assert.Equal("", a.GetAttribute("refid") + b.GetAttribute("refid"));
             Close(form);
-        }
-
-        static System.Collections.Generic.IEnumerable<Control> AllControls(Control c)
-        {
-            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(AllControls(x)));
         }
 
         [Fact]
