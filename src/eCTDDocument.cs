@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 using System.Xml;
-using System.Windows.Forms;
 
 namespace eCTDTool
 {
     /// <summary>
     /// One submission unit's state as an XML document (layout in Resources/Template.xml): the
     /// header ids and code set names, the sequences (the last one is the current unit), the
-    /// reviews, and modules m1-m5 with their CoUs, vfolders, groups and documents.
+    /// reviews, and modules m1-m5 with their CoUs, vfolders, groups and documents. Root children
+    /// other than the modules carry visible="false", which keeps them out of the tree.
     /// </summary>
     public partial class eCTDDocument : XmlDocument
     {
@@ -185,8 +185,6 @@ namespace eCTDTool
             node.SetAttribute("refid", target.GetAttribute("docid"));
             return node;
         }
-
-        public static eCTDDocument ImportHL7(IWin32Window parent, string xmlPath, string ichCV, string regionalCV, string userCV, bool createUserCV, ref bool hasWarning) { throw new NotImplementedException(); }
     }
 }
 namespace eCTDTool.Utility { }

@@ -10,16 +10,23 @@ namespace eCTDTool.Tests
     /// Codeset Setup through frmEditCV and the entry dialogs, against the seeded CVMaster.sqlite.
     /// Modal dialogs are answered by a timer that runs inside their message loop.
     /// </summary>
-    public class CodesetTests
+    public class CodesetTests : IDisposable
     {
         const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        // The test code sets leave the shared database as seeded for the other tests.
+        public void Dispose()
+        {
+            foreach (var codeset in new[] { "Test-Add", "Test-Refuse", "Test-Edit", "Test-Delete", "Test-Copy" })
+                Reset(codeset);
+        }
 
         static void Click(object form, string handler)
         {
             form.GetType().GetMethod(handler, Private).Invoke(form, new object[] { null, EventArgs.Empty });
         }
 
-        static T Get<T>(object form, string field)
+        internal static T Get<T>(object form, string field)
         {
             return (T)form.GetType().GetField(field, Private).GetValue(form);
         }
@@ -27,7 +34,7 @@ namespace eCTDTool.Tests
         /// <summary>
         /// Runs answer on the next visible form of type T (the dialog a handler is about to show).
         /// </summary>
-        static void Answer<T>(Action<T> answer, Func<T, bool> which = null) where T : Form
+        internal static void Answer<T>(Action<T> answer, Func<T, bool> which = null) where T : Form
         {
             var timer = new Timer() { Interval = 50 };
             timer.Tick += (s, e) =>
@@ -60,7 +67,7 @@ namespace eCTDTool.Tests
         /// <summary>
         /// Answers the next message box (a form of the Windows Forms library itself).
         /// </summary>
-        static void AnswerMessageBox(DialogResult result)
+        internal static void AnswerMessageBox(DialogResult result)
         {
             Answer<Form>(f => f.DialogResult = result, f => f.GetType().Assembly == typeof(Form).Assembly);
         }
@@ -124,11 +131,16 @@ namespace eCTDTool.Tests
                 Click(frm, "btnAdd_Click");
             }
 
-            // The user entry takes the keyword definition of its type, so UserCVUtil finds it by description.
+            // The user entry takes the keyword definition of its type, so a document using the code
+            // set finds it by keyword description at once (as the repeated-structure dialogs do).
             var type = staticData.cv.ICHCoUKWDefTypes.First(r => r.KWDefDescription == "substance");
             var user = staticData.cv.UserDefinedCVs.Single(r => r.CodesetName == codeset);
             Assert.Equal(new object[] { type.KWDefCode, "substance", type.KWDefCodeSystemOID, "SUB-T1", "9.9.1", "Substance T" },
                 new object[] { user.KWDefCode, user.KWDefDescription, user.KWDefCodeSystemOID, user.Code, user.CodeSystemOID, user.Description });
+            var doc = new eCTDDocument();
+            doc.CreateFirstSequence();
+            doc.UserCV.innerText = codeset;
+            Assert.Equal("Substance T", UserCVUtil.GetDescription("substance", "SUB-T1|9.9.1", doc));
             Assert.Equal(114m, staticData.cv.ICHCVs.Single(r => r.CodesetName == codeset && r.Code == "mid").KWDefCode);
             Assert.Equal("Other", staticData.cv.RegionalCVs.Single(r => r.CodesetName == codeset && r.CodeSystemName == "JP Study Type").Description);
         }
@@ -139,21 +151,26 @@ namespace eCTDTool.Tests
             string codeset = "Test-Refuse";
             Reset(codeset, new UserDefinedCV() { CodesetName = codeset, KWDefCode = 2, KWDefDescription = "substance", Code = "S1", CodeSystemOID = "9.9.3", Description = "S" });
 
-            using (var dialog = new frmUserCV(codeset))
+            // A missing description, then the code already there for the same keyword type; each
+            // is refused with a message and the dialog stays open until Cancel.
+            int answered = 0;
+            Action<frmUserCV, string> tryOK = (d, desc) =>
             {
-                dialog.Show();
-                SelectType(dialog, "substance");
-                // A missing description, then the code already there for the same keyword type.
-                foreach (var desc in new[] { "", "Duplicate" })
+                answered++;
+                SelectType(d, "substance");
+                AnswerMessageBox(DialogResult.OK);
+                Fill(d, "txtCode", "S1", "txtCodeSystemOID", "9.9.3", "txtDescription", desc);
+            };
+            using (var frm = OpenEditCV(tableType.UserDefinedCV, codeset))
+            {
+                Answer<frmUserCV>(d =>
                 {
-                    Get<TextBox>(dialog, "txtCode").Text = "S1";
-                    Get<TextBox>(dialog, "txtCodeSystemOID").Text = "9.9.3";
-                    Get<TextBox>(dialog, "txtDescription").Text = desc;
-                    AnswerMessageBox(DialogResult.OK);
-                    Get<Button>(dialog, "btnOK").PerformClick();
-                    Assert.Equal(DialogResult.None, dialog.DialogResult);
-                }
+                    tryOK(d, "");
+                    Answer<frmUserCV>(d2 => { tryOK(d2, "Duplicate"); Answer<frmUserCV>(d3 => { answered++; d3.Close(); }); });
+                });
+                Click(frm, "btnAdd_Click");
             }
+            Assert.Equal(3, answered);
             staticData.cv.SaveChanges();
             Assert.Equal(1, staticData.cv.UserDefinedCVs.Count(r => r.CodesetName == codeset));
         }

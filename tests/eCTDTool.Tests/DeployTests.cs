@@ -14,9 +14,9 @@ namespace eCTDTool.Tests
     /// </summary>
     public class DeployTests
     {
-        static readonly string Output = Path.Combine(Path.GetTempPath(), "deploy-tests");
+        internal static readonly string Output = Path.Combine(Path.GetTempPath(), "deploy-tests");
 
-        static eCTDDocument NewSubmission()
+        internal static eCTDDocument NewSubmission()
         {
             AppSettings.XMLOutputPath = Output;
             var doc = new eCTDDocument();
@@ -41,7 +41,7 @@ namespace eCTDTool.Tests
             doc.SubmissionUnitUUID.innerText = DataPool.NewGuid();
         }
 
-        static string NewFile(string name)
+        internal static string NewFile(string name)
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(dir);
@@ -50,7 +50,7 @@ namespace eCTDTool.Tests
             return path;
         }
 
-        static XmlNode CoU(eCTDDocument doc, string code) { return doc.SelectSingleNode(string.Format("descendant::*[@code='{0}']", code)); }
+        internal static XmlNode CoU(XmlNode doc, string code) { return doc.SelectSingleNode(string.Format("descendant::*[@code='{0}']", code)); }
 
         static string SequenceFolder(eCTDDocument doc) { return Path.Combine(Output, doc.SubmissionExtension.innerText, doc.sequence.innerText); }
 
@@ -126,7 +126,8 @@ namespace eCTDTool.Tests
             string copy = Path.Combine(SequenceFolder(doc), "m2", "25-clin-over", "Clinicaloverview.pdf");
             Assert.Equal(File.ReadAllText(Path.Combine(DocumentPool.FolderPath, overview.filename())), File.ReadAllText(copy));
             Assert.True(File.Exists(Path.Combine(SequenceFolder(doc), "m1", "jp", "form.pdf")));
-            Assert.Equal(copy, staticData.db.OutputDocuments.Single(r => r.DocumentID == overview.GetAttribute("docid")).OutputPath);
+            string docid = overview.GetAttribute("docid");
+            Assert.Equal(copy, staticData.db.OutputDocuments.Single(r => r.DocumentID == docid).OutputPath);
         }
 
         [Fact]
@@ -173,7 +174,8 @@ namespace eCTDTool.Tests
             DataPool.SaveSubmission(null, doc);
 
             NextSequence(doc);
-            var pooled = staticData.db.Documents.Single(r => r.DocumentID == first.GetAttribute("docid"));
+            string docid = first.GetAttribute("docid");
+            var pooled = staticData.db.Documents.Single(r => r.DocumentID == docid);
             var reuse = CoU(doc, "jp 1.2").AddReuseDocument(pooled, "", ReuseMode.FileReuse, null, DataPool.NewGuid());
             DataPool.SaveSubmission(null, doc);
 

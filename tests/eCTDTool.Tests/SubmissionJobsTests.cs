@@ -120,7 +120,10 @@ namespace eCTDTool.Tests
             using (var main = new frmMain(doc, frmMain.ViewMode.Edit))
             {
                 Answer<frmAddSubmissionUnit>(f => { Get<TextBox>(f, "txtSubmissionUnitExtension").Text = "U2"; ((Button)f.AcceptButton).PerformClick(); });
+                main.Show();
                 main.GetType().GetMethod("tbtnAddSubmissionUnit_Click", Private).Invoke(main, new object[] { null, EventArgs.Empty });
+                // Closed, not only disposed, so the open-window count falls back.
+                main.Close();
             }
 
             Assert.Equal(new[] { "1", "2" }, doc.Sequences().ToArray());
@@ -132,7 +135,7 @@ namespace eCTDTool.Tests
 
             // Each unit is its own file and row; the latest is the new one.
             var rows = staticData.db.Submissions.Where(r => r.SubmissionUUID == doc.SubmissionUUID.innerText).OrderBy(r => r.Sequence).ToList();
-            Assert.Equal(new long[] { 1, 2 }, rows.Select(r => r.Sequence).ToArray());
+            Assert.Equal(new decimal[] { 1, 2 }, rows.Select(r => r.Sequence).ToArray());
             Assert.Equal(firstUnit, rows[0].SubmissionUnitUUID);
             Assert.Equal("1", DataPool.GetSubmission(doc.ApplicationUUID.innerText, doc.SubmissionUUID.innerText, "1").sequence.innerText);
             Assert.Equal(2, DataPool.LatestSubmissions().Single(r => r.SubmissionUUID == doc.SubmissionUUID.innerText).Sequence);
