@@ -41,8 +41,6 @@ namespace eCTDTool
             InitializeComponent();
             this.ectdDoc = ectdDoc;
             this.viewMode = viewMode;
-            Count++;
-            if (viewMode == ViewMode.Edit) EditModeCount++;
             this.FormClosed += (s, e) =>
             {
                 Count--;
@@ -966,6 +964,9 @@ namespace eCTDTool
 
         private void frmMain_Load(object sender, EventArgs e)
         {
+            // Counted once shown, as FormClosed uncounts it; a window never shown is not open.
+            Count++;
+            if (viewMode == ViewMode.Edit) EditModeCount++;
             this.Text += viewMode == ViewMode.Edit ? " [Edit Mode]" : " [View Mode]";
             foreach (eCTDTreeView tree in new[] { treeView, treeViewCumulative, treeViewSingle })
             {
