@@ -117,11 +117,13 @@ namespace eCTDTool.Tests
             DataPool.SaveSubmission(null, doc);
             string firstUnit = doc.SubmissionUnitUUID.innerText;
 
-            using (var main = new frmMain(doc, frmMain.ViewMode.Edit))
-            {
-                Answer<frmAddSubmissionUnit>(f => { Get<TextBox>(f, "txtSubmissionUnitExtension").Text = "U2"; ((Button)f.AcceptButton).PerformClick(); });
-                main.GetType().GetMethod("tbtnAddSubmissionUnit_Click", Private).Invoke(main, new object[] { null, EventArgs.Empty });
-            }
+            // Shown and closed, so the window counts go back.
+            var main = new frmMain(doc, frmMain.ViewMode.Edit);
+            main.Show();
+            Answer<frmAddSubmissionUnit>(f => { Get<TextBox>(f, "txtSubmissionUnitExtension").Text = "U2"; ((Button)f.AcceptButton).PerformClick(); });
+            main.GetType().GetMethod("tbtnAddSubmissionUnit_Click", Private).Invoke(main, new object[] { null, EventArgs.Empty });
+            Assert.Equal("U2", Get<TextBox>(main, "txtSubmissionUnitExtension").Text);
+            main.Close();
 
             Assert.Equal(new[] { "1", "2" }, doc.Sequences().ToArray());
             Assert.Equal("2", doc.sequence.innerText);
@@ -132,10 +134,10 @@ namespace eCTDTool.Tests
 
             // Each unit is its own file and row; the latest is the new one.
             var rows = staticData.db.Submissions.Where(r => r.SubmissionUUID == doc.SubmissionUUID.innerText).OrderBy(r => r.Sequence).ToList();
-            Assert.Equal(new long[] { 1, 2 }, rows.Select(r => r.Sequence).ToArray());
+            Assert.Equal(new decimal[] { 1, 2 }, rows.Select(r => r.Sequence).ToArray());
             Assert.Equal(firstUnit, rows[0].SubmissionUnitUUID);
             Assert.Equal("1", DataPool.GetSubmission(doc.ApplicationUUID.innerText, doc.SubmissionUUID.innerText, "1").sequence.innerText);
-            Assert.Equal(2, DataPool.LatestSubmissions().Single(r => r.SubmissionUUID == doc.SubmissionUUID.innerText).Sequence);
+            Assert.Equal(2m, DataPool.LatestSubmissions().Single(r => r.SubmissionUUID == doc.SubmissionUUID.innerText).Sequence);
         }
 
         [Fact]
