@@ -31,6 +31,7 @@ namespace eCTDTool
             Product = frmSelectKeyword.Value(cmbProduct);
             Manufacturer = frmSelectKeyword.Value(cmbManufacturer);
             Dosageform = frmSelectKeyword.Value(cmbDosageform);
+            DialogResult = DialogResult.OK;
         }
     }
 }

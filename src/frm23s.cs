@@ -29,6 +29,7 @@ namespace eCTDTool
             if (!frmSelectKeyword.Required(this, cmbSubstance, cmbManufacturer)) return;
             Substance = frmSelectKeyword.Value(cmbSubstance);
             Manufacturer = frmSelectKeyword.Value(cmbManufacturer);
+            DialogResult = DialogResult.OK;
         }
     }
 }

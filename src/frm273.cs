@@ -27,6 +27,7 @@ namespace eCTDTool
         {
             if (!frmSelectKeyword.Required(this, cmbIndication)) return;
             Indication = frmSelectKeyword.Value(cmbIndication);
+            DialogResult = DialogResult.OK;
         }
     }
 }

@@ -47,6 +47,7 @@ namespace eCTDTool
             List32p4 = frmSelectKeyword.Values(list32p4);
             List32p7 = frmSelectKeyword.Values(list32p7);
             List32p83 = frmSelectKeyword.Values(list32p83);
+            DialogResult = DialogResult.OK;
         }
     }
 }

@@ -38,6 +38,7 @@ namespace eCTDTool
             Substance = frmSelectKeyword.Value(cmbSubstance);
             Manufacturer = frmSelectKeyword.Value(cmbManufacturer);
             List32s73 = frmSelectKeyword.Values(list32s73);
+            DialogResult = DialogResult.OK;
         }
     }
 }

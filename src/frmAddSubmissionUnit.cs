@@ -21,10 +21,10 @@ namespace eCTDTool
         {
             if (!txtSubmissionUnitExtension.Text.CheckAN(this))
             {
-                this.DialogResult = DialogResult.None;
                 return;
             }
             SubmissionUnitExtension = txtSubmissionUnitExtension.Text;
+            DialogResult = DialogResult.OK;
         }
 
         private void InitializeComponent(string nextSequence)

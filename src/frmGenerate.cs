@@ -35,11 +35,11 @@ namespace eCTDTool
             if (string.IsNullOrEmpty(txtOutputFolder.Text) || !Directory.Exists(txtOutputFolder.Text))
             {
                 Utilities.MessageBox.Show(this, "Please select an existing output folder.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-                this.DialogResult = DialogResult.None;
                 return;
             }
             OutputFolder = txtOutputFolder.Text;
             OutputMode = (HL7OutputMode)Array.FindIndex(radios, r => r.Checked);
+            DialogResult = DialogResult.OK;
         }
 
         private void InitializeComponent()

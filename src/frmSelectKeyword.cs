@@ -34,6 +34,7 @@ namespace eCTDTool
         {
             if (!Required(this, cmbKeyword)) return;
             Keyword = Value(cmbKeyword);
+            DialogResult = DialogResult.OK;
         }
 
         /// <summary>
@@ -89,11 +90,13 @@ namespace eCTDTool
         }
 
         /// <summary>
-        /// OK and Cancel at y; the form is sized around them and onOK runs before it closes.
+        /// OK and Cancel at y; the form is sized around them. onOK closes the form (DialogResult OK)
+        /// only when the input is valid: Mono closes a modal form whose OK button carries
+        /// DialogResult.OK even when the click handler resets it.
         /// </summary>
         internal static void AddButtons(Form form, string title, int y, EventHandler onOK, int width = 472)
         {
-            var btnOK = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(width - 168, y + 8) };
+            var btnOK = new Button { Text = "OK", Location = new Point(width - 168, y + 8) };
             var btnCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(width - 87, y + 8) };
             btnOK.Click += onOK;
             form.Controls.Add(btnOK);
@@ -138,7 +141,6 @@ namespace eCTDTool
         {
             if (combos.All(c => c.SelectedItem != null || !c.Enabled)) return true;
             Utilities.MessageBox.Show(form, "Please select all items.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-            form.DialogResult = DialogResult.None;
             return false;
         }
     }

@@ -27,10 +27,10 @@ namespace eCTDTool
         {
             if (lvSubmissions.SelectedIndices.Count != 1)
             {
-                this.DialogResult = DialogResult.None;
                 return;
             }
             SelectedIndex = lvSubmissions.SelectedIndices[0];
+            DialogResult = DialogResult.OK;
         }
 
         private void InitializeComponent()

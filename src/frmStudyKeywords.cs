@@ -84,6 +84,7 @@ namespace eCTDTool
                 string value = frmSelectKeyword.Value(combos[i]);
                 if (value != GetValue(Keywords[i])) SetStudyKeyword(node, ectdDoc, Keywords[i], value);
             }
+            DialogResult = DialogResult.OK;
         }
 
         private void InitializeComponent()
