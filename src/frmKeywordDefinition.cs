@@ -67,9 +67,7 @@ namespace eCTDTool
             node.SetAttribute("sequence", ectdDoc.sequence.innerText);
             if (AllDefinitions(ectdDoc).Any(n => IsSame(n, node))) return null;
 
-            XmlNode nodeDefs = ectdDoc.DocumentElement.SelectSingleNode("UserDefinedCVs");
-            if (nodeDefs == null) nodeDefs = ectdDoc.DocumentElement.AppendChild(ectdDoc.CreateElement("UserDefinedCVs"));
-            return nodeDefs.AppendChild(node);
+            return ectdDoc.DocumentElement.SelectSingleNode("UserDefinedCVs").AppendChild(node);
         }
 
         /// <summary>
@@ -80,7 +78,7 @@ namespace eCTDTool
         public static XmlNode ChangeDefinition(eCTDDocument ectdDoc, XmlNode node, string description, string status)
         {
             string sequence = ectdDoc.sequence.innerText;
-            XmlNode current = AllDefinitions(ectdDoc).FirstOrDefault(n => IsSame(n, node) && n.GetAttribute("sequence") == sequence);
+            XmlNode current = ectdDoc.UserDefinedCVs.FirstOrDefault(n => IsSame(n, node));
             if (current == null)
             {
                 current = node.ParentNode.AppendChild(node.CloneNode(true));
