@@ -32,7 +32,6 @@ namespace eCTDTool
             if (cmbICHCV.SelectedIndex < 0 || cmbRegionalCV.SelectedIndex < 0 || (UseUserCV && cmbUserCV.SelectedIndex < 0))
             {
                 Utilities.MessageBox.Show(this, "Select all code sets.", "Select CV", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-                this.DialogResult = DialogResult.None;
                 return;
             }
 
@@ -42,6 +41,7 @@ namespace eCTDTool
             {
                 ectdDoc.UserCV.innerText = (string)cmbUserCV.SelectedItem;
             }
+            this.DialogResult = DialogResult.OK;
         }
 
         private void InitializeComponent(int files)

@@ -63,8 +63,9 @@ namespace eCTDTool
             if (submissionUnitXmlPathList.Count == 0)
             {
                 Utilities.MessageBox.Show(this, "Add the submission units to import.", "Import", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                this.DialogResult = DialogResult.None;
+                return;
             }
+            this.DialogResult = DialogResult.OK;
         }
 
         private void InitializeComponent()
