@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using static eCTDTool.Tests.TestUtil;
 
 namespace eCTDTool.Tests
 {
@@ -26,28 +27,6 @@ namespace eCTDTool.Tests
             form.GetType().GetMethod(handler, Private).Invoke(form, new object[] { null, EventArgs.Empty });
         }
 
-        internal static T Get<T>(object form, string field)
-        {
-            return (T)form.GetType().GetField(field, Private).GetValue(form);
-        }
-
-        /// <summary>
-        /// Runs answer on the next visible form of type T (the dialog a handler is about to show).
-        /// </summary>
-        internal static void Answer<T>(Action<T> answer, Func<T, bool> which = null) where T : Form
-        {
-            var timer = new Timer() { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)));
-                if (form == null)
-                    return;
-                timer.Dispose();
-                answer(form);
-            };
-            timer.Start();
-        }
-
         /// <summary>
         /// Fills the dialog's text boxes by field name and presses OK.
         /// </summary>
@@ -62,14 +41,6 @@ namespace eCTDTool.Tests
         {
             var cmb = Get<ComboBox>(dialog, "cmbKWDefType");
             cmb.SelectedItem = cmb.Items.Cast<ICHCoUKWDefType>().First(r => r.KWDefDescription == KWDefDescription);
-        }
-
-        /// <summary>
-        /// Answers the next message box (a form of the Windows Forms library itself).
-        /// </summary>
-        internal static void AnswerMessageBox(DialogResult result)
-        {
-            Answer<Form>(f => f.DialogResult = result, f => f.GetType().Assembly == typeof(Form).Assembly);
         }
 
         /// <summary>

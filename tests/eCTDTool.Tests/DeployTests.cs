@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml;
 using eCTDTool;
 using Xunit;
+using static eCTDTool.Tests.TestUtil;
 
 namespace eCTDTool.Tests
 {
@@ -32,25 +33,6 @@ namespace eCTDTool.Tests
             doc.SubmissionCodeOID.innerText = "1.2.3.4";
             return doc;
         }
-
-        static void NextSequence(eCTDDocument doc)
-        {
-            var next = (XmlElement)doc.SelectSingleNode("/eCTD/sequences/sequence[last()]").CloneNode(true);
-            next.SetAttribute("value", (long.Parse(doc.sequence.innerText) + 1).ToString());
-            doc.SelectSingleNode("/eCTD/sequences").AppendChild(next);
-            doc.SubmissionUnitUUID.innerText = DataPool.NewGuid();
-        }
-
-        internal static string NewFile(string name)
-        {
-            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            Directory.CreateDirectory(dir);
-            string path = Path.Combine(dir, name);
-            File.WriteAllText(path, Guid.NewGuid().ToString());
-            return path;
-        }
-
-        internal static XmlNode CoU(XmlNode doc, string code) { return doc.SelectSingleNode(string.Format("descendant::*[@code='{0}']", code)); }
 
         static string SequenceFolder(eCTDDocument doc) { return Path.Combine(Output, doc.SubmissionExtension.innerText, doc.sequence.innerText); }
 

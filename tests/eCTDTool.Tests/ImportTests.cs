@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Xml;
 using eCTDTool;
 using Xunit;
+using static eCTDTool.Tests.TestUtil;
 
 namespace eCTDTool.Tests
 {
@@ -38,17 +39,17 @@ namespace eCTDTool.Tests
             review.ManufacturedProduct = "Product A";
             review.Applicant = "Applicant A";
             review.AddIngredient("Lactose", "EXC-001", "1.2.3.4.3.6");
-            var a = DeployTests.CoU(doc, "ich 2.5").AddDocument(DeployTests.NewFile("a.pdf"), "GRP-001|1.2.3.4.3.13");
+            var a = CoU(doc, "ich 2.5").AddDocument(NewFile("a.pdf"), "GRP-001|1.2.3.4.3.13");
             a.ChangeProperty("title", "Overview A", a.DocumentTitle());
             var set = doc.m32s.SelectSingleNode("vfolder").Clone();
             set.SetAttribute("substance", "SUB-001|1.2.3.4.3.2");
             set.SetAttribute("manufacturer", "MAN-001|1.2.3.4.3.3");
             doc.m32s.AppendChild(set);
-            var s = DeployTests.CoU(set, "ich 3.2.s.1.1").AddDocument(DeployTests.NewFile("s.pdf"), "");
+            var s = CoU(set, "ich 3.2.s.1.1").AddDocument(NewFile("s.pdf"), "");
             DataPool.SaveSubmission(null, doc);
             // Unit 2 replaces the first and suspends the second.
             doc.AddSequence("UNIT2");
-            a.ReplaceDocument(DeployTests.NewFile("a 2.pdf"));
+            a.ReplaceDocument(NewFile("a 2.pdf"));
             s.SuspendDocument();
             DataPool.SaveSubmission(null, doc);
             string folder = Path.Combine(DeployTests.Output, doc.SubmissionExtension.innerText);
@@ -58,18 +59,18 @@ namespace eCTDTool.Tests
             using (var start = new frmStart())
             {
                 start.Show();
-                CodesetTests.Answer<frmSelectImport>(f =>
+                Answer<frmSelectImport>(f =>
                 {
                     f.submissionUnitXmlPathList.AddRange(Directory.GetFiles(folder, eCTDDocument.SubmissionUnitFileName, SearchOption.AllDirectories));
                     ((Button)f.AcceptButton).PerformClick();
                 });
-                CodesetTests.Answer<frmSelectCVforImport>(f =>
+                Answer<frmSelectCVforImport>(f =>
                 {
-                    CodesetTests.Get<ComboBox>(f, "cmbICHCV").SelectedItem = "ICH CV";
-                    CodesetTests.Get<ComboBox>(f, "cmbRegionalCV").SelectedItem = "JP Regional CV";
+                    Get<ComboBox>(f, "cmbICHCV").SelectedItem = "ICH CV";
+                    Get<ComboBox>(f, "cmbRegionalCV").SelectedItem = "JP Regional CV";
                     ((Button)f.AcceptButton).PerformClick();
                 });
-                CodesetTests.AnswerMessageBox(DialogResult.OK);
+                AnswerMessageBox(DialogResult.OK);
                 StartTests.Invoke(start, "btnImport_Click", null, EventArgs.Empty);
 
                 var imported = DataPool.GetSubmission(doc.ApplicationUUID.innerText, doc.SubmissionUUID.innerText, "2");
@@ -82,14 +83,14 @@ namespace eCTDTool.Tests
 
                 bool warning = false;
                 // A unit already there is refused by the UUID checks.
-                CodesetTests.AnswerMessageBox(DialogResult.OK);
+                AnswerMessageBox(DialogResult.OK);
                 Assert.Null(eCTDDocument.ImportHL7(start, Path.Combine(folder, "2", eCTDDocument.SubmissionUnitFileName), "ICH CV", "JP Regional CV", "Import-0002", true, ref warning));
                 Assert.False(warning);
 
                 // A file changed since the export is imported with a warning.
                 DataPool.DeleteAll();
                 File.AppendAllText(Path.Combine(folder, "1", "m2", "25-clin-over", "a.pdf"), "changed");
-                CodesetTests.AnswerMessageBox(DialogResult.OK);
+                AnswerMessageBox(DialogResult.OK);
                 Assert.NotNull(eCTDDocument.ImportHL7(start, Path.Combine(folder, "1", eCTDDocument.SubmissionUnitFileName), "ICH CV", "JP Regional CV", "Import-0001", true, ref warning));
                 Assert.True(warning);
             }

@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using Xunit;
+using static eCTDTool.Tests.TestUtil;
 
 namespace eCTDTool.Tests
 {
@@ -38,33 +39,6 @@ namespace eCTDTool.Tests
             Call(form, handler, sender, EventArgs.Empty);
         }
 
-        static T Get<T>(object form, string field)
-        {
-            return (T)form.GetType().GetField(field, Private).GetValue(form);
-        }
-
-        /// <summary>
-        /// Runs answer on the next visible form of type T (the dialog a handler is about to show).
-        /// </summary>
-        static void Answer<T>(Action<T> answer, Func<T, bool> which = null) where T : Form
-        {
-            var timer = new Timer() { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)));
-                if (form == null)
-                    return;
-                timer.Dispose();
-                answer(form);
-            };
-            timer.Start();
-        }
-
-        static void AnswerMessageBox(DialogResult result)
-        {
-            Answer<Form>(f => f.DialogResult = result, f => f.GetType().Assembly == typeof(Form).Assembly);
-        }
-
         /// <summary>
         /// Answers the next frmInput: types or chooses (by index) or checks, then OK.
         /// </summary>
@@ -83,40 +57,6 @@ namespace eCTDTool.Tests
         {
             return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(AllControls(x)));
         }
-
-        static eCTDDocument NewDoc()
-        {
-            var doc = new eCTDDocument();
-            doc.CreateFirstSequence();
-            doc.ApplicationUUID.innerText = Guid.NewGuid().ToString();
-            doc.SubmissionUUID.innerText = Guid.NewGuid().ToString();
-            doc.SubmissionUnitUUID.innerText = Guid.NewGuid().ToString();
-            doc.ApplicationExtension.innerText = "APP-MAIN";
-            doc.ICHCV.innerText = "ICH CV";
-            doc.RegionalCV.innerText = "JP Regional CV";
-            doc.UserCV.innerText = "User Defined CV";
-            return doc;
-        }
-
-        // The next unit, as Add SubmissionUnit makes it.
-        static void NextSequence(eCTDDocument doc)
-        {
-            var next = (XmlElement)doc.SelectSingleNode("/eCTD/sequences/sequence[last()]").CloneNode(true);
-            next.SetAttribute("value", (long.Parse(doc.sequence.innerText) + 1).ToString());
-            doc.SelectSingleNode("/eCTD/sequences").AppendChild(next);
-            doc.SubmissionUnitUUID.innerText = Guid.NewGuid().ToString();
-        }
-
-        static string NewFile(string name)
-        {
-            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            Directory.CreateDirectory(dir);
-            string path = Path.Combine(dir, name);
-            File.WriteAllText(path, Guid.NewGuid().ToString());
-            return path;
-        }
-
-        static XmlNode CoU(XmlNode root, string code) { return root.SelectSingleNode(string.Format("descendant::*[@code='{0}']", code)); }
 
         frmMain Open(eCTDDocument doc, frmMain.ViewMode mode = frmMain.ViewMode.Edit)
         {

@@ -8,6 +8,7 @@ using System.Xml;
 using System.Xml.Schema;
 using eCTDTool;
 using Xunit;
+using static eCTDTool.Tests.TestUtil;
 
 namespace eCTDTool.Tests
 {
@@ -60,14 +61,6 @@ namespace eCTDTool.Tests
                 ((Button)Private(f, "btnOK")).PerformClick();
                 return true;
             };
-        }
-
-        static string NewFile(string name)
-        {
-            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, name), Guid.NewGuid().ToString());
-            return Path.Combine(dir, name);
         }
 
         static string PoolFile(XmlNode document) { return Path.Combine(DocumentPool.FolderPath, document.GetAttribute("filename")); }

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using Xunit;
+using static eCTDTool.Tests.TestUtil;
 
 namespace eCTDTool.Tests
 {
@@ -16,27 +17,6 @@ namespace eCTDTool.Tests
     public class SubmissionJobsTests
     {
         const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
-
-        static T Get<T>(object form, string field)
-        {
-            return (T)form.GetType().GetField(field, Private).GetValue(form);
-        }
-
-        /// <summary>
-        /// Runs answer on the next visible form of type T, inside the message loop of its ShowDialog.
-        /// </summary>
-        static void Answer<T>(Action<T> answer) where T : Form
-        {
-            var timer = new Timer() { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (form == null) return;
-                timer.Dispose();
-                answer(form);
-            };
-            timer.Start();
-        }
 
         static eCTDDocument NewSubmission()
         {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml;
 using eCTDTool;
 using Xunit;
+using static eCTDTool.Tests.TestUtil;
 
 namespace eCTDTool.Tests
 {
@@ -13,37 +14,6 @@ namespace eCTDTool.Tests
     /// </summary>
     public class eCTDDocumentTests
     {
-        static eCTDDocument NewDoc()
-        {
-            var doc = new eCTDDocument();
-            doc.CreateFirstSequence();
-            doc.ApplicationUUID.innerText = Guid.NewGuid().ToString();
-            doc.SubmissionUUID.innerText = Guid.NewGuid().ToString();
-            doc.SubmissionUnitUUID.innerText = Guid.NewGuid().ToString();
-            doc.UserCV.innerText = "User Defined CV";
-            return doc;
-        }
-
-        // The next unit, as Add SubmissionUnit makes it.
-        static void NextSequence(eCTDDocument doc)
-        {
-            var next = (XmlElement)doc.SelectSingleNode("/eCTD/sequences/sequence[last()]").CloneNode(true);
-            next.SetAttribute("value", (long.Parse(doc.sequence.innerText) + 1).ToString());
-            doc.SelectSingleNode("/eCTD/sequences").AppendChild(next);
-            doc.SubmissionUnitUUID.innerText = Guid.NewGuid().ToString();
-        }
-
-        static string NewFile(string name, string text = null)
-        {
-            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            Directory.CreateDirectory(dir);
-            string path = Path.Combine(dir, name);
-            File.WriteAllText(path, text ?? Guid.NewGuid().ToString());
-            return path;
-        }
-
-        static XmlNode CoU(XmlNode root, string code) { return root.SelectSingleNode(string.Format("descendant::*[@code='{0}']", code)); }
-
         // Nodes are compared by reference (SequenceEqual, predicates): xunit's collection asserts
         // would compare XmlNodes as lists of their children.
         [Fact]
