@@ -48,7 +48,8 @@ CREATE TABLE UserDefinedCV (
 -- values come from the ICH CV, 207 from the regional CV. 17 is the group title kept in keyword
 -- history and sent again on a priority number update (XmlNodeExtension, HL7Document); 208 names
 -- the regional code system of frmRelatedApplication and 209-212 those of the create dialog's codes
--- (frmCreate), so every RegionalCV has a definition.
+-- (frmCreate), 213 that of the review's product categories (frmReview), so every RegionalCV has a
+-- definition.
 INSERT INTO ICHCoUKWDefType VALUES ('ICH CV', 1, 'indication', 'indication', '1.2.3.4.1.1', 'User', 1);
 INSERT INTO ICHCoUKWDefType VALUES ('ICH CV', 2, 'substance', 'substance', '1.2.3.4.1.2', 'User', 1);
 INSERT INTO ICHCoUKWDefType VALUES ('ICH CV', 3, 'manufacturer', 'manufacturer', '1.2.3.4.1.3', 'User', 1);
@@ -73,6 +74,7 @@ INSERT INTO ICHCoUKWDefType VALUES ('ICH CV', 209, 'jp_application_type', 'JP Ap
 INSERT INTO ICHCoUKWDefType VALUES ('ICH CV', 210, 'jp_submission_type', 'JP Submission Type', '1.2.3.4.1.210', 'Regional', 0);
 INSERT INTO ICHCoUKWDefType VALUES ('ICH CV', 211, 'jp_submission_unit_type', 'JP Submission Unit Type', '1.2.3.4.1.211', 'Regional', 0);
 INSERT INTO ICHCoUKWDefType VALUES ('ICH CV', 212, 'jp_category_event', 'JP Category Event', '1.2.3.4.1.212', 'Regional', 0);
+INSERT INTO ICHCoUKWDefType VALUES ('ICH CV', 213, 'jp_product_category', 'JP Product Category', '1.2.3.4.1.213', 'Regional', 0);
 
 -- ICH CV code set: values of keywords 112-116.
 INSERT INTO ICHCV VALUES ('ICH CV', 112, 'rat', 'Rat', '1.2.3.4.2.112');
@@ -87,7 +89,7 @@ INSERT INTO ICHCV VALUES ('ICH CV', 116, 'report', 'Study report', '1.2.3.4.2.11
 INSERT INTO ICHCV VALUES ('ICH CV', 116, 'protocol', 'Protocol', '1.2.3.4.2.116');
 
 -- JP regional CV code set: the study type of keyword 207, the application reference reasons and
--- the application, submission, submission unit and category event codes.
+-- the application, submission, submission unit and category event codes, and product categories.
 INSERT INTO RegionalCV VALUES ('JP Regional CV', 'JP Study Type', 'jp-study-type', '1', 'Clinical study', '臨床試験');
 INSERT INTO RegionalCV VALUES ('JP Regional CV', 'JP Study Type', 'jp-study-type', '2', 'Non-clinical study', '非臨床試験');
 INSERT INTO RegionalCV VALUES ('JP Regional CV', 'JP Application Reference Reason', 'jp-application-reference-reason', '1', 'Same product', '同一製品');
@@ -99,6 +101,8 @@ INSERT INTO RegionalCV VALUES ('JP Regional CV', 'JP Submission Type', 'jp-submi
 INSERT INTO RegionalCV VALUES ('JP Regional CV', 'JP Submission Unit Type', 'jp-submission-unit-type', '1', 'Initial submission unit', '初回提出');
 INSERT INTO RegionalCV VALUES ('JP Regional CV', 'JP Submission Unit Type', 'jp-submission-unit-type', '2', 'Replacement submission unit', '差換え提出');
 INSERT INTO RegionalCV VALUES ('JP Regional CV', 'JP Category Event', 'jp-category-event', '1', 'Approval application', '承認申請');
+INSERT INTO RegionalCV VALUES ('JP Regional CV', 'JP Product Category', 'jp-product-category', '1', 'Prescription drug', '医療用医薬品');
+INSERT INTO RegionalCV VALUES ('JP Regional CV', 'JP Product Category', 'jp-product-category', '2', 'Over-the-counter drug', '一般用医薬品');
 
 -- User Defined CV code set: a few values for the user-defined keywords.
 INSERT INTO UserDefinedCV VALUES ('User Defined CV', 1, 'indication', '1.2.3.4.1.1', 'IND-001', 'Hypertension', '1.2.3.4.3.1');
