@@ -17,7 +17,6 @@ namespace eCTDTool
         private bool isNew;
         private TextBox txtCodesetName, txtCode, txtCodeSystemOID, txtDescription, txtDescriptionJP;
         private ComboBox cmbCodeSystemName;
-        private Button btnOK, btnCancel;
 
         public frmRegionCV(RegionalCV cv) : this(cv, false) { }
 
@@ -97,23 +96,7 @@ namespace eCTDTool
             AddRow("Description :", this.txtDescription);
             AddRow("Description JP :", this.txtDescriptionJP);
 
-            this.btnOK = new Button() { Text = "OK", Location = new Point(314, y + 8), Size = new Size(75, 23), TabIndex = 20 };
-            this.btnCancel = new Button() { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(395, y + 8), Size = new Size(75, 23), TabIndex = 21 };
-            this.btnOK.Click += new EventHandler(this.btnOK_Click);
-            this.Controls.Add(this.btnOK);
-            this.Controls.Add(this.btnCancel);
-
-            this.AcceptButton = this.btnOK;
-            this.CancelButton = this.btnCancel;
-            this.ClientSize = new Size(482, y + 43);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.Name = "frmRegionCV";
-            this.ShowIcon = false;
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = "Regional Controlled Vocabulary";
+            frmSelectKeyword.AddButtons(this, "Regional Controlled Vocabulary", y, btnOK_Click, 482);
         }
     }
 }

@@ -17,7 +17,6 @@ namespace eCTDTool
         private bool isNew;
         private TextBox txtCodesetName, txtCode, txtCodeSystemOID, txtDescription;
         private ComboBox cmbKWDefType;
-        private Button btnOK, btnCancel;
 
         public frmUserCV(UserDefinedCV cv) : this(cv, false) { }
 
@@ -95,23 +94,7 @@ namespace eCTDTool
             AddRow("CodeSystem OID :", this.txtCodeSystemOID);
             AddRow("Description :", this.txtDescription);
 
-            this.btnOK = new Button() { Text = "OK", Location = new Point(314, y + 8), Size = new Size(75, 23), TabIndex = 20 };
-            this.btnCancel = new Button() { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(395, y + 8), Size = new Size(75, 23), TabIndex = 21 };
-            this.btnOK.Click += new EventHandler(this.btnOK_Click);
-            this.Controls.Add(this.btnOK);
-            this.Controls.Add(this.btnCancel);
-
-            this.AcceptButton = this.btnOK;
-            this.CancelButton = this.btnCancel;
-            this.ClientSize = new Size(482, y + 43);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.Name = "frmUserCV";
-            this.ShowIcon = false;
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = "User Defined Controlled Vocabulary";
+            frmSelectKeyword.AddButtons(this, "User Defined Controlled Vocabulary", y, btnOK_Click, 482);
         }
     }
 }

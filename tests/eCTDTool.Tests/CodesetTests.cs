@@ -34,7 +34,7 @@ namespace eCTDTool.Tests
         {
             for (int i = 0; i < fieldsAndValues.Length; i += 2)
                 Get<Control>(dialog, fieldsAndValues[i]).Text = fieldsAndValues[i + 1];
-            Get<Button>(dialog, "btnOK").PerformClick();
+            ((Button)dialog.AcceptButton).PerformClick();
         }
 
         static void SelectType(Form dialog, string KWDefDescription)
