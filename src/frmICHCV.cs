@@ -70,26 +70,16 @@ namespace eCTDTool
         private void InitializeComponent()
         {
             int y = 12;
-            void AddRow(string text, Control c)
-            {
-                this.Controls.Add(new Label() { Text = text, AutoSize = true, Location = new Point(12, y + 3) });
-                c.Location = new Point(180, y);
-                c.Width = 290;
-                c.TabIndex = this.Controls.Count;
-                this.Controls.Add(c);
-                y += 28;
-            }
-
             this.txtCodesetName = new TextBox() { ReadOnly = true, TabStop = false };
             this.cmbKWDefType = new ComboBox() { DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "KWDefDescription" };
             this.txtCode = new TextBox();
             this.txtCodeSystemOID = new TextBox();
             this.txtDescription = new TextBox();
-            AddRow("Codeset Name :", this.txtCodesetName);
-            AddRow("Keyword Type :", this.cmbKWDefType);
-            AddRow("Keyword Code :", this.txtCode);
-            AddRow("Keyword CodeSystem OID :", this.txtCodeSystemOID);
-            AddRow("Keyword Description :", this.txtDescription);
+            frmSelectKeyword.AddRow(this, "Codeset Name :", this.txtCodesetName, ref y);
+            frmSelectKeyword.AddRow(this, "Keyword Type :", this.cmbKWDefType, ref y);
+            frmSelectKeyword.AddRow(this, "Keyword Code :", this.txtCode, ref y);
+            frmSelectKeyword.AddRow(this, "Keyword CodeSystem OID :", this.txtCodeSystemOID, ref y);
+            frmSelectKeyword.AddRow(this, "Keyword Description :", this.txtDescription, ref y);
 
             frmSelectKeyword.AddButtons(this, "ICH Controlled Vocabulary", y, btnOK_Click, 482);
         }

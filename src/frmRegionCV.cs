@@ -73,28 +73,18 @@ namespace eCTDTool
         private void InitializeComponent()
         {
             int y = 12;
-            void AddRow(string text, Control c)
-            {
-                this.Controls.Add(new Label() { Text = text, AutoSize = true, Location = new Point(12, y + 3) });
-                c.Location = new Point(180, y);
-                c.Width = 290;
-                c.TabIndex = this.Controls.Count;
-                this.Controls.Add(c);
-                y += 28;
-            }
-
             this.txtCodesetName = new TextBox() { ReadOnly = true, TabStop = false };
             this.cmbCodeSystemName = new ComboBox();
             this.txtCode = new TextBox();
             this.txtCodeSystemOID = new TextBox();
             this.txtDescription = new TextBox();
             this.txtDescriptionJP = new TextBox();
-            AddRow("Codeset Name :", this.txtCodesetName);
-            AddRow("CodeSystem Name :", this.cmbCodeSystemName);
-            AddRow("Code :", this.txtCode);
-            AddRow("CodeSystem OID :", this.txtCodeSystemOID);
-            AddRow("Description :", this.txtDescription);
-            AddRow("Description JP :", this.txtDescriptionJP);
+            frmSelectKeyword.AddRow(this, "Codeset Name :", this.txtCodesetName, ref y);
+            frmSelectKeyword.AddRow(this, "CodeSystem Name :", this.cmbCodeSystemName, ref y);
+            frmSelectKeyword.AddRow(this, "Code :", this.txtCode, ref y);
+            frmSelectKeyword.AddRow(this, "CodeSystem OID :", this.txtCodeSystemOID, ref y);
+            frmSelectKeyword.AddRow(this, "Description :", this.txtDescription, ref y);
+            frmSelectKeyword.AddRow(this, "Description JP :", this.txtDescriptionJP, ref y);
 
             frmSelectKeyword.AddButtons(this, "Regional Controlled Vocabulary", y, btnOK_Click, 482);
         }

@@ -90,6 +90,19 @@ namespace eCTDTool
         }
 
         /// <summary>
+        /// A labelled control at y, the next in tab order.
+        /// </summary>
+        internal static void AddRow(Form form, string text, Control c, ref int y)
+        {
+            form.Controls.Add(new Label() { Text = text, AutoSize = true, Location = new Point(12, y + 3) });
+            c.Location = new Point(180, y);
+            c.Width = 290;
+            c.TabIndex = form.Controls.Count;
+            form.Controls.Add(c);
+            y += 28;
+        }
+
+        /// <summary>
         /// OK and Cancel at y; the form is sized around them. onOK closes the form (DialogResult OK)
         /// only when the input is valid: Mono closes a modal form whose OK button carries
         /// DialogResult.OK even when the click handler resets it.
