@@ -189,6 +189,19 @@ namespace eCTDTool
                     rec.UserCV = doc.UserCV.innerText;
                 }
 
+                // A suspended document's use shows as suspended in the Document Pool.
+                foreach (XmlNode node in doc.AllDocuments(false))
+                {
+                    string filename = node.filename();
+                    string docid = node.GetAttribute("docid");
+                    string couID = node.GetAttribute("couID");
+                    var use = staticData.db.DocumentUses.FirstOrDefault(r => r.FileName == filename && r.DocumentID == docid && r.CoUID == couID);
+                    if (use != null)
+                    {
+                        use.IsSuspend = node.StateIndex() == 2;
+                    }
+                }
+
                 // UUIDを登録
                 DataPool.RegisterUUID(doc);
 

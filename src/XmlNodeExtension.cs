@@ -800,9 +800,6 @@ namespace eCTDTool
             // DocumentUses row.
             DocumentPool.AddDocument(filePath, nodeDoc, nodeCoU);
 
-            //History情報をfilehistories属性に入れる操作が必要
-            nodeDoc.AddFileHistory();
-
             // If groupTitle contains a single quote, the XPath literal breaks and SelectSingleNode
             // throws.
             XmlElement nodeDocGroup = (XmlElement)nodeCoU.SelectSingleNode(string.Format("group[@title='{0}']", groupTitle));
@@ -836,6 +833,10 @@ namespace eCTDTool
                 // becomes "0500".
                 nodeDoc.SetAttribute("priorityNumber", workPN.ToString("0000"));
             }            
+
+            //History情報をfilehistories属性に入れる操作が必要
+            nodeDoc.AddFileHistory();
+
             // The document is appended to the tree only after the history and priorityNumber are
             // set, so the tree never holds a half-built node.
             nodeDocGroup.AppendChild(nodeDoc);
@@ -896,9 +897,6 @@ namespace eCTDTool
                     break;
             }
 
-            //History情報をfilehistories属性に入れる操作が必要
-            nodeDoc.AddFileHistory();
-
             XmlElement nodeDocGroup = (XmlElement)nodeCoU.SelectSingleNode(string.Format("group[@title='{0}']", groupTitle));
             //groupが見つからなければ、生成
             if (nodeDocGroup == null)
@@ -917,6 +915,9 @@ namespace eCTDTool
                 long maxPN = nodeCoU.AllDocuments(true).Max(r => long.Parse(r.GetAttribute("priorityNumber")));
                 nodeDoc.SetAttribute("priorityNumber", (maxPN + 1000).ToString("0000"));
             }
+
+            //History情報をfilehistories属性に入れる操作が必要
+            nodeDoc.AddFileHistory();
 
             nodeDocGroup.AppendChild(nodeDoc);
 
@@ -957,9 +958,6 @@ namespace eCTDTool
 
             DocumentPool.AddDocumentReuse(nodeDoc, nodeCoU, mode);
 
-            //History情報をfilehistories属性に入れる操作が必要
-            nodeDoc.AddFileHistory();
-
             XmlElement nodeDocGroup = (XmlElement)nodeCoU.SelectSingleNode(string.Format("group[@title='{0}']", groupTitle));
             //groupが見つからなければ、生成
             if (nodeDocGroup == null)
@@ -974,6 +972,9 @@ namespace eCTDTool
             int count = nodeCoU.AllDocuments(true).Count();
 
             nodeDoc.SetAttribute("priorityNumber", ((count + 1) * 1000).ToString("0000"));
+
+            //History情報をfilehistories属性に入れる操作が必要
+            nodeDoc.AddFileHistory();
 
             nodeDocGroup.AppendChild(nodeDoc);
 

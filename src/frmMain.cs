@@ -223,8 +223,9 @@ namespace eCTDTool
 
         /// <summary>
         /// The sequence view: a copy of the document as of the sequence chosen in cmbSequence.
-        /// Later sequences, documents and history entries are left out, and each document takes
-        /// its priority number at that sequence from GetSequencedDocument.
+        /// Later sequences, documents and history entries are left out, and each document that is
+        /// not replaced or suspended by one still in the view takes the state GetSequencedDocument
+        /// folds from its histories (operation, properties) as its attributes.
         /// </summary>
         private void BuildSequenceView()
         {
@@ -238,18 +239,27 @@ namespace eCTDTool
             {
                 sequence.ParentNode.RemoveChild(sequence);
             }
-            foreach (XmlNode node in seqDoc.DocumentElement.AllDocuments(false).ToList())
+            List<XmlNode> nodes = seqDoc.DocumentElement.AllDocuments(false).ToList();
+            foreach (XmlNode node in nodes.Where(d => long.Parse(d.sequence()) > n))
             {
-                if (long.Parse(node.sequence()) > n)
-                {
-                    node.ParentNode.RemoveChild(node);
-                    continue;
-                }
+                node.ParentNode.RemoveChild(node);
+            }
+            foreach (XmlElement node in nodes.Where(d => long.Parse(d.sequence()) <= n))
+            {
                 foreach (XmlNode history in node.AllHistories().Where(h => long.Parse(h.sequence()) > n).ToList())
                 {
                     node.RemoveHistory(history);
                 }
-                node.SetAttribute("priorityNumber", node.GetSequencedDocument(seq).GetAttribute("priorityNumber"));
+                if (node.GetParentCoU().SelectSingleNode(string.Format("group/document[@docid='{0}']", node.GetAttribute("refid"))) != null)
+                {
+                    continue;
+                }
+                XmlNode state = node.GetSequencedDocument(seq);
+                node.RemoveAllAttributes();
+                foreach (XmlAttribute attr in state.Attributes)
+                {
+                    node.SetAttribute(attr.Name, attr.Value);
+                }
             }
             treeViewSingle.constructTree(seqDoc);
         }
@@ -320,7 +330,8 @@ namespace eCTDTool
                 foreach (XmlAttribute attr in node.Attributes)
                 {
                     string name = staticData.GetFullKeywordName(attr.Name);
-                    SetProperty(name, UserCVUtil.GetDescription(name, attr.Value, ectdDoc));
+                    // A group shows its title as it is.
+                    SetProperty(name, node.Name == "group" ? attr.Value : UserCVUtil.GetDescription(name, attr.Value, ectdDoc));
                 }
                 return;
             }
@@ -773,6 +784,9 @@ namespace eCTDTool
 
         private void cmbSequence_SelectedValueChanged(object sender, EventArgs e)
         {
+            // Each sequence entry holds its own unit's extension.
+            XmlNode unit = ectdDoc.SelectSingleNode(string.Format("/eCTD/sequences/sequence[@value='{0}']/submissionUnitExtension", cmbSequence.SelectedItem));
+            txtSubmissionUnitExtension.Text = unit == null ? string.Empty : unit.InnerText;
             BuildSequenceView();
         }
 

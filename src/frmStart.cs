@@ -1277,6 +1277,8 @@ namespace eCTDTool
 
         private void frmStart_Shown(object sender, EventArgs e)
         {
+            // Check HL7 items is a developer's check, offered only when Debug is set.
+            btnCheckHL7Items.Visible = AppSettings.IsDebug;
         }
     }
 }

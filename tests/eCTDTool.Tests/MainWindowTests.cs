@@ -143,25 +143,30 @@ namespace eCTDTool.Tests
         }
 
         [Fact]
-        public void SequenceViewShowsTheStateAsOfTheChosenSequence()
+        public void SequenceViewAndInfoPanelShowTheChosenSequence()
         {
             var doc = NewDoc();
-            var cou = CoU(doc, "ich 2.5");
-            var first = cou.AddDocument(NewFile("a.pdf"), "");
-            NextSequence(doc);
-            first.ChangeProperty("priorityNumber", "5000", "1000");
-            var second = cou.AddDocument(NewFile("b.pdf"), "");
+            doc.SubmissionUnitExtension.innerText = "U1";
+            var cou = CoU(doc, "ich 2.3");
+            var a = cou.AddDocument(NewFile("a.pdf"), "");
+            var b = cou.AddDocument(NewFile("b.pdf"), "");
+            doc.AddSequence("U2");
+            a.ReplaceDocument(NewFile("a2.pdf"));
+            b.ChangeProperty("priorityNumber", "5000", "2000");
+            cou.AddDocument(NewFile("c.pdf"), "");
             var form = Open(doc);
+            Func<string[]> labels = () => Get<eCTDTreeView>(form, "treeViewSingle").AllNodes.Where(t => t.Tag is XmlElement && ((XmlNode)t.Tag).Name == "document")
+                .Select(t => t.Text.Replace("Quality Overall Summary", "QOS") + " " + ((XmlNode)t.Tag).GetAttribute("priorityNumber")).ToArray();
 
             Get<TabControl>(form, "tabViews").SelectedTab = Get<TabPage>(form, "tabSingleView");
             Get<ComboBox>(form, "cmbSequence").SelectedItem = "1";
-            var docs = Get<eCTDTreeView>(form, "treeViewSingle").AllNodes.Select(t => t.Tag as XmlNode).Where(x => x != null && x.Name == "document").ToList();
-            Assert.Equal(new[] { first.GetAttribute("docid") }, docs.Select(d => d.GetAttribute("docid")));
-            Assert.Equal("1000", docs[0].GetAttribute("priorityNumber"));
-            Assert.Equal("5000", first.GetAttribute("priorityNumber"));
+            Assert.Equal(new[] { "QOS[New] 1000", "QOS[New] 2000" }, labels());
+            Assert.Equal("U1", Get<TextBox>(form, "txtSubmissionUnitExtension").Text);
 
             Get<ComboBox>(form, "cmbSequence").SelectedItem = "2";
-            Assert.Equal(2, Get<eCTDTreeView>(form, "treeViewSingle").AllNodes.Count(t => (t.Tag as XmlNode)?.Name == "document"));
+            // The tree lists a replaced document beside its replacement, as the current view does.
+            Assert.Equal(new[] { "QOS 1000", "QOS[Replace] 1000", "QOS[PN update] 5000", "QOS[New] 6000" }, labels());
+            Assert.Equal("U2", Get<TextBox>(form, "txtSubmissionUnitExtension").Text);
             Close(form);
         }
 
@@ -185,6 +190,11 @@ namespace eCTDTool.Tests
             Select(form, cou);
             Assert.Equal(2, Get<ListView>(form, "documentListView").VirtualListSize);
             Assert.Equal("", Property(form, "Title"));
+
+            // A group shows its title as it is.
+            var grouped = cou.AddDocument(NewFile("third.pdf"), "GRP-001|1.2.3.4.3.13");
+            Call(form, "RefreshTrees", grouped.ParentNode);
+            Assert.Equal("GRP-001|1.2.3.4.3.13", Property(form, "Title"));
             Close(form);
         }
 
@@ -254,14 +264,21 @@ namespace eCTDTool.Tests
             Assert.Equal("New", old.GetAttribute("ope"));
             Assert.Equal("", old.GetAttribute("refid"));
 
+            // A saved suspension marks the document's use for the Document Pool; a saved undo clears it.
+            string docid = old.GetAttribute("docid");
+            Func<bool> suspended = () => staticData.db.DocumentUses.Single(r => r.DocumentID == docid).IsSuspend;
             Select(form, old);
             Click(form, "mnuSuspendDocument_Click");
             Assert.NotNull(cou.SelectSingleNode("group/document[@ope='Suspend']"));
             Assert.Equal(2, old.StateIndex());
+            Click(form, "tbtnSave_Click");
+            Assert.True(suspended());
             Select(form, old);
             Click(form, "mnuUndoDocument_Click");
             Assert.Null(cou.SelectSingleNode("group/document[@ope='Suspend']"));
             Assert.Equal(-1, old.StateIndex());
+            Click(form, "tbtnSave_Click");
+            Assert.False(suspended());
             Close(form);
         }
 

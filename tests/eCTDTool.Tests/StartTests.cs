@@ -129,6 +129,21 @@ namespace eCTDTool.Tests
         }
 
         [Fact]
+        public void CheckHL7ItemsIsOfferedOnlyInDebug()
+        {
+            foreach (bool debug in new[] { true, false })
+            {
+                AppSettings.IsDebug = debug;
+                using (var frm = new frmStart())
+                {
+                    frm.Show();
+                    Application.DoEvents();
+                    Assert.Equal(debug, ((Button)Private(frm, "btnCheckHL7Items")).Visible);
+                }
+            }
+        }
+
+        [Fact]
         public void SchemaValidationReportsErrorsOrNone()
         {
             string data = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Data");
