@@ -32,7 +32,8 @@ namespace eCTDTool
 
         private static string Attr(HL7Document hl7, XmlNode node, string path, string name)
         {
-            return node.SelectSingleNode(path, hl7.nsmgr).GetAttribute(name) ?? string.Empty;
+            string value = node.SelectSingleNode(path, hl7.nsmgr).GetAttribute(name);
+            return value == null ? string.Empty : value;
         }
 
         /// <summary>
@@ -52,7 +53,7 @@ namespace eCTDTool
             }
             catch (System.Exception ex)
             {
-                Utilities.MessageBox.Show(parent, string.Format("Not a submission unit message.\n\n{0}\n{1}", xmlPath, ex.Message), "Import Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Utilities.MessageBox.Show(parent, string.Format("Not a submission unit message.\n\n{0}\n{1}", xmlPath, ex.Message), "Import Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                 return null;
             }
 
@@ -90,7 +91,7 @@ namespace eCTDTool
             hl7.UserCV = userCV;
             if (!hl7.CheckKeywordDefinitionExistence())
             {
-                Utilities.MessageBox.Show(parent, string.Format("A keyword is not defined in the message or in the User CV(={0}).", userCV), "Import Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Utilities.MessageBox.Show(parent, string.Format("A keyword is not defined in the message or in the User CV(={0}).", userCV), "Import Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                 return null;
             }
 
@@ -154,7 +155,7 @@ namespace eCTDTool
                 {
                     CodesetName = userCV,
                     KWDefCode = defType != null ? defType.KWDefCode : decimal.Parse(kwCode),
-                    KWDefDescription = defType?.KWDefDescription,
+                    KWDefDescription = defType != null ? defType.KWDefDescription : null,
                     KWDefCodeSystemOID = Attr(hl7, node, "hl7:code", "codeSystem"),
                     Code = Attr(hl7, node, "hl7:value/hl7:item", "code"),
                     CodeSystemOID = Attr(hl7, node, "hl7:value/hl7:item", "codeSystem"),
@@ -165,8 +166,11 @@ namespace eCTDTool
                 XmlNode nodeDef = frmKeywordDefinition.AddDefinition(ectdDoc, cv);
                 if (nodeDef == null || status != "active")
                 {
-                    nodeDef = nodeDef ?? ectdDoc.SelectNodes("/eCTD/UserDefinedCVs/UserDefinedCV").AsEnumerable().First(n =>
-                        n.GetAttribute("KWDefCode") == decimal.ToInt32(cv.KWDefCode).ToString() && n.GetAttribute("Code") == cv.Code && n.GetAttribute("CodeSystemOID") == cv.CodeSystemOID);
+                    if (nodeDef == null)
+                    {
+                        nodeDef = ectdDoc.SelectNodes("/eCTD/UserDefinedCVs/UserDefinedCV").AsEnumerable().First(n =>
+                            n.GetAttribute("KWDefCode") == decimal.ToInt32(cv.KWDefCode).ToString() && n.GetAttribute("Code") == cv.Code && n.GetAttribute("CodeSystemOID") == cv.CodeSystemOID);
+                    }
                     frmKeywordDefinition.ChangeDefinition(ectdDoc, nodeDef, cv.Description, status);
                 }
                 if (createUserCV)
@@ -259,7 +263,7 @@ namespace eCTDTool
                 }
                 else if (targets.Count > 1)
                 {
-                    node = targets[0].GetParentCoU().ReplaceMultiDocument(targets, filePath ?? Path.Combine(DocumentPool.FolderPath, pooled.FileName), couID, docid, mode);
+                    node = targets[0].GetParentCoU().ReplaceMultiDocument(targets, filePath != null ? filePath : Path.Combine(DocumentPool.FolderPath, pooled.FileName), couID, docid, mode);
                     foreach (XmlNode target in targets)
                     {
                         target.SetAttribute("ope", "Replace");
@@ -275,7 +279,7 @@ namespace eCTDTool
                         warnings.Add(string.Format("Context of use code {0} is unknown.", coUCode));
                         continue;
                     }
-                    string groupTitle = keywords.Where(k => k.KWDefCode == 13).Select(k => k.Code).FirstOrDefault() ?? string.Empty;
+                    string groupTitle = keywords.Where(k => k.KWDefCode == 13).Select(k => k.Code).DefaultIfEmpty(string.Empty).First();
                     node = mode == ReuseMode.Unknown ? target.AddDocument(filePath, groupTitle, couID, docid) : target.AddReuseDocument(pooled, groupTitle, mode, couID, docid);
                     foreach (var keyword in keywords)
                     {
@@ -311,7 +315,7 @@ namespace eCTDTool
             if (warnings.Count > 0)
             {
                 hasWarning = true;
-                Utilities.MessageBox.Show(parent, string.Format("{0} has been imported with warnings.\n\n{1}", xmlPath, string.Join("\n", warnings)), "Import", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                Utilities.MessageBox.Show(parent, string.Format("{0} has been imported with warnings.\n\n{1}", xmlPath, string.Join("\n", warnings)), "Import", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
             }
             return ectdDoc;
         }
@@ -327,8 +331,11 @@ namespace eCTDTool
             if (ich != null) return new KeywordDefinition(ich) { Description = string.Format("{0} ({1})", ich.Description, ich.CodeSystemOID) };
             var regional = staticData.cv.RegionalCVs.FirstOrDefault(r => r.CodesetName == regionalCV && r.Code == code && r.CodeSystemOID == oid);
             if (regional != null) return new KeywordDefinition(regional);
-            var user = definitions.FirstOrDefault(r => r.Code == code && r.CodeSystemOID == oid)
-                ?? staticData.cv.UserDefinedCVs.FirstOrDefault(r => r.CodesetName == userCV && r.Code == code && r.CodeSystemOID == oid);
+            var user = definitions.FirstOrDefault(r => r.Code == code && r.CodeSystemOID == oid);
+            if (user == null)
+            {
+                user = staticData.cv.UserDefinedCVs.FirstOrDefault(r => r.CodesetName == userCV && r.Code == code && r.CodeSystemOID == oid);
+            }
             return user == null ? null : new KeywordDefinition(user) { Description = user.GetDescription() };
         }
 
@@ -366,7 +373,7 @@ namespace eCTDTool
         {
             string[] names = SetKeywords[section.GetAttribute("code")];
             string[] values = names.Select(name => keywords.Where(k => k.KWDefDescription != null && staticData.GetShortKeywordName(k.KWDefDescription) == name)
-                .Select(k => k.Code).FirstOrDefault() ?? string.Empty).ToArray();
+                .Select(k => k.Code).DefaultIfEmpty(string.Empty).First()).ToArray();
             XmlNode set = section.vfolders().FirstOrDefault(v => names.Select(n => v.GetAttribute(n)).SequenceEqual(values));
             if (set == null)
             {

@@ -95,7 +95,8 @@ namespace eCTDTool
             node.SetAttribute("sequence", sequence.innerText);
             node.SetAttribute("ope", "New");
             node.SetAttribute("priorityNumber", "1000");
-            node.SetAttribute("outputPath", eCTDSchema.EnumDictionary.GetOutputPath(code) ?? "");
+            string outputPath = eCTDSchema.EnumDictionary.GetOutputPath(code);
+            node.SetAttribute("outputPath", outputPath == null ? "" : outputPath);
             if (!string.IsNullOrEmpty(status))
             {
                 node.SetAttribute("status", status);

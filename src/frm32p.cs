@@ -25,9 +25,9 @@ namespace eCTDTool
         private void InitializeComponent(eCTDDocument ectdDoc, XmlNode vfolder)
         {
             int y = 12;
-            cmbProduct = frmSelectKeyword.AddCombo(this, "Product", "product name", ectdDoc, vfolder?.GetAttribute("product"), ref y);
-            cmbManufacturer = frmSelectKeyword.AddCombo(this, "Manufacturer", "manufacturer", ectdDoc, vfolder?.GetAttribute("manufacturer"), ref y);
-            cmbDosageform = frmSelectKeyword.AddCombo(this, "Dosage form", "dosage form", ectdDoc, vfolder?.GetAttribute("dosageform"), ref y);
+            cmbProduct = frmSelectKeyword.AddCombo(this, "Product", "product name", ectdDoc, vfolder.GetAttribute("product"), ref y);
+            cmbManufacturer = frmSelectKeyword.AddCombo(this, "Manufacturer", "manufacturer", ectdDoc, vfolder.GetAttribute("manufacturer"), ref y);
+            cmbDosageform = frmSelectKeyword.AddCombo(this, "Dosage form", "dosage form", ectdDoc, vfolder.GetAttribute("dosageform"), ref y);
             list32p4 = frmSelectKeyword.AddCheckedList(this, "Excipient (3.2.P.4)", "excipient", ectdDoc,
                 frmSelectKeyword.Values(vfolder, "ich 3.2.p.4.parent", "excipient"), ref y);
             list32p7 = frmSelectKeyword.AddCheckedList(this, "Container (3.2.P.7)", "container", ectdDoc,

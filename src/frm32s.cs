@@ -24,8 +24,8 @@ namespace eCTDTool
         private void InitializeComponent(eCTDDocument ectdDoc, XmlNode vfolder)
         {
             int y = 12;
-            cmbSubstance = frmSelectKeyword.AddCombo(this, "Substance", "substance", ectdDoc, vfolder?.GetAttribute("substance"), ref y);
-            cmbManufacturer = frmSelectKeyword.AddCombo(this, "Manufacturer", "manufacturer", ectdDoc, vfolder?.GetAttribute("manufacturer"), ref y);
+            cmbSubstance = frmSelectKeyword.AddCombo(this, "Substance", "substance", ectdDoc, vfolder.GetAttribute("substance"), ref y);
+            cmbManufacturer = frmSelectKeyword.AddCombo(this, "Manufacturer", "manufacturer", ectdDoc, vfolder.GetAttribute("manufacturer"), ref y);
             list32s73 = frmSelectKeyword.AddCheckedList(this, "Stability (3.2.S.7.3)", "stability", ectdDoc,
                 frmSelectKeyword.Values(vfolder, "ich 3.2.s.7.3.parent", "stability"), ref y);
             cmbSubstance.Enabled = cmbManufacturer.Enabled = vfolder == null;

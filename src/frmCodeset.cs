@@ -8,14 +8,13 @@ namespace eCTDTool
 {
     /// <summary>
     /// Lists the code sets of one table type and opens frmEditCV for the chosen one. New code sets
-    /// start empty or as a copy of the selected one; the keyword definition types are view-only.
+    /// start empty; the keyword definition types are view-only.
     /// </summary>
     public class frmCodeset : Form
     {
         private ComboBox cmbTableType;
         private ListBox lstCodeset;
         private TextBox txtNewName;
-        private CheckBox chkCopy;
         private Button btnEdit, btnDelete, btnCreate, btnClose;
 
         public frmCodeset()
@@ -61,7 +60,7 @@ namespace eCTDTool
             lstCodeset.Items.Clear();
             lstCodeset.Items.AddRange(CodesetNames().ToArray());
             bool editable = TableType != tableType.ICHCoUKWDefType;
-            btnDelete.Enabled = btnCreate.Enabled = txtNewName.Enabled = chkCopy.Enabled = editable;
+            btnDelete.Enabled = btnCreate.Enabled = txtNewName.Enabled = editable;
         }
 
         private void cmbTableType_SelectedIndexChanged(object sender, EventArgs e)
@@ -81,39 +80,11 @@ namespace eCTDTool
         private void btnCreate_Click(object sender, EventArgs e)
         {
             string name = txtNewName.Text.Trim();
-            string source = lstCodeset.SelectedItem as string;
 
-            if (name.Length == 0 || CodesetNames().Contains(name) || (chkCopy.Checked && source == null))
+            if (name.Length == 0 || CodesetNames().Contains(name))
             {
-                Utilities.MessageBox.Show(this, "Enter a codeset name not used yet (and select the codeset to copy).", "Create Codeset", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                Utilities.MessageBox.Show(this, "Enter a codeset name not used yet.", "Create Codeset", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                 return;
-            }
-
-            if (chkCopy.Checked)
-            {
-                switch (TableType)
-                {
-                    case tableType.ICHCV:
-                        staticData.cv.ICHCVs.AddRange(staticData.cv.ICHCVs.Where(r => r.CodesetName == source).ToList().Select(r => new ICHCV()
-                        {
-                            CodesetName = name, KWDefCode = r.KWDefCode, Code = r.Code, CodeSystemOID = r.CodeSystemOID, Description = r.Description
-                        }).ToList());
-                        break;
-                    case tableType.RegionalCV:
-                        staticData.cv.RegionalCVs.AddRange(staticData.cv.RegionalCVs.Where(r => r.CodesetName == source).ToList().Select(r => new RegionalCV()
-                        {
-                            CodesetName = name, CodeSystemName = r.CodeSystemName, Code = r.Code, CodeSystemOID = r.CodeSystemOID, Description = r.Description, DescriptionJP = r.DescriptionJP
-                        }).ToList());
-                        break;
-                    case tableType.UserDefinedCV:
-                        staticData.cv.UserDefinedCVs.AddRange(staticData.cv.UserDefinedCVs.Where(r => r.CodesetName == source).ToList().Select(r => new UserDefinedCV()
-                        {
-                            CodesetName = name, KWDefCode = r.KWDefCode, KWDefCodeSystemOID = r.KWDefCodeSystemOID, KWDefDescription = r.KWDefDescription,
-                            Code = r.Code, CodeSystemOID = r.CodeSystemOID, Description = r.Description
-                        }).ToList());
-                        break;
-                }
-                staticData.cv.SaveChanges();
             }
 
             // An empty code set is listed once frmEditCV has added its first entry.
@@ -158,7 +129,6 @@ namespace eCTDTool
             this.btnEdit = new Button() { Text = "Edit", Location = new Point(342, 42), Size = new Size(75, 23), TabIndex = 2 };
             this.btnDelete = new Button() { Text = "Delete", Location = new Point(342, 71), Size = new Size(75, 23), TabIndex = 3 };
             this.txtNewName = new TextBox() { Location = new Point(130, 259), Size = new Size(200, 19), TabIndex = 4 };
-            this.chkCopy = new CheckBox() { Text = "Copy the selected codeset", AutoSize = true, Location = new Point(130, 284), TabIndex = 5 };
             this.btnCreate = new Button() { Text = "Create", Location = new Point(342, 257), Size = new Size(75, 23), TabIndex = 6 };
             this.btnClose = new Button() { Text = "Close", DialogResult = DialogResult.Cancel, Location = new Point(342, 312), Size = new Size(75, 23), TabIndex = 7 };
 
@@ -168,7 +138,7 @@ namespace eCTDTool
             this.btnDelete.Click += new EventHandler(this.btnDelete_Click);
             this.btnCreate.Click += new EventHandler(this.btnCreate_Click);
 
-            this.Controls.AddRange(new Control[] { label1, this.cmbTableType, this.lstCodeset, this.btnEdit, this.btnDelete, label2, this.txtNewName, this.chkCopy, this.btnCreate, this.btnClose });
+            this.Controls.AddRange(new Control[] { label1, this.cmbTableType, this.lstCodeset, this.btnEdit, this.btnDelete, label2, this.txtNewName, this.btnCreate, this.btnClose });
             this.CancelButton = this.btnClose;
             this.ClientSize = new Size(430, 347);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;

@@ -61,7 +61,7 @@ namespace eCTDTool
             {
                 DataGridViewRow row = gridSubmissions.Rows[i];
                 if (!(bool)row.Cells[0].Value) continue;
-                string extension = (string)row.Cells[4].Value ?? string.Empty;
+                string extension = row.Cells[4].Value == null ? string.Empty : (string)row.Cells[4].Value;
                 if (!extension.CheckAN(this)) return;
                 list.Add(new ExtensionInfo()
                 {

@@ -77,27 +77,23 @@ namespace eCTDTool
         {
             if (viewMode != ViewMode.Edit) return;
             string next = (long.Parse(ectdDoc.sequence.innerText) + 1).ToString();
-            frmAddSubmissionUnit frmAdd = new frmAddSubmissionUnit(next);
-            if (frmAdd.ShowDialog(this) != DialogResult.OK) return;
+            frmInput input = new frmInput("Add SubmissionUnit", string.Format("SubmissionUnit Extension ID of sequence {0} :", next), string.Empty);
+            if (input.ShowDialog(this) != DialogResult.OK || !input.Value.CheckAN(this)) return;
 
             // The open unit is saved as it is, then the new unit as its own file.
             if (!Save()) return;
-            ectdDoc.AddSequence(frmAdd.SubmissionUnitExtension);
+            ectdDoc.AddSequence(input.Value);
             Save();
             ShowSubmissionInfo();
             RefreshTrees(null);
         }
 
+        /// <summary>
+        /// The start menu comes back beside this window; the user Views another submission there.
+        /// </summary>
         private void mnuViewOtherSubmission_Click(object sender, EventArgs e)
         {
-            frmSelectSubmission frmSelect = new frmSelectSubmission();
-            if (frmSelect.ShowDialog(this) != DialogResult.OK) return;
-
-            eCTDDocument doc = DataPool.GetSubmission(frmSelect.SelectedIndex);
-            if (doc != null)
-            {
-                new frmMain(doc, ViewMode.View).Show();
-            }
+            Program.ShowStartMenu(true);
         }
 
         private void tbtnKeywordDefinition_Click(object sender, EventArgs e)

@@ -293,7 +293,7 @@ namespace eCTDTool
             {
                 item.SubItems.Add(string.Empty);
             }
-            item.SubItems[1].Text = value ?? string.Empty;
+            item.SubItems[1].Text = value == null ? string.Empty : value;
             item.ToolTipText = value;
         }
 
@@ -384,7 +384,7 @@ namespace eCTDTool
             listLifecycles.Items.Clear();
             if (node == null || node.Name != "document") return;
             XmlNode suspend = node.ParentNode.SelectSingleNode(string.Format("document[@ope='Suspend' and @refid='{0}']", node.GetAttribute("docid")));
-            foreach (XmlNode history in (suspend ?? node).AllHistories())
+            foreach (XmlNode history in (suspend == null ? node : suspend).AllHistories())
             {
                 bool file = history.Name == "history";
                 string before = file ? string.Join(", ", history.SelectNodes("document").AsEnumerable().Select(d => d.DocumentTitle())) : history.GetAttribute("from");
@@ -406,7 +406,7 @@ namespace eCTDTool
             }
             catch (Exception ex)
             {
-                Utilities.MessageBox.Show(this, string.Format("{0}\n\n{1}", ex.Message, path), "Open", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Utilities.MessageBox.Show(this, string.Format("{0}\n\n{1}", ex.Message, path), "Open", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
             }
         }
 
@@ -561,7 +561,7 @@ namespace eCTDTool
 
         private void aboutECTDTool_Click(object sender, EventArgs e)
         {
-            Utilities.MessageBox.Show(this, string.Format("{0}\n\nVersion {1}", Application.ProductName, Application.ProductVersion), "About", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            Utilities.MessageBox.Show(this, string.Format("{0}\n\nVersion {1}", Application.ProductName, Application.ProductVersion), "About", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
         }
 
         private void tbtnSave_Click(object sender, EventArgs e)
@@ -729,7 +729,7 @@ namespace eCTDTool
             XmlNode node = NodeOf(treeView.SelectedNode);
             if (!CanDrop(node)) return;
             List<XmlNode> targets = ReplaceTargets(node);
-            frmInput input = new frmInput("Replace Multiple", "Documents to replace with one file :", null, targets.Select(d => d.DocumentTitle() ?? d.filename()).ToArray(), true);
+            frmInput input = new frmInput("Replace Multiple", "Documents to replace with one file :", null, targets.Select(d => d.DocumentTitle() == null ? d.filename() : d.DocumentTitle()).ToArray(), true);
             if (input.ShowDialog(this) != DialogResult.OK || input.CheckedIndices.Count == 0) return;
             OpenFileDialog dialog = new OpenFileDialog();
             if (dialog.ShowDialog(this) != DialogResult.OK) return;
@@ -850,7 +850,7 @@ namespace eCTDTool
                 if (input.ShowDialog(this) != DialogResult.OK || input.Value == previous) return;
                 if (tag == "priorityNumber" && (input.Value.Length == 0 || input.Value.Length > 10 || !input.Value.IsValidN()))
                 {
-                    Utilities.MessageBox.Show(this, "Priority Number must be 1 to 10 digits.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    Utilities.MessageBox.Show(this, "Priority Number must be 1 to 10 digits.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                     return;
                 }
                 node.ChangeProperty(tag, input.Value, previous);
@@ -902,7 +902,7 @@ namespace eCTDTool
             // The pool file's facts need the document's DocumentUse row.
             bool pooled = title != null;
             e.Item = new ListViewItem(new[] {
-                node.GetParentCoU().GetAttribute("code"), node.sequence(), node.GroupTitle(), node.GetAttribute("priorityNumber"), title ?? string.Empty,
+                node.GetParentCoU().GetAttribute("code"), node.sequence(), node.GroupTitle(), node.GetAttribute("priorityNumber"), pooled ? title : string.Empty,
                 pooled ? node.OutputFileName() : string.Empty, node.GetAttribute("docid"), pooled ? node.Hash() : string.Empty, pooled ? XmlBindModel.HumanSize(node.FileSize()) : string.Empty },
                 treeView.AddIconToImageList(Path.Combine(DocumentPool.FolderPath, node.filename())));
             e.Item.StateImageIndex = node.StateIndex();
@@ -952,7 +952,7 @@ namespace eCTDTool
             if (viewMode != ViewMode.Edit) return;
             if (modified)
             {
-                switch (Utilities.MessageBox.Show(this, "Do you want to save the changes?", "Close", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
+                switch (Utilities.MessageBox.Show(this, "Do you want to save the changes?", "Close", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1))
                 {
                     case DialogResult.Yes:
                         if (!Save())

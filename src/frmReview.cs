@@ -85,9 +85,9 @@ namespace eCTDTool
             panelReview.Enabled = node != null;
             filling = true;
             var review = node == null ? null : new Review(node);
-            txtProduct.Text = review?.ManufacturedProduct ?? string.Empty;
-            txtApplicant.Text = review?.Applicant ?? string.Empty;
-            cmbStatus.SelectedIndex = cmbStatus.Items.IndexOf(review?.StatusCode ?? string.Empty);
+            txtProduct.Text = review == null ? string.Empty : review.ManufacturedProduct;
+            txtApplicant.Text = review == null ? string.Empty : review.Applicant;
+            cmbStatus.SelectedIndex = cmbStatus.Items.IndexOf(review == null ? string.Empty : review.StatusCode);
             lstIngredients.Items.Clear();
             lstCategories.Items.Clear();
             if (review != null)
@@ -125,32 +125,32 @@ namespace eCTDTool
 
         private void btnAddIngredient_Click(object sender, EventArgs e)
         {
-            var cv = (cmbIngredient.SelectedItem as Item)?.Value as UserDefinedCV;
-            if (cv == null) return;
+            if (cmbIngredient.SelectedItem == null) return;
+            var cv = (UserDefinedCV)((Item)cmbIngredient.SelectedItem).Value;
             Change(r => r.AddIngredient(cv.Description, cv.Code, cv.CodeSystemOID));
             lvReviews_SelectedIndexChanged(null, null);
         }
 
         private void btnRemoveIngredient_Click(object sender, EventArgs e)
         {
-            var ing = (lstIngredients.SelectedItem as Item)?.Value as XmlBindModel;
-            if (ing == null) return;
+            if (lstIngredients.SelectedItem == null) return;
+            var ing = (XmlBindModel)((Item)lstIngredients.SelectedItem).Value;
             Change(r => r.RemoveIngredient(ing.innerText, ing.GetAttribute("Code")));
             lvReviews_SelectedIndexChanged(null, null);
         }
 
         private void btnAddCategory_Click(object sender, EventArgs e)
         {
-            var cv = (cmbCategory.SelectedItem as Item)?.Value as RegionalCV;
-            if (cv == null) return;
+            if (cmbCategory.SelectedItem == null) return;
+            var cv = (RegionalCV)((Item)cmbCategory.SelectedItem).Value;
             Change(r => r.AddProductCategory(cv.Code, cv.CodeSystemOID));
             lvReviews_SelectedIndexChanged(null, null);
         }
 
         private void btnRemoveCategory_Click(object sender, EventArgs e)
         {
-            var cat = (lstCategories.SelectedItem as Item)?.Value as XmlBindModel;
-            if (cat == null) return;
+            if (lstCategories.SelectedItem == null) return;
+            var cat = (XmlBindModel)((Item)lstCategories.SelectedItem).Value;
             Change(r => r.RemoveProductCategory(cat.innerText));
             lvReviews_SelectedIndexChanged(null, null);
         }

@@ -1,15 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 
 namespace eCTDTool
 {
     /// <summary>
-    /// Picks the submission unit messages to import: single files, or every submissionunit.xml
-    /// under a folder (e.g. a submission's sequence folders).
+    /// Picks the submission unit messages to import, added as files from one folder after another.
     /// </summary>
     public class frmSelectImport : Form
     {
@@ -37,18 +35,6 @@ namespace eCTDTool
             }
         }
 
-        private void btnAddFolder_Click(object sender, EventArgs e)
-        {
-            var dialog = new FolderBrowserDialog();
-            if (dialog.ShowDialog(this) != DialogResult.OK) return;
-            var paths = Directory.GetFiles(dialog.SelectedPath, eCTDDocument.SubmissionUnitFileName, SearchOption.AllDirectories);
-            if (paths.Length == 0)
-            {
-                Utilities.MessageBox.Show(this, string.Format("No {0} found.", eCTDDocument.SubmissionUnitFileName), "Import", MessageBoxButtons.OK, MessageBoxIcon.Error);
-            }
-            AddPaths(paths);
-        }
-
         private void btnRemove_Click(object sender, EventArgs e)
         {
             foreach (string path in lstFiles.SelectedItems)
@@ -62,7 +48,7 @@ namespace eCTDTool
         {
             if (submissionUnitXmlPathList.Count == 0)
             {
-                Utilities.MessageBox.Show(this, "Add the submission units to import.", "Import", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Utilities.MessageBox.Show(this, "Add the submission units to import.", "Import", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                 return;
             }
             this.DialogResult = DialogResult.OK;
@@ -72,12 +58,10 @@ namespace eCTDTool
         {
             lstFiles = new ListBox { Location = new Point(12, 12), Size = new Size(560, 200), SelectionMode = SelectionMode.MultiExtended, HorizontalScrollbar = true };
             var btnAddFiles = new Button { Text = "Add Files...", Location = new Point(12, 218), Width = 100 };
-            var btnAddFolder = new Button { Text = "Add Folder...", Location = new Point(118, 218), Width = 100 };
-            var btnRemove = new Button { Text = "Remove", Location = new Point(224, 218), Width = 100 };
+            var btnRemove = new Button { Text = "Remove", Location = new Point(118, 218), Width = 100 };
             btnAddFiles.Click += btnAddFiles_Click;
-            btnAddFolder.Click += btnAddFolder_Click;
             btnRemove.Click += btnRemove_Click;
-            Controls.AddRange(new Control[] { lstFiles, btnAddFiles, btnAddFolder, btnRemove });
+            Controls.AddRange(new Control[] { lstFiles, btnAddFiles, btnRemove });
             frmSelectKeyword.AddButtons(this, "Import Submission Units", 240, btnOK_Click, 584);
         }
     }

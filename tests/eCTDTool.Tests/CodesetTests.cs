@@ -18,7 +18,7 @@ namespace eCTDTool.Tests
         // The test code sets leave the shared database as seeded for the other tests.
         public void Dispose()
         {
-            foreach (var codeset in new[] { "Test-Add", "Test-Refuse", "Test-Edit", "Test-Delete", "Test-Copy" })
+            foreach (var codeset in new[] { "Test-Add", "Test-Refuse", "Test-Edit", "Test-Delete", "Test-Create" })
                 Reset(codeset);
         }
 
@@ -192,24 +192,28 @@ namespace eCTDTool.Tests
         }
 
         [Fact]
-        public void Codeset_CopyThenDelete()
+        public void Codeset_CreateThenDelete()
         {
-            Reset("Test-Copy");
+            Reset("Test-Create");
             using (var frm = new frmCodeset())
             {
                 frm.Show();
                 Get<ComboBox>(frm, "cmbTableType").SelectedItem = tableType.UserDefinedCV;
-                Get<ListBox>(frm, "lstCodeset").SelectedItem = "User Defined CV";
-                Get<TextBox>(frm, "txtNewName").Text = "Test-Copy";
-                Get<CheckBox>(frm, "chkCopy").Checked = true;
-                Answer<frmEditCV>(d => d.Close());
+                Get<TextBox>(frm, "txtNewName").Text = "Test-Create";
+                // A new code set is listed once its editor has added an entry.
+                Answer<frmEditCV>(d =>
+                {
+                    Answer<frmUserCV>(u => { SelectType(u, "substance"); Fill(u, "txtCode", "S1", "txtCodeSystemOID", "9.9.4", "txtDescription", "S"); });
+                    Click(d, "btnAdd_Click");
+                    d.Close();
+                });
                 Click(frm, "btnCreate_Click");
-                Assert.Equal(staticData.cv.UserDefinedCVs.Count(r => r.CodesetName == "User Defined CV"), staticData.cv.UserDefinedCVs.Count(r => r.CodesetName == "Test-Copy"));
+                Assert.Equal("Test-Create", Get<ListBox>(frm, "lstCodeset").SelectedItem);
 
                 AnswerMessageBox(DialogResult.OK);
                 Click(frm, "btnDelete_Click");
-                Assert.False(staticData.cv.UserDefinedCVs.Any(r => r.CodesetName == "Test-Copy"));
-                Assert.DoesNotContain("Test-Copy", Get<ListBox>(frm, "lstCodeset").Items.Cast<string>());
+                Assert.False(staticData.cv.UserDefinedCVs.Any(r => r.CodesetName == "Test-Create"));
+                Assert.DoesNotContain("Test-Create", Get<ListBox>(frm, "lstCodeset").Items.Cast<string>());
             }
         }
     }

@@ -100,8 +100,16 @@ namespace eCTDTool.Tests
             // Shown and closed, so the window counts go back.
             var main = new frmMain(doc, frmMain.ViewMode.Edit);
             main.Show();
-            Answer<frmAddSubmissionUnit>(f => { Get<TextBox>(f, "txtSubmissionUnitExtension").Text = "U2"; ((Button)f.AcceptButton).PerformClick(); });
-            main.GetType().GetMethod("tbtnAddSubmissionUnit_Click", Private).Invoke(main, new object[] { null, EventArgs.Empty });
+            Action<string> add = extension =>
+            {
+                Answer<frmInput>(f => { Get<TextBox>(f, "txtValue").Text = extension; Get<Button>(f, "btnOK").PerformClick(); });
+                main.GetType().GetMethod("tbtnAddSubmissionUnit_Click", Private).Invoke(main, new object[] { null, EventArgs.Empty });
+            };
+            // An extension CheckAN refuses adds nothing.
+            AnswerMessageBox(DialogResult.OK);
+            add("U*2");
+            Assert.Equal("1", doc.sequence.innerText);
+            add("U2");
             Assert.Equal("U2", Get<TextBox>(main, "txtSubmissionUnitExtension").Text);
             main.Close();
 
