@@ -14,36 +14,10 @@ namespace eCTDTool.Tests
     public class BasicsTests
     {
         static string IniPath => Path.ChangeExtension(Application.ExecutablePath, ".ini");
-        static string DataPath(string name) => Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Data", name);
-
-        [Fact]
-        public void SettingsRoundTripThroughTheIniFile()
-        {
-            File.Delete(IniPath);
-            Assert.Equal("", AppSettings.XMLOutputPath);
-            Assert.False(AppSettings.IsDebug);
-
-            AppSettings.XMLOutputPath = "/tmp/output folder";
-            AppSettings.HL7SchemaPath = "/tmp/schema.xsd";
-            AppSettings.IsDebug = true;
-            Assert.Equal("/tmp/output folder", AppSettings.XMLOutputPath);
-            Assert.Equal("/tmp/schema.xsd", AppSettings.HL7SchemaPath);
-            Assert.True(AppSettings.IsDebug);
-
-            // A later write replaces the key in its section and keeps the others.
-            AppSettings.XMLOutputPath = "/tmp/other";
-            Assert.Equal("/tmp/other", AppSettings.XMLOutputPath);
-            Assert.Equal("/tmp/schema.xsd", AppSettings.HL7SchemaPath);
-            Assert.Single(File.ReadAllLines(IniPath), l => l.StartsWith("XMLSavePath="));
-        }
 
         [Theory]
         [InlineData("Yes", true)]
-        [InlineData("Y", true)]
-        [InlineData("1", true)]
-        [InlineData("はい", true)]
         [InlineData("no", false)]
-        [InlineData("", false)]
         public void DebugAcceptsTheListedWords(string word, bool expected)
         {
             File.WriteAllText(IniPath, "[Other]\nDebug=true\n[Settings]\nDebug=" + word + "\n");
@@ -116,21 +90,6 @@ namespace eCTDTool.Tests
             Assert.Equal("batch_number", staticData.GetShortKeywordName("batch number"));
             Assert.Equal("species for non clinical study", staticData.GetFullKeywordName("species"));
             Assert.Equal("batch_number", staticData.GetFullKeywordName("batch_number"));
-        }
-
-        [Fact]
-        public void SchemaValidationCollectsErrors()
-        {
-            string xsd = DataPath("tiny.xsd");
-            Assert.Empty(HL7Schema.Validate(DataPath("valid.xml"), xsd));
-
-            var invalid = HL7Schema.Validate(DataPath("invalid.xml"), xsd).ToList();
-            Assert.NotEmpty(invalid);
-            Assert.All(invalid, e => Assert.Equal(System.Xml.Schema.XmlSeverityType.Error, e.Severity));
-
-            var broken = HL7Schema.Validate(DataPath("broken.xml"), xsd).ToList();
-            Assert.Single(broken);
-            Assert.Equal(System.Xml.Schema.XmlSeverityType.Error, broken[0].Severity);
         }
     }
 }

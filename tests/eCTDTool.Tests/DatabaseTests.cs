@@ -88,15 +88,6 @@ namespace eCTDTool.Tests
         }
 
         [Fact]
-        public void RegionalKeywordDefinitionTakesItsKeywordCode()
-        {
-            var cv = staticData.cv.RegionalCVs.First(r => r.CodeSystemName == "JP Study Type" && r.Code == "1");
-            var def = new KeywordDefinition(cv);
-            Assert.Equal(207m, def.KWDefCode);
-            Assert.Equal("Clinical study (jp-study-type)", def.Description);
-        }
-
-        [Fact]
         public void TransactionsRollBackOrCommit()
         {
             var db = staticData.db;

@@ -122,7 +122,7 @@ namespace eCTDTool.Tests
             other.ChangeKeyword(300, "K1|1.2.3", "K1");
             DataPool.SaveSubmission(null, doc);
 
-            NextSequence(doc);
+            doc.AddSequence("U2");
             var rep = old.ReplaceDocument(NewFile("a 2.pdf"));
             other.SuspendDocument();
             DataPool.SaveSubmission(null, doc);
@@ -155,7 +155,7 @@ namespace eCTDTool.Tests
             var first = CoU(doc, "ich 2.5").AddDocument(NewFile("shared.pdf"), "");
             DataPool.SaveSubmission(null, doc);
 
-            NextSequence(doc);
+            doc.AddSequence("U2");
             string docid = first.GetAttribute("docid");
             var pooled = staticData.db.Documents.Single(r => r.DocumentID == docid);
             var reuse = CoU(doc, "jp 1.2").AddReuseDocument(pooled, "", ReuseMode.FileReuse, null, DataPool.NewGuid());

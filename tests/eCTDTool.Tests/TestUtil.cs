@@ -61,21 +61,12 @@ namespace eCTDTool.Tests
             return doc;
         }
 
-        // The next unit, as Add SubmissionUnit makes it.
-        internal static void NextSequence(eCTDDocument doc)
-        {
-            var next = (XmlElement)doc.SelectSingleNode("/eCTD/sequences/sequence[last()]").CloneNode(true);
-            next.SetAttribute("value", (long.Parse(doc.sequence.innerText) + 1).ToString());
-            doc.SelectSingleNode("/eCTD/sequences").AppendChild(next);
-            doc.SubmissionUnitUUID.innerText = Guid.NewGuid().ToString();
-        }
-
         internal static string NewFile(string name, string text = null)
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(dir);
             string path = Path.Combine(dir, name);
-            File.WriteAllText(path, text ?? Guid.NewGuid().ToString());
+            File.WriteAllText(path, text == null ? Guid.NewGuid().ToString() : text);
             return path;
         }
 

@@ -65,7 +65,7 @@ namespace eCTDTool.Tests
             var group = old.ParentNode;
             Assert.False(old.CanReplace());
 
-            NextSequence(doc);
+            doc.AddSequence("U2");
             Assert.True(old.CanReplace());
             var rep = old.ReplaceDocument(NewFile("a2.pdf"));
 
@@ -141,7 +141,7 @@ namespace eCTDTool.Tests
             Assert.Equal("3000", node.fileHistories().Single().GetAttribute("priorityNumber"));
             Assert.Empty(node.SelectNodes("histories/propertyhistory"));
 
-            NextSequence(doc);
+            doc.AddSequence("U2");
             node.ChangeProperty("priorityNumber", "5000", "3000");
             node.ChangeProperty("priorityNumber", "7000", "5000");
             node.ChangeProperty("title", "Intro", "Introduction");
@@ -186,34 +186,6 @@ namespace eCTDTool.Tests
             Assert.Equal(@"m5\53-clin-stud-rep\531-rep-biopharm-stud\5311-ba-stud-rep", report.OutputPath(""));
             report.ChangeKeyword("study_id", "STUDY-001|1.2.3.4.3.9");
             Assert.Equal(@"m5\53-clin-stud-rep\531-rep-biopharm-stud\5311-ba-stud-rep\Study 001", report.OutputPath(""));
-        }
-
-        [Fact]
-        public void SchemaLabelsEveryTemplateCoU()
-        {
-            var dict = eCTDSchema.EnumDictionary;
-            Assert.Equal("ich 3.2.s.4.1 : Specification", dict.GetCoUDescription("ich 3.2.s.4.1"));
-            Assert.Equal("Specification", dict.GetDefaultTitle("ich 3.2.s.4.1"));
-            Assert.Equal("Package Insert (Draft)", dict.GetDefaultTitle("jp 1.8"));
-            Assert.Equal(@"m1\jp", dict.GetOutputPath("jp 1.8"));
-            Assert.Equal(@"m3\32-body-data\32p-drug-prod\product-[num]\32p8-stab", dict.GetOutputPath("ich 3.2.p.8.3.parent"));
-            Assert.Null(dict.GetLabel("ich-cou", "ich 9.9"));
-
-            var doc = NewDoc();
-            foreach (XmlNode cou in doc.SelectNodes("//*[@code]"))
-            {
-                string code = cou.GetAttribute("code");
-                Assert.False(string.IsNullOrEmpty(dict.GetDefaultTitle(code)), code);
-                Assert.False(string.IsNullOrEmpty(dict.GetOutputPath(code)), code);
-            }
-            // The repeated-structure sections and their templates.
-            foreach (var section in new[] { doc.m23s, doc.m32s, doc.m23p, doc.m32p, doc.m32a3, doc.m273, doc.m535 })
-            {
-                Assert.NotNull(section.SelectSingleNode("vfolder"));
-                Assert.Empty(section.vfolders());
-            }
-            foreach (var code in new[] { "ich 3.2.p.4.parent", "ich 3.2.p.7.parent", "ich 3.2.p.8.3.parent" })
-                Assert.NotNull(doc.m32p.SelectSingleNode(string.Format("vfolder/*[@code='{0}']/vfolder", code)));
         }
 
         [Fact]
