@@ -14,9 +14,55 @@ namespace eCTDTool.Tests
     /// dialogs write is read back from the HL7 message DeployFiles exports.
     /// </summary>
     [Collection("Forms")]
-    public class SubmissionJobsTests
+    public class SubmissionJobsTests : IDisposable
     {
         const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        // A failed test's window goes too (unsaved), so no later test finds a main window open.
+        public void Dispose()
+        {
+            foreach (var form in Application.OpenForms.OfType<frmMain>().ToList())
+                Close(form);
+        }
+
+        static frmMain Open(eCTDDocument doc)
+        {
+            var main = new frmMain(doc, frmMain.ViewMode.Edit);
+            main.Show();
+            Application.DoEvents();
+            return main;
+        }
+
+        static void Click(frmMain main, string handler)
+        {
+            main.GetType().GetMethod(handler, Private).Invoke(main, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Closes the window, discarding unsaved changes.
+        /// </summary>
+        static void Close(frmMain main)
+        {
+            if (Get<bool>(main, "modified"))
+                AnswerMessageBox(DialogResult.No);
+            main.Close();
+        }
+
+        /// <summary>
+        /// The button of the text (the index-th of them), which the dialogs keep only as a local.
+        /// </summary>
+        static Button Button(Control parent, string text, int index = 0)
+        {
+            return parent.Controls.OfType<Button>().Where(b => b.Text == text).ElementAt(index);
+        }
+
+        /// <summary>
+        /// Chooses the first entry whose text begins with the code.
+        /// </summary>
+        static void Pick(ComboBox cmb, string code)
+        {
+            cmb.SelectedItem = cmb.Items.Cast<object>().First(i => i.ToString().StartsWith(code));
+        }
 
         static eCTDDocument NewSubmission()
         {
@@ -55,39 +101,51 @@ namespace eCTDTool.Tests
         public void Reviews_WrittenByTheEditor_AreSentWithTheirSequence()
         {
             var doc = NewSubmission();
-            var review = frmReview.AddReview(doc);
-            review.ManufacturedProduct = "Product A";
-            review.Applicant = "Applicant A";
             var substance = UserCV("substance");
-            review.AddIngredient(substance.Description, substance.Code, substance.CodeSystemOID);
-            review.AddProductCategory("PC1", "9.9.9");
-            frmReview.AddReview(doc).StatusCode = "suspended";
+            var main = Open(doc);
+            Answer<frmReview>(f =>
+            {
+                Button(f, "Add").PerformClick();
+                Get<TextBox>(f, "txtProduct").Text = "Product A";
+                Get<TextBox>(f, "txtApplicant").Text = "Applicant A";
+                var panel = Get<Panel>(f, "panelReview");
+                Pick(Get<ComboBox>(f, "cmbIngredient"), substance.Code);
+                Button(panel, "Add", 0).PerformClick();
+                Get<ComboBox>(f, "cmbCategory").SelectedIndex = 0;
+                Button(panel, "Add", 1).PerformClick();
+                Button(f, "Add").PerformClick();
+                Get<ComboBox>(f, "cmbStatus").SelectedItem = "suspended";
+                f.AcceptButton.PerformClick();
+            });
+            Click(main, "tbtnEditReview_Click");
 
             var hl7 = Export(doc);
             var sent = hl7.Reviews.ToList();
             Assert.Equal(2, sent.Count);
             var ns = hl7.nsmgr;
-            Assert.Equal(review.uuid, sent[0].SelectSingleNode("hl7:id", ns).GetAttribute("root"));
+            string uuid = new Review(doc.Reviews.Cast<XmlNode>().First()).uuid;
+            Assert.Equal(uuid, sent[0].SelectSingleNode("hl7:id", ns).GetAttribute("root"));
             Assert.Equal("active", sent[0].SelectSingleNode("hl7:statusCode", ns).GetAttribute("code"));
             Assert.Equal("Product A", sent[0].SelectSingleNode("hl7:subject1/hl7:manufacturedProduct/hl7:manufacturedProduct/hl7:name/hl7:part", ns).GetAttribute("value"));
             Assert.Equal(substance.Code, sent[0].SelectSingleNode(".//hl7:ingredientSubstance/hl7:name/hl7:part", ns).GetAttribute("code"));
-            Assert.Equal("PC1", sent[0].SelectSingleNode("hl7:subject2/hl7:productCategory/hl7:code", ns).GetAttribute("code"));
+            Assert.Equal("1", sent[0].SelectSingleNode("hl7:subject2/hl7:productCategory/hl7:code", ns).GetAttribute("code"));
             Assert.Equal("suspended", sent[1].SelectSingleNode("hl7:statusCode", ns).GetAttribute("code"));
             Assert.Null(sent[1].SelectSingleNode("hl7:subject1", ns));
 
             // In the next unit only the review edited there is sent again.
             doc.AddSequence("U2");
-            using (var frm = new frmReview(doc))
+            Answer<frmReview>(f =>
             {
-                frm.Show();
-                Get<ListView>(frm, "lvReviews").Items[0].Selected = true;
-                Application.DoEvents();
-                Get<TextBox>(frm, "txtProduct").Text = "Product B";
-            }
+                Get<ListView>(f, "lvReviews").Items[0].Selected = true;
+                Get<TextBox>(f, "txtProduct").Text = "Product B";
+                f.AcceptButton.PerformClick();
+            });
+            Click(main, "tbtnEditReview_Click");
             sent = Export(doc).Reviews.ToList();
             Assert.Single(sent);
-            Assert.Equal(review.uuid, sent[0].SelectSingleNode("hl7:id", ns).GetAttribute("root"));
+            Assert.Equal(uuid, sent[0].SelectSingleNode("hl7:id", ns).GetAttribute("root"));
             Assert.Equal("2", doc.Reviews.Cast<XmlNode>().First().GetAttribute("sequence"));
+            Close(main);
         }
 
         [Fact]
@@ -132,19 +190,43 @@ namespace eCTDTool.Tests
         public void KeywordDefinitions_StatusAndUpdateModeFollowTheirSequence()
         {
             var doc = NewSubmission();
-            var def = frmKeywordDefinition.AddDefinition(doc, UserCV("substance"));
-            var other = frmKeywordDefinition.AddDefinition(doc, UserCV("manufacturer"));
-            Assert.Null(frmKeywordDefinition.AddDefinition(doc, UserCV("substance")));
-
-            // A change in the sequence that added it needs no update mode.
-            Assert.Same(def, frmKeywordDefinition.ChangeDefinition(doc, def, "Renamed", "active"));
-            Assert.Equal("", def.GetAttribute("updateMode"));
+            var main = Open(doc);
+            Action<Form, int, string, string> change = (f, row, description, status) =>
+            {
+                Get<ListView>(f, "lvDefinitions").Items[row].Selected = true;
+                Get<TextBox>(f, "txtDescription").Text = description;
+                Get<ComboBox>(f, "cmbStatus").SelectedItem = status;
+                Button(f, "Change").PerformClick();
+            };
+            Answer<frmKeywordDefinition>(f =>
+            {
+                Action<string> add = keyword => { Pick(Get<ComboBox>(f, "cmbDefinition"), keyword); Button(f, "Add").PerformClick(); };
+                add("substance:");
+                add("manufacturer:");
+                // One the application has already is refused.
+                AnswerMessageBox(DialogResult.OK);
+                add("substance:");
+                // A change in the sequence that added it needs no update mode.
+                change(f, 0, "Renamed", "active");
+                f.AcceptButton.PerformClick();
+            });
+            Click(main, "tbtnKeywordDefinition_Click");
+            var all = doc.SelectNodes("/eCTD/UserDefinedCVs/UserDefinedCV").Cast<XmlNode>().ToList();
+            Assert.Equal(2, all.Count);
+            Assert.Equal(new[] { "Renamed", "" }, new[] { all[0].GetAttribute("Description"), all[0].GetAttribute("updateMode") });
 
             doc.AddSequence("U2");
-            var renamed = frmKeywordDefinition.ChangeDefinition(doc, def, "Renamed again", "active");
-            var suspended = frmKeywordDefinition.ChangeDefinition(doc, other, other.GetAttribute("Description"), "suspended");
+            Answer<frmKeywordDefinition>(f =>
+            {
+                change(f, 0, "Renamed again", "active");
+                change(f, 1, all[1].GetAttribute("Description"), "suspended");
+                f.AcceptButton.PerformClick();
+            });
+            Click(main, "tbtnKeywordDefinition_Click");
+            var renamed = doc.UserDefinedCVs.First();
             Assert.Equal(new[] { "2", "R" }, new[] { renamed.GetAttribute("sequence"), renamed.GetAttribute("updateMode") });
-            Assert.Equal(new[] { "1", "Renamed" }, new[] { def.GetAttribute("sequence"), def.GetAttribute("Description") });
+            Assert.Equal(new[] { "1", "Renamed" }, new[] { all[0].GetAttribute("sequence"), all[0].GetAttribute("Description") });
+            var suspended = doc.UserDefinedCVs.Last();
             Assert.Equal(new[] { "suspended", "" }, new[] { suspended.GetAttribute("status"), suspended.GetAttribute("updateMode") });
 
             var hl7 = Export(doc);
@@ -153,6 +235,7 @@ namespace eCTDTool.Tests
             var name = sent[0].SelectSingleNode("hl7:value/hl7:item/hl7:displayName", hl7.nsmgr);
             Assert.Equal(new[] { "Renamed again", "R" }, new[] { name.GetAttribute("value"), name.GetAttribute("updateMode") });
             Assert.Equal("suspended", sent[1].SelectSingleNode("hl7:statusCode", hl7.nsmgr).GetAttribute("code"));
+            Close(main);
         }
 
         [Fact]
@@ -161,20 +244,27 @@ namespace eCTDTool.Tests
             var doc = NewSubmission();
             XmlNode cou = doc.SelectSingleNode("//*[@code='ich 5.3.1.1']");
             var study = UserCV("study id");
-
-            using (var frm = new frmStudyKeywords(cou, doc))
+            var main = Open(doc);
+            var tree = Get<eCTDTreeView>(main, "treeView");
+            tree.SelectedNode = tree.AllNodes.First(t => t.Tag == cou);
+            Action<string> set = code =>
             {
-                frm.Show();
-                var cmb = Get<System.Collections.Generic.List<ComboBox>>(frm, "combos")[0];
-                cmb.SelectedItem = cmb.Items.Cast<object>().First(i => i.ToString().StartsWith(study.Code));
-                ((Button)frm.AcceptButton).PerformClick();
-            }
+                Answer<frmStudyKeywords>(f =>
+                {
+                    Pick(Get<System.Collections.Generic.List<ComboBox>>(f, "combos")[0], code);
+                    f.AcceptButton.PerformClick();
+                });
+                Click(main, "mnuStudyKeywords_Click");
+            };
+
+            set(study.Code);
             Assert.Equal(study.GetCodeAndCodeSystem(), cou.GetAttribute("study_id"));
             Assert.EndsWith(study.Description, cou.CoUOutputPath(doc.UserCV.innerText));
 
-            frmStudyKeywords.SetStudyKeyword(cou, doc, "study id", "");
+            set("");
             Assert.Equal("", cou.GetAttribute("study_id"));
             Assert.DoesNotContain("[study-id]", cou.CoUOutputPath(doc.UserCV.innerText));
+            Close(main);
         }
 
         [Fact]
@@ -204,6 +294,66 @@ namespace eCTDTool.Tests
             {
                 Assert.False(edit.Controls.OfType<ComboBox>().First().Enabled);
                 Assert.Single(edit.Controls.OfType<CheckedListBox>().Single().CheckedItems);
+            }
+        }
+
+        [Fact]
+        public void GenerateECTD_WritesTheUnitWhereAndAsTheDialogChose()
+        {
+            var doc = NewSubmission();
+            var source = CoU(doc, "ich 2.5").AddDocument(NewFile("shared.pdf"), "");
+            CoU(doc, "jp 1.2").ReuseDocumentNode(source, ReuseMode.FileReuse);
+            string folder = Path.Combine(Path.GetTempPath(), "generate-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var main = Open(doc);
+            Answer<frmGenerate>(f =>
+            {
+                Get<TextBox>(f, "txtOutputFolder").Text = folder;
+                // All files, the reused one included.
+                Get<RadioButton[]>(f, "radios")[1].Checked = true;
+                f.AcceptButton.PerformClick();
+            });
+            AnswerMessageBox(DialogResult.OK);
+            Click(main, "tbtnGenerateECTD_Click");
+
+            string unit = Path.Combine(folder, doc.SubmissionExtension.innerText, "1");
+            Assert.True(File.Exists(Path.Combine(unit, eCTDDocument.SubmissionUnitFileName)));
+            Assert.True(File.Exists(Path.Combine(unit, "m2", "25-clin-over", "shared.pdf")));
+            Assert.True(File.Exists(Path.Combine(unit, "m1", "jp", "shared.pdf")));
+            Close(main);
+        }
+
+        [Fact]
+        public void EditECTDExtension_EditsTheOpenUnitInPlace()
+        {
+            var doc = NewSubmission();
+            var main = Open(doc);
+            Answer<frmCreate>(f =>
+            {
+                Get<TextBox>(f, "txteCTDReceiptNumber").Text = "R2";
+                Get<TextBox>(f, "txtSubmissionExtension").Text = "S2";
+                f.AcceptButton.PerformClick();
+            });
+            Click(main, "tbtnEditeCTDExtension_Click");
+
+            Assert.Equal(new[] { "R2", "S2" }, new[] { doc.ectdReceiptNumber.innerText, doc.SubmissionExtension.innerText });
+            Assert.Equal(new[] { "R2", "S2" }, new[] { Get<TextBox>(main, "txteCTDReceiptNumber").Text, Get<TextBox>(main, "txtSubmissionExtension").Text });
+            Assert.True(Get<bool>(main, "modified"));
+            Close(main);
+        }
+
+        [Fact]
+        public void ViewOtherSubmission_ShowsTheStartMenu()
+        {
+            var field = typeof(frmStart).Assembly.GetType("eCTDTool.Program").GetField("mainForm", BindingFlags.Static | BindingFlags.NonPublic);
+            var main = Open(NewSubmission());
+            using (var start = new frmStart())
+            {
+                field.SetValue(null, start);
+                Click(main, "mnuViewOtherSubmission_Click");
+                field.SetValue(null, null);
+                Assert.True(start.Visible);
+                Close(main);
             }
         }
     }
