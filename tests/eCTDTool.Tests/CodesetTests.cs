@@ -13,18 +13,11 @@ namespace eCTDTool.Tests
     /// </summary>
     public class CodesetTests : IDisposable
     {
-        const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
-
         // The test code sets leave the shared database as seeded for the other tests.
         public void Dispose()
         {
             foreach (var codeset in new[] { "Test-Add", "Test-Refuse", "Test-Edit", "Test-Delete", "Test-Create" })
                 Reset(codeset);
-        }
-
-        static void Click(object form, string handler)
-        {
-            form.GetType().GetMethod(handler, Private).Invoke(form, new object[] { null, EventArgs.Empty });
         }
 
         /// <summary>

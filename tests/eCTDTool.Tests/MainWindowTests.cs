@@ -18,25 +18,9 @@ namespace eCTDTool.Tests
     [Collection("Forms")]
     public class MainWindowTests : IDisposable
     {
-        const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
-
-        readonly List<frmMain> opened = new List<frmMain>();
-
-        // A failed test's window goes too (unsaved), so no later test finds a main window open.
         public void Dispose()
         {
-            foreach (var form in opened.Where(f => !f.IsDisposed))
-                Close(form);
-        }
-
-        static object Call(object form, string method, params object[] args)
-        {
-            return form.GetType().GetMethod(method, Private).Invoke(form, args);
-        }
-
-        static void Click(object form, string handler, object sender = null)
-        {
-            Call(form, handler, sender, EventArgs.Empty);
+            CloseMainWindows();
         }
 
         /// <summary>
@@ -57,25 +41,6 @@ namespace eCTDTool.Tests
         static IEnumerable<Control> AllControls(Control c)
         {
             return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(AllControls(x)));
-        }
-
-        frmMain Open(eCTDDocument doc, frmMain.ViewMode mode = frmMain.ViewMode.Edit)
-        {
-            var form = new frmMain(doc, mode);
-            opened.Add(form);
-            form.Show();
-            Application.DoEvents();
-            return form;
-        }
-
-        /// <summary>
-        /// Closes the window, discarding (or saving) unsaved changes.
-        /// </summary>
-        static void Close(frmMain form, DialogResult answer = DialogResult.No)
-        {
-            if (Get<bool>(form, "modified"))
-                AnswerMessageBox(answer);
-            form.Close();
         }
 
         static TreeNode Node(frmMain form, XmlNode node, string tree = "treeView")

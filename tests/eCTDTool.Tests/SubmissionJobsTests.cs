@@ -16,36 +16,9 @@ namespace eCTDTool.Tests
     [Collection("Forms")]
     public class SubmissionJobsTests : IDisposable
     {
-        const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
-
-        // A failed test's window goes too (unsaved), so no later test finds a main window open.
         public void Dispose()
         {
-            foreach (var form in Application.OpenForms.OfType<frmMain>().ToList())
-                Close(form);
-        }
-
-        static frmMain Open(eCTDDocument doc)
-        {
-            var main = new frmMain(doc, frmMain.ViewMode.Edit);
-            main.Show();
-            Application.DoEvents();
-            return main;
-        }
-
-        static void Click(frmMain main, string handler)
-        {
-            main.GetType().GetMethod(handler, Private).Invoke(main, new object[] { null, EventArgs.Empty });
-        }
-
-        /// <summary>
-        /// Closes the window, discarding unsaved changes.
-        /// </summary>
-        static void Close(frmMain main)
-        {
-            if (Get<bool>(main, "modified"))
-                AnswerMessageBox(DialogResult.No);
-            main.Close();
+            CloseMainWindows();
         }
 
         /// <summary>
@@ -155,13 +128,11 @@ namespace eCTDTool.Tests
             DataPool.SaveSubmission(null, doc);
             string firstUnit = doc.SubmissionUnitUUID.innerText;
 
-            // Shown and closed, so the window counts go back.
-            var main = new frmMain(doc, frmMain.ViewMode.Edit);
-            main.Show();
+            var main = Open(doc);
             Action<string> add = extension =>
             {
                 Answer<frmInput>(f => { Get<TextBox>(f, "txtValue").Text = extension; Get<Button>(f, "btnOK").PerformClick(); });
-                main.GetType().GetMethod("tbtnAddSubmissionUnit_Click", Private).Invoke(main, new object[] { null, EventArgs.Empty });
+                Click(main, "tbtnAddSubmissionUnit_Click");
             };
             // An extension CheckAN refuses adds nothing.
             AnswerMessageBox(DialogResult.OK);
@@ -281,7 +252,7 @@ namespace eCTDTool.Tests
                     f.Controls.OfType<CheckedListBox>().Single().SetItemChecked(0, true);
                     ((Button)f.AcceptButton).PerformClick();
                 });
-                frm.GetType().GetMethod("btnAdd_Click", Private).Invoke(frm, new object[] { null, EventArgs.Empty });
+                Click(frm, "btnAdd_Click");
             }
 
             var set = doc.m32s.vfolders().Single();

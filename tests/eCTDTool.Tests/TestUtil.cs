@@ -21,6 +21,46 @@ namespace eCTDTool.Tests
             return (T)form.GetType().GetField(field, Private).GetValue(form);
         }
 
+        internal static object Call(object form, string method, params object[] args)
+        {
+            return form.GetType().GetMethod(method, Private).Invoke(form, args);
+        }
+
+        /// <summary>
+        /// Runs an event handler as its control would.
+        /// </summary>
+        internal static void Click(object form, string handler, object sender = null)
+        {
+            Call(form, handler, sender, EventArgs.Empty);
+        }
+
+        internal static frmMain Open(eCTDDocument doc, frmMain.ViewMode mode = frmMain.ViewMode.Edit)
+        {
+            var form = new frmMain(doc, mode);
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        /// <summary>
+        /// Closes the window, discarding (or saving) unsaved changes.
+        /// </summary>
+        internal static void Close(frmMain form, DialogResult answer = DialogResult.No)
+        {
+            if (Get<bool>(form, "modified"))
+                AnswerMessageBox(answer);
+            form.Close();
+        }
+
+        /// <summary>
+        /// A failed test's main windows go too (unsaved), so no later test finds one open.
+        /// </summary>
+        internal static void CloseMainWindows()
+        {
+            foreach (var form in Application.OpenForms.OfType<frmMain>().ToList())
+                Close(form);
+        }
+
         /// <summary>
         /// Runs answer on the next visible form of type T (the dialog a handler is about to show),
         /// inside the message loop of its ShowDialog.
