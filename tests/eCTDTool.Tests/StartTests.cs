@@ -54,13 +54,32 @@ namespace eCTDTool.Tests
 
         static Func<Form, bool> Delete(string choice)
         {
+            return OK<frmDelete>(f => Get<RadioButton>(f, choice).Checked = true);
+        }
+
+        /// <summary>
+        /// Answers a dialog of type T: fills it, then clicks its OK.
+        /// </summary>
+        static Func<Form, bool> OK<T>(Action<T> fill = null) where T : Form
+        {
             return f =>
             {
-                if (!(f is frmDelete)) return false;
-                ((RadioButton)Private(f, choice)).Checked = true;
-                ((Button)Private(f, "btnOK")).PerformClick();
+                if (!(f is T)) return false;
+                if (fill != null) fill((T)f);
+                Get<Button>(f, "btnOK").PerformClick();
                 return true;
             };
+        }
+
+        /// <summary>
+        /// The open main windows as "mode|unit UUID", closed once read so none stays open.
+        /// </summary>
+        static string[] CloseMainWindows()
+        {
+            var mains = Application.OpenForms.OfType<frmMain>().ToList();
+            var seen = mains.Select(m => Get<frmMain.ViewMode>(m, "viewMode") + "|" + Get<eCTDDocument>(m, "ectdDoc").SubmissionUnitUUID.innerText).ToArray();
+            foreach (var main in mains) main.Close();
+            return seen;
         }
 
         static string PoolFile(XmlNode document) { return Path.Combine(DocumentPool.FolderPath, document.GetAttribute("filename")); }
@@ -81,6 +100,8 @@ namespace eCTDTool.Tests
             doc.ectdReceiptNumber.innerText = "R1";
             doc.ApplicationExtension.innerText = "A";
             doc.SubmissionExtension.innerText = "S";
+            doc.ICHCV.innerText = "ICH CV";
+            doc.RegionalCV.innerText = "JP Regional CV";
             doc.UserCV.innerText = "User Defined CV";
             var cou = doc.SelectSingleNode("//*[@code='ich 2.5']");
             var a = cou.AddDocument(NewFile("a.pdf"), "");
@@ -230,14 +251,11 @@ namespace eCTDTool.Tests
             {
                 frm.Show();
                 ((ListView)Private(frm, "SubmissionListView")).SelectedIndices.Add(0);
-                Func<Form, bool> target = f =>
+                var target = OK<frmCopyTarget>(f =>
                 {
-                    if (!(f is frmCopyTarget)) return false;
-                    ((TextBox)Private(f, "txtApplicationExtension")).Text = "A2";
-                    ((DataGridView)Private(f, "gridSubmissions")).Rows[0].Cells[4].Value = "S2";
-                    ((Button)Private(f, "btnOK")).PerformClick();
-                    return true;
-                };
+                    Get<TextBox>(f, "txtApplicationExtension").Text = "A2";
+                    Get<DataGridView>(f, "gridSubmissions").Rows[0].Cells[4].Value = "S2";
+                });
                 Answering(() => Invoke(frm, "btnCopySubmissoin_Click", frm, EventArgs.Empty), target, Confirm);
             }
 
@@ -261,6 +279,138 @@ namespace eCTDTool.Tests
             var reuse = uses.Single(r => !r.IsOriginal);
             Assert.Equal(File.ReadAllText(PoolFile(nodes[0])), File.ReadAllText(Path.Combine(DocumentPool.FolderPath, reuse.FileName)));
             Assert.Contains(reuse.FileName, originals.Select(u => u.FileName));
+            DataPool.DeleteAll();
+        }
+
+        [Fact]
+        public void CreateSavesTheNewSubmissionAndOpensItInEditMode()
+        {
+            DataPool.DeleteAll();
+            using (var frm = new frmStart())
+            {
+                frm.Show();
+                var create = OK<frmCreate>(f =>
+                {
+                    Get<TextBox>(f, "txteCTDReceiptNumber").Text = "R9";
+                    Get<TextBox>(f, "txtApplicationExtension").Text = "APP";
+                    Get<TextBox>(f, "txtSubmissionExtension").Text = "SUB";
+                    Get<TextBox>(f, "txtSubmissionUnitExtension").Text = "U1";
+                    Get<ComboBox>(f, "cmbApplicationCode").SelectedIndex = 2;
+                });
+                Answering(() => Invoke(frm, "btnCreate_Click", frm, EventArgs.Empty),
+                    OK<frmSelectCV>(f => Get<ComboBox>(f, "cmbUserCV").SelectedItem = "User Defined CV"), create);
+
+                var opened = CloseMainWindows();
+                var row = staticData.db.Submissions.Single();
+                Assert.Equal(new[] { "Edit|" + row.SubmissionUnitUUID }, opened);
+                Assert.Equal("R9|APP|SUB|U1|1|ICH CV|JP Regional CV|User Defined CV", string.Join("|", row.eCTDReceiptNumber, row.ApplicationExtension,
+                    row.SubmissionExtension, row.SubmissionUnitExtension, row.Sequence, row.ICHCV, row.RegionalCV, row.UserCV));
+                var saved = new eCTDDocument();
+                saved.Load(Path.Combine(DataPool.FolderPath, row.filePath));
+                Assert.Equal("2|jp-application-type", saved.ApplicationCode.innerText + "|" + saved.ApplicationCodeOID.innerText);
+            }
+        }
+
+        [Fact]
+        public void EditAndViewOpenTheSelectedSubmissionAndOnlyOneEditWindow()
+        {
+            var unit = ((eCTDDocument)SavedSubmission()[0].OwnerDocument).SubmissionUnitUUID.innerText;
+            using (var frm = new frmStart())
+            {
+                frm.Show();
+                ((ListView)Private(frm, "SubmissionListView")).SelectedIndices.Add(0);
+                Invoke(frm, "btnEdit_Click", frm, EventArgs.Empty);
+                Invoke(frm, "btnView_Click", frm, EventArgs.Empty);
+                // A second Edit window is refused while one is open.
+                string[] opened;
+                try
+                {
+                    Answering(() => Invoke(frm, "btnEdit_Click", frm, EventArgs.Empty), Confirm);
+                }
+                finally
+                {
+                    opened = CloseMainWindows();
+                }
+                Assert.Equal(new[] { "Edit|" + unit, "View|" + unit }, opened);
+            }
+        }
+
+        [Fact]
+        public void AddSubmissionSavesANewSubmissionOfTheSelectedApplication()
+        {
+            var source = (eCTDDocument)SavedSubmission()[0].OwnerDocument;
+            using (var frm = new frmStart())
+            {
+                frm.Show();
+                ((ListView)Private(frm, "SubmissionListView")).SelectedIndices.Add(0);
+                Answering(() => Invoke(frm, "btnAddSubmission_Click", frm, EventArgs.Empty),
+                    OK<frmSelectCV>(), OK<frmCreate>(f => Get<TextBox>(f, "txtSubmissionExtension").Text = "S2"));
+
+                // The application's UUID, extension and receipt number, a new submission from sequence 1.
+                var opened = CloseMainWindows();
+                string sub = source.SubmissionUUID.innerText;
+                var row = staticData.db.Submissions.Single(r => r.SubmissionUUID != sub);
+                Assert.Equal(new[] { "Edit|" + row.SubmissionUnitUUID }, opened);
+                Assert.Equal(source.ApplicationUUID.innerText + "|A|R1|S2|1", string.Join("|", row.ApplicationUUID, row.ApplicationExtension,
+                    row.eCTDReceiptNumber, row.SubmissionExtension, row.Sequence));
+                Assert.True(File.Exists(Path.Combine(DataPool.FolderPath, row.filePath)));
+            }
+            DataPool.DeleteAll();
+        }
+
+        [Fact]
+        public void ConfigurationSavesBothPathsAndDeletesAllData()
+        {
+            SavedSubmission();
+            string schema = AppSettings.HL7SchemaPath, output = Path.GetTempPath();
+            using (var frm = new frmStart())
+            {
+                frm.Show();
+                var list = (ListView)Private(frm, "SubmissionListView");
+                Func<Form, bool> config = f =>
+                {
+                    if (!(f is frmConfiguration)) return false;
+                    Get<TextBox>(f, "txtXMLOutputPath").Text = output;
+                    Get<TextBox>(f, "txtHL7SchemaPath").Text = "new.xsd";
+                    // Clicked once this answer has returned, as its confirmations are answered next.
+                    f.BeginInvoke(new Action(Get<Button>(f, "btnDeleteAll").PerformClick));
+                    return true;
+                };
+                Answering(() => Invoke(frm, "btnConfiguration_Click", frm, EventArgs.Empty), config, Confirm, Confirm, OK<frmConfiguration>());
+
+                string saved = AppSettings.XMLOutputPath + "|" + AppSettings.HL7SchemaPath;
+                AppSettings.XMLOutputPath = "";
+                AppSettings.HL7SchemaPath = schema;
+                Assert.Equal(output + "|new.xsd", saved);
+                Assert.Empty(staticData.db.Submissions);
+                Assert.Empty(staticData.db.Documents);
+                Assert.Empty(staticData.db.DocumentUses);
+                Assert.Empty(Directory.GetFiles(DataPool.FolderPath));
+                Assert.Empty(Directory.GetFiles(DocumentPool.FolderPath));
+                Assert.Equal(0, list.VirtualListSize);
+            }
+        }
+
+        [Fact]
+        public void DocumentPoolListsEachUseOfThePooledFiles()
+        {
+            var nodes = SavedSubmission();
+            string a = nodes[0].GetAttribute("filename"), x = nodes[1].GetAttribute("filename");
+            var rows = new List<string>();
+            using (var frm = new frmStart())
+            {
+                frm.Show();
+                Func<Form, bool> browse = f =>
+                {
+                    if (!(f is frmDocumentPool)) return false;
+                    rows = Get<ListView>(f, "listDocuments").Items.Cast<ListViewItem>()
+                        .Select(i => string.Join("|", new[] { 4, 5, 6, 9 }.Select(c => i.SubItems[c].Text))).ToList();
+                    f.Close();
+                    return true;
+                };
+                Answering(() => Invoke(frm, "btnBrowseDocumentPool_Click", frm, EventArgs.Empty), browse);
+            }
+            Assert.Equal(new[] { "1|ich 2.5||" + a, "2|ich 2.4||" + x, "2|ich 2.5|FileReuse|" + a }, rows);
             DataPool.DeleteAll();
         }
     }
