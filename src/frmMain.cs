@@ -41,11 +41,17 @@ namespace eCTDTool
             InitializeComponent();
             this.ectdDoc = ectdDoc;
             this.viewMode = viewMode;
-            this.FormClosed += (s, e) =>
-            {
-                Count--;
-                if (viewMode == ViewMode.Edit) EditModeCount--;
-            };
+        }
+
+        /// <summary>
+        /// The window is uncounted once its FormClosed handlers have run, so they still count it
+        /// (frmStart shows itself again when the last View window closes).
+        /// </summary>
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            base.OnFormClosed(e);
+            Count--;
+            if (viewMode == ViewMode.Edit) EditModeCount--;
         }
 
         protected override void Dispose(bool disposing)

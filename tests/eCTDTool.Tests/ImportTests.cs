@@ -71,7 +71,7 @@ namespace eCTDTool.Tests
                     ((Button)f.AcceptButton).PerformClick();
                 });
                 AnswerMessageBox(DialogResult.OK);
-                StartTests.Invoke(start, "btnImport_Click", null, EventArgs.Empty);
+                Click(start, "btnImport_Click");
 
                 var imported = DataPool.GetSubmission(doc.ApplicationUUID.innerText, doc.SubmissionUUID.innerText, "2");
                 Assert.Equal(expected, Snapshot(imported));

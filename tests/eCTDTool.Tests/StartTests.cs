@@ -17,16 +17,6 @@ namespace eCTDTool.Tests
     /// </summary>
     public class StartTests
     {
-        static object Private(object obj, string name)
-        {
-            return obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
-        }
-
-        internal static object Invoke(object obj, string name, params object[] args)
-        {
-            return obj.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(obj, args);
-        }
-
         /// <summary>
         /// Runs a handler while a timer answers, in order, each dialog it opens.
         /// </summary>
@@ -69,17 +59,6 @@ namespace eCTDTool.Tests
                 Get<Button>(f, "btnOK").PerformClick();
                 return true;
             };
-        }
-
-        /// <summary>
-        /// The open main windows as "mode|unit UUID", closed once read so none stays open.
-        /// </summary>
-        static string[] CloseMainWindows()
-        {
-            var mains = Application.OpenForms.OfType<frmMain>().ToList();
-            var seen = mains.Select(m => Get<frmMain.ViewMode>(m, "viewMode") + "|" + Get<eCTDDocument>(m, "ectdDoc").SubmissionUnitUUID.innerText).ToArray();
-            foreach (var main in mains) main.Close();
-            return seen;
         }
 
         static string PoolFile(XmlNode document) { return Path.Combine(DocumentPool.FolderPath, document.GetAttribute("filename")); }
@@ -140,7 +119,7 @@ namespace eCTDTool.Tests
             using (var frm = new frmStart())
             {
                 frm.Show();
-                var list = (ListView)Private(frm, "SubmissionListView");
+                var list = Get<ListView>(frm, "SubmissionListView");
                 var rows = Enumerable.Range(0, list.VirtualListSize)
                     .Select(i => string.Join("|", list.Items[i].SubItems.Cast<ListViewItem.ListViewSubItem>().Take(5).Select(s => s.Text)))
                     .ToList();
@@ -159,7 +138,7 @@ namespace eCTDTool.Tests
                 {
                     frm.Show();
                     Application.DoEvents();
-                    Assert.Equal(debug, ((Button)Private(frm, "btnCheckHL7Items")).Visible);
+                    Assert.Equal(debug, Get<Button>(frm, "btnCheckHL7Items").Visible);
                 }
             }
         }
@@ -195,7 +174,7 @@ namespace eCTDTool.Tests
             using (var frm = new frmStart())
             {
                 Func<XmlNode, string[]> check = node =>
-                    ((IEnumerable<ValidationError>)Invoke(frm, "FindInDefList", node, deflist)).Select(e => e.Message).ToArray();
+                    ((IEnumerable<ValidationError>)Call(frm, "FindInDefList", node, deflist)).Select(e => e.Message).ToArray();
 
                 Assert.Equal(new[] { "\"unit\" is hit by R3." }, check(doc.DocumentElement));
                 Assert.Equal(new[] { "NO HIT!!! \"code\" is not allowed." }, check(doc.SelectSingleNode("/unit/code")));
@@ -215,9 +194,9 @@ namespace eCTDTool.Tests
             using (var frm = new frmStart())
             {
                 frm.Show();
-                var list = (ListView)Private(frm, "SubmissionListView");
+                var list = Get<ListView>(frm, "SubmissionListView");
                 list.SelectedIndices.Add(0);
-                Answering(() => Invoke(frm, "btnDeleteSubmission_Click", frm, EventArgs.Empty), Delete("rdoLatestSubmissionUnit"), Confirm);
+                Answering(() => Click(frm, "btnDeleteSubmission_Click", frm), Delete("rdoLatestSubmissionUnit"), Confirm);
 
                 // x had no other use: its file and rows go. a keeps its first unit's use.
                 Assert.False(File.Exists(PoolFile(nodes[1])));
@@ -229,7 +208,7 @@ namespace eCTDTool.Tests
                 Assert.Equal("1", list.Items[0].SubItems[4].Text);
 
                 list.SelectedIndices.Add(0);
-                Answering(() => Invoke(frm, "btnDeleteSubmission_Click", frm, EventArgs.Empty), Delete("rdoSubmission"), Confirm);
+                Answering(() => Click(frm, "btnDeleteSubmission_Click", frm), Delete("rdoSubmission"), Confirm);
 
                 Assert.False(File.Exists(PoolFile(nodes[0])));
                 Assert.Empty(staticData.db.Documents);
@@ -250,13 +229,13 @@ namespace eCTDTool.Tests
             using (var frm = new frmStart())
             {
                 frm.Show();
-                ((ListView)Private(frm, "SubmissionListView")).SelectedIndices.Add(0);
+                Get<ListView>(frm, "SubmissionListView").SelectedIndices.Add(0);
                 var target = OK<frmCopyTarget>(f =>
                 {
                     Get<TextBox>(f, "txtApplicationExtension").Text = "A2";
                     Get<DataGridView>(f, "gridSubmissions").Rows[0].Cells[4].Value = "S2";
                 });
-                Answering(() => Invoke(frm, "btnCopySubmissoin_Click", frm, EventArgs.Empty), target, Confirm);
+                Answering(() => Click(frm, "btnCopySubmissoin_Click", frm), target, Confirm);
             }
 
             string sourceApp = source[0].ApplicationUUID;
@@ -297,7 +276,7 @@ namespace eCTDTool.Tests
                     Get<TextBox>(f, "txtSubmissionUnitExtension").Text = "U1";
                     Get<ComboBox>(f, "cmbApplicationCode").SelectedIndex = 2;
                 });
-                Answering(() => Invoke(frm, "btnCreate_Click", frm, EventArgs.Empty),
+                Answering(() => Click(frm, "btnCreate_Click", frm),
                     OK<frmSelectCV>(f => Get<ComboBox>(f, "cmbUserCV").SelectedItem = "User Defined CV"), create);
 
                 var opened = CloseMainWindows();
@@ -318,14 +297,14 @@ namespace eCTDTool.Tests
             using (var frm = new frmStart())
             {
                 frm.Show();
-                ((ListView)Private(frm, "SubmissionListView")).SelectedIndices.Add(0);
-                Invoke(frm, "btnEdit_Click", frm, EventArgs.Empty);
-                Invoke(frm, "btnView_Click", frm, EventArgs.Empty);
+                Get<ListView>(frm, "SubmissionListView").SelectedIndices.Add(0);
+                Click(frm, "btnEdit_Click", frm);
+                Click(frm, "btnView_Click", frm);
                 // A second Edit window is refused while one is open.
                 string[] opened;
                 try
                 {
-                    Answering(() => Invoke(frm, "btnEdit_Click", frm, EventArgs.Empty), Confirm);
+                    Answering(() => Click(frm, "btnEdit_Click", frm), Confirm);
                 }
                 finally
                 {
@@ -336,14 +315,33 @@ namespace eCTDTool.Tests
         }
 
         [Fact]
+        public void StartMenuComesBackWhenTheLastViewWindowCloses()
+        {
+            SavedSubmission();
+            using (var frm = new frmStart())
+            {
+                frm.Show();
+                Get<ListView>(frm, "SubmissionListView").SelectedIndices.Add(0);
+                Click(frm, "btnView_Click", frm);
+                Click(frm, "btnView_Click", frm);
+                var views = Application.OpenForms.OfType<frmMain>().ToList();
+                views[0].Close();
+                Assert.False(frm.Visible);
+                views[1].Close();
+                Assert.True(frm.Visible);
+            }
+            DataPool.DeleteAll();
+        }
+
+        [Fact]
         public void AddSubmissionSavesANewSubmissionOfTheSelectedApplication()
         {
             var source = (eCTDDocument)SavedSubmission()[0].OwnerDocument;
             using (var frm = new frmStart())
             {
                 frm.Show();
-                ((ListView)Private(frm, "SubmissionListView")).SelectedIndices.Add(0);
-                Answering(() => Invoke(frm, "btnAddSubmission_Click", frm, EventArgs.Empty),
+                Get<ListView>(frm, "SubmissionListView").SelectedIndices.Add(0);
+                Answering(() => Click(frm, "btnAddSubmission_Click", frm),
                     OK<frmSelectCV>(), OK<frmCreate>(f => Get<TextBox>(f, "txtSubmissionExtension").Text = "S2"));
 
                 // The application's UUID, extension and receipt number, a new submission from sequence 1.
@@ -366,7 +364,7 @@ namespace eCTDTool.Tests
             using (var frm = new frmStart())
             {
                 frm.Show();
-                var list = (ListView)Private(frm, "SubmissionListView");
+                var list = Get<ListView>(frm, "SubmissionListView");
                 Func<Form, bool> config = f =>
                 {
                     if (!(f is frmConfiguration)) return false;
@@ -376,7 +374,7 @@ namespace eCTDTool.Tests
                     f.BeginInvoke(new Action(Get<Button>(f, "btnDeleteAll").PerformClick));
                     return true;
                 };
-                Answering(() => Invoke(frm, "btnConfiguration_Click", frm, EventArgs.Empty), config, Confirm, Confirm, OK<frmConfiguration>());
+                Answering(() => Click(frm, "btnConfiguration_Click", frm), config, Confirm, Confirm, OK<frmConfiguration>());
 
                 string saved = AppSettings.XMLOutputPath + "|" + AppSettings.HL7SchemaPath;
                 AppSettings.XMLOutputPath = "";
@@ -408,7 +406,7 @@ namespace eCTDTool.Tests
                     f.Close();
                     return true;
                 };
-                Answering(() => Invoke(frm, "btnBrowseDocumentPool_Click", frm, EventArgs.Empty), browse);
+                Answering(() => Click(frm, "btnBrowseDocumentPool_Click", frm), browse);
             }
             Assert.Equal(new[] { "1|ich 2.5||" + a, "2|ich 2.4||" + x, "2|ich 2.5|FileReuse|" + a }, rows);
             DataPool.DeleteAll();

@@ -53,12 +53,15 @@ namespace eCTDTool.Tests
         }
 
         /// <summary>
-        /// A failed test's main windows go too (unsaved), so no later test finds one open.
+        /// Closes the open main windows (discarding changes), so none stays open for later tests,
+        /// and tells each as "mode|unit UUID".
         /// </summary>
-        internal static void CloseMainWindows()
+        internal static string[] CloseMainWindows()
         {
-            foreach (var form in Application.OpenForms.OfType<frmMain>().ToList())
-                Close(form);
+            var mains = Application.OpenForms.OfType<frmMain>().ToList();
+            var seen = mains.Select(m => Get<frmMain.ViewMode>(m, "viewMode") + "|" + Get<eCTDDocument>(m, "ectdDoc").SubmissionUnitUUID.innerText).ToArray();
+            foreach (var main in mains) Close(main);
+            return seen;
         }
 
         /// <summary>
