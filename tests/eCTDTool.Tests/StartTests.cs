@@ -157,6 +157,10 @@ namespace eCTDTool.Tests
             Assert.False(frmStart.ValidateHL7WithSchema(Path.Combine(data, "invalid.xml"), null, ref errors));
             Assert.NotEmpty(errors);
             Assert.All(errors, e => Assert.Equal(XmlSeverityType.Error, e.Severity));
+
+            // A file that does not parse is one error.
+            Assert.False(frmStart.ValidateHL7WithSchema(Path.Combine(data, "broken.xml"), null, ref errors));
+            Assert.Equal(XmlSeverityType.Error, Assert.Single(errors).Severity);
         }
 
         [Fact]
