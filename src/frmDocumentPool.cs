@@ -1,4 +1,5 @@
 using System;
+using System.Data.Entity;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -44,7 +45,8 @@ namespace eCTDTool
 
         private void frmDocumentPool_Load(object sender, EventArgs e)
         {
-            var views = staticData.db.DocumentPoolViews
+            // Untracked, so the rows are read as they are now, not as the context first held them.
+            var views = staticData.db.DocumentPoolViews.AsNoTracking()
                 .OrderBy(r => r.ApplicationExtension).ThenBy(r => r.SubmissionExtension).ThenBy(r => r.Sequence).ThenBy(r => r.CoUCode)
                 .ToList();
             listDocuments.BeginUpdate();

@@ -336,8 +336,8 @@ namespace eCTDTool
                 foreach (XmlAttribute attr in node.Attributes)
                 {
                     string name = staticData.GetFullKeywordName(attr.Name);
-                    // A group shows its title as it is.
-                    SetProperty(name, node.Name == "group" ? attr.Value : UserCVUtil.GetDescription(name, attr.Value, ectdDoc));
+                    // A group's title is a group title entry, looked up as the tree does.
+                    SetProperty(name, UserCVUtil.GetDescription(node.Name == "group" ? "group title" : name, attr.Value, ectdDoc));
                 }
                 return;
             }

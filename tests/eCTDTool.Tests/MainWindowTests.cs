@@ -157,10 +157,10 @@ namespace eCTDTool.Tests
             Assert.Equal(2, Get<ListView>(form, "documentListView").VirtualListSize);
             Assert.Equal("", Property(form, "Title"));
 
-            // A group shows its title as it is.
+            // A group shows its title as the tree does.
             var grouped = cou.AddDocument(NewFile("third.pdf"), "GRP-001|1.2.3.4.3.13");
             Call(form, "RefreshTrees", grouped.ParentNode);
-            Assert.Equal("GRP-001|1.2.3.4.3.13", Property(form, "Title"));
+            Assert.Equal("Group 1", Property(form, "Title"));
             Close(form);
         }
 

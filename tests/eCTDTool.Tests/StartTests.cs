@@ -406,13 +406,19 @@ namespace eCTDTool.Tests
                 {
                     if (!(f is frmDocumentPool)) return false;
                     rows = Get<ListView>(f, "listDocuments").Items.Cast<ListViewItem>()
-                        .Select(i => string.Join("|", new[] { 4, 5, 6, 9 }.Select(c => i.SubItems[c].Text))).ToList();
+                        .Select(i => string.Join("|", new[] { 4, 5, 6, 7, 9 }.Select(c => i.SubItems[c].Text))).ToList();
                     f.Close();
                     return true;
                 };
                 Answering(() => Click(frm, "btnBrowseDocumentPool_Click", frm), browse);
+                Assert.Equal(new[] { "1|ich 2.5|||" + a, "2|ich 2.4|||" + x, "2|ich 2.5|FileReuse||" + a }, rows);
+
+                // A later browse shows the rows as they are now, not as first read.
+                nodes[0].SuspendDocument();
+                DataPool.SaveSubmission(null, (eCTDDocument)nodes[0].OwnerDocument);
+                Answering(() => Click(frm, "btnBrowseDocumentPool_Click", frm), browse);
             }
-            Assert.Equal(new[] { "1|ich 2.5||" + a, "2|ich 2.4||" + x, "2|ich 2.5|FileReuse|" + a }, rows);
+            Assert.Equal(new[] { "1|ich 2.5||Suspended|" + a, "2|ich 2.4|||" + x, "2|ich 2.5|FileReuse||" + a }, rows);
             DataPool.DeleteAll();
         }
     }
