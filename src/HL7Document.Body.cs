@@ -510,13 +510,16 @@ namespace eCTDTool
 			set
 			{
                 XmlNode nodeCode = _submissionUnit.SelectSingleNode("hl7:componentOf2/hl7:categoryEvent/hl7:code", nsmgr);
-                if (!string.IsNullOrEmpty(value))
+                if (nodeCode != null)
                 {
-                    nodeCode.SetAttribute("codeSystem", value);
-                }
-                else
-                {
-                    ((XmlElement)nodeCode).RemoveAttribute("codeSystem");
+                    if (!string.IsNullOrEmpty(value))
+                    {
+                        nodeCode.SetAttribute("codeSystem", value);
+                    }
+                    else
+                    {
+                        ((XmlElement)nodeCode).RemoveAttribute("codeSystem");
+                    }
                 }
 			}
 		}
@@ -769,6 +772,16 @@ namespace eCTDTool
                                     Uri relativeUri = baseUri.MakeRelativeUri(absoluteUri);
 
                                     docRefString = relativeUri.ToString();
+                                    // Unescaped and based on indexPath as in the branch above.
+                                    docRefString = System.Uri.UnescapeDataString(docRefString);
+                                    if (!docRefString.StartsWith("../"))
+                                    {
+                                        docRefString = System.IO.Path.Combine(indexPath, docRefString);
+                                    }
+                                    else if (!docRefString.StartsWith("../../"))
+                                    {
+                                        docRefString = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(indexPath), docRefString.Replace("../", ""));
+                                    }
                                 }
                                  // If neither lookup succeeds, the reference value is set to an
                                  // empty string.
@@ -1259,8 +1272,8 @@ namespace eCTDTool
 
         /// <summary>
         /// Every keyword code used by a context of use must be defined either in this message's
-        /// keyword definitions or in the selected user vocabulary. The method returns false at the
-        /// first missing one it finds.
+        /// keyword definitions or in the selected ICH, regional or user vocabulary. The method
+        /// returns false at the first missing one it finds.
         /// </summary>
         public bool CheckKeywordDefinitionExistence()
         {
@@ -1270,15 +1283,17 @@ namespace eCTDTool
             foreach (XmlNode nodeContextOfUse in this.CoUs)
             {
 
-                // The path "hl7:keyword/hl7:code" is evaluated relative to each contextOfUse
-                // element.
-                foreach (XmlNode nodeKeyword in nodeContextOfUse.SelectNodes("hl7:keyword/hl7:code", nsmgr))
+                // The path is evaluated relative to each contextOfUse element, whose keywords the
+                // CoUs setter writes under referencedBy.
+                foreach (XmlNode nodeKeyword in nodeContextOfUse.SelectNodes("hl7:referencedBy/hl7:keyword/hl7:code", nsmgr))
                 {
                     string code = nodeKeyword.GetAttribute("code");
                     XmlNode nodeReferenced = this.SelectSingleNode(string.Format("/hl7:PORP_IN000001UV/hl7:controlActProcess/hl7:subject/hl7:submissionUnit/hl7:componentOf1/hl7:submission/hl7:componentOf/hl7:application/hl7:referencedBy/hl7:keywordDefinition/hl7:value/hl7:item[@code='{0}']", code), nsmgr);
                     if (nodeReferenced == null)
                     {
-                        if (staticData.cv.UserDefinedCVs.Count(r => r.CodesetName == this.UserCV && r.Code == code) == 0)
+                        if (staticData.cv.UserDefinedCVs.Count(r => r.CodesetName == this.UserCV && r.Code == code) == 0
+                            && staticData.cv.ICHCVs.Count(r => r.CodesetName == this.ICHCV && r.Code == code) == 0
+                            && staticData.cv.RegionalCVs.Count(r => r.CodesetName == this.RegionalCV && r.Code == code) == 0)
                         {
                             Result = false;
                             // The break ends only the scan of the current context of use. Result

@@ -37,11 +37,11 @@ namespace eCTDTool
         public KeywordDefinition(RegionalCV cv)
         {
             // The keyword code comes from the first keyword whose description equals the regional
-            // code system name.
+            // code system name; it stays 0 when no keyword has that description.
             var kw = staticData.CvMaster.ICHCoUKWDefTypes.FirstOrDefault(r => r.KWDefDescription == cv.CodeSystemName);
 
             CodesetName = cv.CodesetName;
-            KWDefCode = kw.KWDefCode;
+            KWDefCode = kw != null ? kw.KWDefCode : 0;
             Code = cv.Code;
             // The OID is shown in brackets, e.g. "Tablet (1.2.3)".
             Description = string.Format("{0} ({1})", cv.Description, cv.CodeSystemOID);

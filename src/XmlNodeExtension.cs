@@ -2245,9 +2245,7 @@ namespace eCTDTool
                     }
                 }
 
-                // This path returns before slashes are converted, so "/" is kept in paths that
-                // contain [num].
-                return retPath;
+                return retPath.Replace('/', '\\');
             }
 
 

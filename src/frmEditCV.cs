@@ -125,7 +125,7 @@ namespace eCTDTool
                         e.Item.SubItems.Add(ich1ct.KWDefDescription);
                         break;
                     case tableType.ICHCV:
-                        ICHCV ichcv = staticData.cv.ICHCVs.Where(r => (r.CodesetName == this.CodesetName)).OrderBy(r => r.KWDefCode).Skip(e.ItemIndex).FirstOrDefault();
+                        ICHCV ichcv = staticData.cv.ICHCVs.Where(r => (r.CodesetName == this.CodesetName)).OrderBy(r => r.KWDefCode).ThenBy(r => r.Code).Skip(e.ItemIndex).FirstOrDefault();
                         // The first column shows the keyword definition description from the type
                         // table, found by KWDefCode across all code sets, not just this one.
                         ICHCoUKWDefType ich2ct = staticData.cv.ICHCoUKWDefTypes.FirstOrDefault(r => (r.KWDefCode == ichcv.KWDefCode));
@@ -136,9 +136,9 @@ namespace eCTDTool
                         e.Item.SubItems.Add(ichcv.Description);
                         break;
                     case tableType.RegionalCV:
-                        // Regional entries are sorted by CodeSystemName, and RegionalCV edit and
-                        // delete use the same sort.
-                        RegionalCV regcv = staticData.cv.RegionalCVs.Where(r => (r.CodesetName == this.CodesetName)).OrderBy(r => r.CodeSystemName).Skip(e.ItemIndex).FirstOrDefault();
+                        // Regional entries are sorted by CodeSystemName, then Code, and RegionalCV
+                        // edit and delete use the same sort.
+                        RegionalCV regcv = staticData.cv.RegionalCVs.Where(r => (r.CodesetName == this.CodesetName)).OrderBy(r => r.CodeSystemName).ThenBy(r => r.Code).Skip(e.ItemIndex).FirstOrDefault();
 
                         e.Item.Text = regcv.CodeSystemName;
                         e.Item.SubItems.Add(regcv.Code);
@@ -147,7 +147,7 @@ namespace eCTDTool
                         e.Item.SubItems.Add(regcv.DescriptionJP);
                         break;
                     case tableType.UserDefinedCV:
-                        UserDefinedCV userCV = staticData.cv.UserDefinedCVs.Where(r => (r.CodesetName == this.CodesetName)).OrderBy(r => r.KWDefCode).Skip(e.ItemIndex).FirstOrDefault();
+                        UserDefinedCV userCV = staticData.cv.UserDefinedCVs.Where(r => (r.CodesetName == this.CodesetName)).OrderBy(r => r.KWDefCode).ThenBy(r => r.Code).Skip(e.ItemIndex).FirstOrDefault();
                         // The KWDef code text comes from the ICH keyword definition type table.
                         // The OID and description come from the user row itself.
                         ICHCoUKWDefType usrctdt = staticData.cv.ICHCoUKWDefTypes.FirstOrDefault(r => (r.KWDefCode == userCV.KWDefCode));
@@ -197,7 +197,7 @@ namespace eCTDTool
                         // This lookup must match RetrieveVirtualItem's filter and ordering,
                         // otherwise the selected index opens a different record than the one
                         // displayed.
-                        ICHCV ichCV = staticData.cv.ICHCVs.Where(r => (r.CodesetName == this.CodesetName)).OrderBy(r => r.KWDefCode).Skip(itemIndex).FirstOrDefault();
+                        ICHCV ichCV = staticData.cv.ICHCVs.Where(r => (r.CodesetName == this.CodesetName)).OrderBy(r => r.KWDefCode).ThenBy(r => r.Code).Skip(itemIndex).FirstOrDefault();
                         // The dialog edits a detached copy so that Cancel leaves the tracked
                         // entity untouched. Only CodeSystemOID and Description are copied back, so
                         // changes to other fields in the dialog are discarded.
@@ -216,7 +216,7 @@ namespace eCTDTool
                         }
                         break;
                     case tableType.UserDefinedCV:
-                        UserDefinedCV userCV = staticData.cv.UserDefinedCVs.Where(r => (r.CodesetName == this.CodesetName)).OrderBy(r => r.KWDefCode).Skip(itemIndex).FirstOrDefault();
+                        UserDefinedCV userCV = staticData.cv.UserDefinedCVs.Where(r => (r.CodesetName == this.CodesetName)).OrderBy(r => r.KWDefCode).ThenBy(r => r.Code).Skip(itemIndex).FirstOrDefault();
                         // Only CodeSystemOID and Description are written back after OK. The KWDef
                         // fields and Code on the copy are ignored.
                         UserDefinedCV euserCV = new UserDefinedCV() {
@@ -234,7 +234,7 @@ namespace eCTDTool
                         }
                         break;
                     case tableType.RegionalCV:
-                        RegionalCV regcv = staticData.cv.RegionalCVs.Where(r => (r.CodesetName == this.CodesetName)).OrderBy(r => r.CodeSystemName).Skip(itemIndex).FirstOrDefault();
+                        RegionalCV regcv = staticData.cv.RegionalCVs.Where(r => (r.CodesetName == this.CodesetName)).OrderBy(r => r.CodeSystemName).ThenBy(r => r.Code).Skip(itemIndex).FirstOrDefault();
                         // The keys CodesetName, CodeSystemName and Code are copied into the dialog
                         // but never written back. Only the OID and both descriptions are saved.
                         RegionalCV eregcv = new RegionalCV() { 
@@ -311,7 +311,7 @@ namespace eCTDTool
                     case tableType.ICHCV:
                         // Uses the same filter and sort as the display so that the selected index
                         // maps to the row the user confirmed.
-                        ICHCV ichCV = staticData.cv.ICHCVs.Where(r => (r.CodesetName == this.CodesetName)).OrderBy(r => r.KWDefCode).Skip(itemIndex).FirstOrDefault();
+                        ICHCV ichCV = staticData.cv.ICHCVs.Where(r => (r.CodesetName == this.CodesetName)).OrderBy(r => r.KWDefCode).ThenBy(r => r.Code).Skip(itemIndex).FirstOrDefault();
 
                         if (ichCV != null)
                         {
@@ -323,7 +323,7 @@ namespace eCTDTool
                         }
                         break;
                     case tableType.UserDefinedCV:
-                        UserDefinedCV userCV = staticData.cv.UserDefinedCVs.Where(r => (r.CodesetName == this.CodesetName)).OrderBy(r => r.KWDefCode).Skip(itemIndex).FirstOrDefault();
+                        UserDefinedCV userCV = staticData.cv.UserDefinedCVs.Where(r => (r.CodesetName == this.CodesetName)).OrderBy(r => r.KWDefCode).ThenBy(r => r.Code).Skip(itemIndex).FirstOrDefault();
 
                         if (userCV != null)
                         {
@@ -333,7 +333,7 @@ namespace eCTDTool
                         }
                         break;
                     case tableType.RegionalCV:
-                        RegionalCV regcv = staticData.cv.RegionalCVs.Where(r => (r.CodesetName == this.CodesetName)).OrderBy(r => r.CodeSystemName).Skip(itemIndex).FirstOrDefault();
+                        RegionalCV regcv = staticData.cv.RegionalCVs.Where(r => (r.CodesetName == this.CodesetName)).OrderBy(r => r.CodeSystemName).ThenBy(r => r.Code).Skip(itemIndex).FirstOrDefault();
 
                         if (regcv != null)
                         {

@@ -159,8 +159,8 @@ namespace eCTDTool
                     Utilities.MessageBox.Show(this, "You've already selected a combination.",
                         "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 
-                    // DialogResult is not reset here, so the button's OK result still closes the
-                    // dialog, and nothing is appended.
+                    // As above, clearing DialogResult keeps the form open, and nothing is appended.
+                    this.DialogResult = DialogResult.None;
                     return;
 
                 }

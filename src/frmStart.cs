@@ -296,84 +296,93 @@ namespace eCTDTool
                                         MessageBoxDefaultButton.Button1) == DialogResult.OK)
                                 {
                                     staticData.BeginTrans();
-
-                                    int selectedIndex = SubmissionListView.SelectedIndices[0];
-
-                                    //Specify the selected record
-                                    Submission subm = DataPool.LatestSubmissions()
-                                                        .Skip(selectedIndex)
-                                                        .FirstOrDefault();
-
-                                    List<Submission> submList = new List<Submission>();
-                                    // The rows are copied into a list first, so later removals and
-                                    // SaveChanges calls do not run while this query is still being
-                                    // enumerated.
-                                    foreach (var s in staticData.db.Submissions.OrderBy(r => r.ApplicationExtension)
-                                                                .Where(r => r.ApplicationUUID == subm.ApplicationUUID && r.SubmissionUUID == subm.SubmissionUUID)
-                                                                .OrderBy(r => r.Sequence))
+                                    try
                                     {
-                                        submList.Add(s);
-                                    }
 
-                                    foreach (Submission s in submList)
-                                    {
-                                        string fullPath = Path.Combine(DataPool.FolderPath, s.filePath);
-                                        eCTDDocument ectdDoc = new eCTDDocument();
-                                        ectdDoc.Load(fullPath);
-                                        // detect if 2 or more submission use same search document.
+                                        int selectedIndex = SubmissionListView.SelectedIndices[0];
 
-                                        var results = ectdDoc.AllDocuments(true).Where(r => r.sequence() == s.Sequence.ToString());
-                                        foreach (XmlNode xmlNode in results)
+                                        //Specify the selected record
+                                        Submission subm = DataPool.LatestSubmissions()
+                                                            .Skip(selectedIndex)
+                                                            .FirstOrDefault();
+
+                                        List<Submission> submList = new List<Submission>();
+                                        // The rows are copied into a list first, so later removals and
+                                        // SaveChanges calls do not run while this query is still being
+                                        // enumerated.
+                                        foreach (var s in staticData.db.Submissions.OrderBy(r => r.ApplicationExtension)
+                                                                    .Where(r => r.ApplicationUUID == subm.ApplicationUUID && r.SubmissionUUID == subm.SubmissionUUID)
+                                                                    .OrderBy(r => r.Sequence))
                                         {
-                                            string filename = xmlNode.GetAttribute("filename");
-                                            string docid = xmlNode.GetAttribute("docid");
-                                            string couID = xmlNode.GetAttribute("couID");
-                                            DocumentUse du = staticData.db.DocumentUses.Where(r =>
-                                                                                                r.FileName == filename &&
-                                                                                                r.DocumentID == docid &&
-                                                                                                r.CoUID == couID).FirstOrDefault();
-
-                                            // The use is removed before the document's remaining
-                                            // uses are counted. When it was the last use, the pool
-                                            // file and the Document row go too. SaveChanges runs
-                                            // here so the DocumentUses count below sees the
-                                            // removal.
-                                            if (du != null)
-                                            {
-                                                Document doc = du.Document;
-                                                staticData.db.DocumentUses.Remove(du);
-                                                if (doc.DocumentUses.Count == 0)
-                                                {
-                                                    //remove obsolete filename pdf in document pool
-                                                    File.Delete(Path.Combine(DocumentPool.FolderPath, doc.FileName));
-                                                    staticData.db.Documents.Remove(doc);
-                                                }
-                                                staticData.db.SaveChanges();
-                                            }
-
-                                            // A title is kept while any use still refers to its
-                                            // docid, because titles are keyed by docid rather than
-                                            // by use.
-                                            if (staticData.db.DocumentUses.Where(r => r.DocumentID == docid).Count() == 0)
-                                            {
-                                                DocumentTitle dt = staticData.db.DocumentTitles.Where(r => r.DocumentID == docid).FirstOrDefault();
-                                                if (dt != null)
-                                                {
-                                                    staticData.db.DocumentTitles.Remove(dt);
-                                                }
-                                            }
+                                            submList.Add(s);
                                         }
-                                        // The XML file, its Submission row and its registered
-                                        // UUIDs are removed once all of its documents have been
-                                        // released.
-                                        File.Delete(fullPath);
-                                        staticData.db.Submissions.Remove(s);
-                                        DataPool.UnregisterUUID(ectdDoc);
+
+                                        foreach (Submission s in submList)
+                                        {
+                                            string fullPath = Path.Combine(DataPool.FolderPath, s.filePath);
+                                            eCTDDocument ectdDoc = new eCTDDocument();
+                                            ectdDoc.Load(fullPath);
+                                            // detect if 2 or more submission use same search document.
+
+                                            var results = ectdDoc.AllDocuments(true).Where(r => r.sequence() == s.Sequence.ToString());
+                                            foreach (XmlNode xmlNode in results)
+                                            {
+                                                string filename = xmlNode.GetAttribute("filename");
+                                                string docid = xmlNode.GetAttribute("docid");
+                                                string couID = xmlNode.GetAttribute("couID");
+                                                DocumentUse du = staticData.db.DocumentUses.Where(r =>
+                                                                                                    r.FileName == filename &&
+                                                                                                    r.DocumentID == docid &&
+                                                                                                    r.CoUID == couID).FirstOrDefault();
+
+                                                // The use is removed before the document's remaining
+                                                // uses are counted. When it was the last use, the pool
+                                                // file and the Document row go too. SaveChanges runs
+                                                // here so the DocumentUses count below sees the
+                                                // removal.
+                                                if (du != null)
+                                                {
+                                                    Document doc = du.Document;
+                                                    staticData.db.DocumentUses.Remove(du);
+                                                    if (doc.DocumentUses.Count == 0)
+                                                    {
+                                                        //remove obsolete filename pdf in document pool
+                                                        File.Delete(Path.Combine(DocumentPool.FolderPath, doc.FileName));
+                                                        staticData.db.Documents.Remove(doc);
+                                                    }
+                                                    staticData.db.SaveChanges();
+                                                }
+
+                                                // A title is kept while any use still refers to its
+                                                // docid, because titles are keyed by docid rather than
+                                                // by use.
+                                                if (staticData.db.DocumentUses.Where(r => r.DocumentID == docid).Count() == 0)
+                                                {
+                                                    DocumentTitle dt = staticData.db.DocumentTitles.Where(r => r.DocumentID == docid).FirstOrDefault();
+                                                    if (dt != null)
+                                                    {
+                                                        staticData.db.DocumentTitles.Remove(dt);
+                                                    }
+                                                }
+                                            }
+                                            // The XML file, its Submission row and its registered
+                                            // UUIDs are removed once all of its documents have been
+                                            // released.
+                                            File.Delete(fullPath);
+                                            staticData.db.Submissions.Remove(s);
+                                            DataPool.UnregisterUUID(ectdDoc);
+                                        }
+                                        staticData.db.SaveChanges();
+                                        // The transaction begun above is only committed on this path.
+                                        // A cancelled confirmation returns before BeginTrans.
+                                        staticData.Commit(false);
                                     }
-                                    staticData.db.SaveChanges();
-                                    // The transaction begun above is only committed on this path.
-                                    // A cancelled confirmation returns before BeginTrans.
-                                    staticData.Commit(false);
+                                    catch (Exception ex)
+                                    {
+                                        // A failed delete is undone, so no open transaction refuses later deletes.
+                                        staticData.Rollback();
+                                        Utilities.MessageBox.Show(this, ex.Message, "Delete This Record", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                                    }
                                 }
                                 else
                                 {
@@ -773,6 +782,7 @@ namespace eCTDTool
 
                 deflist.Add(xpdef);
             }
+            tfp.Close();
 
             List<ValidationError> ValidationErrors = new List<ValidationError>();
             foreach (XmlNode node in sourceXmDoc.SelectNodes("//*"))

@@ -74,10 +74,14 @@ namespace Utilities
             var hInstance = WinAPI.GetWindowLong(m_ownerWindow.Handle, WinAPI.GWL_HINSTANCE);
             var threadId = WinAPI.GetCurrentThreadId();
             // The hook is installed on this thread just before the box is shown, so the box's own
-            // activation is the first one it sees.
-            m_hHook = WinAPI.SetWindowsHookEx(WinAPI.WH_CBT, HookProc, hInstance, threadId);
+            // activation is the first one it sees. The delegate is kept alive while the box is
+            // shown, as native code calls it.
+            WinAPI.HOOKPROC hookProc = HookProc;
+            m_hHook = WinAPI.SetWindowsHookEx(WinAPI.WH_CBT, hookProc, hInstance, threadId);
 
-            return System.Windows.Forms.MessageBox.Show(m_ownerWindow, messageBoxText, caption, button, icon, defaultbutton);
+            var result = System.Windows.Forms.MessageBox.Show(m_ownerWindow, messageBoxText, caption, button, icon, defaultbutton);
+            GC.KeepAlive(hookProc);
+            return result;
         }
 
         private nint HookProc(int nCode, nint wParam, nint lParam)

@@ -46,6 +46,7 @@ namespace eCTDTool.Tests
             set.SetAttribute("manufacturer", "MAN-001|1.2.3.4.3.3");
             doc.m32s.AppendChild(set);
             var s = CoU(set, "ich 3.2.s.1.1").AddDocument(NewFile("s.pdf"), "");
+            s.ChangeKeyword(112, "rat", "Rat (1.2.3.4.2.112)");
             DataPool.SaveSubmission(null, doc);
             // Unit 2 replaces the first and suspends the second.
             doc.AddSequence("UNIT2");
@@ -93,6 +94,27 @@ namespace eCTDTool.Tests
                 AnswerMessageBox(DialogResult.OK);
                 Assert.NotNull(eCTDDocument.ImportHL7(start, Path.Combine(folder, "1", eCTDDocument.SubmissionUnitFileName), "ICH CV", "JP Regional CV", "Import-0001", true, ref warning));
                 Assert.True(warning);
+
+                // A keyword of no code set refuses the message; one of a regional code system that
+                // no keyword type names is taken.
+                DataPool.DeleteAll();
+                Click(start, "frmStart_VisibleChanged");
+                var hl7 = new HL7Document();
+                hl7.Load(Path.Combine(folder, "1", eCTDDocument.SubmissionUnitFileName));
+                var keyword = hl7.SelectSingleNode("//hl7:keyword/hl7:code[@code='GRP-001']", hl7.nsmgr);
+                keyword.SetAttribute("code", "GRP-999");
+                string edited = Path.Combine(folder, "1", "edited.xml");
+                hl7.Save(edited);
+                AnswerMessageBox(DialogResult.OK);
+                Assert.Null(eCTDDocument.ImportHL7(start, edited, "ICH CV", "JP Regional CV", "Import-0001", true, ref warning));
+                var regional = new RegionalCV() { CodesetName = "JP Regional CV", CodeSystemName = "JP Other", CodeSystemOID = "jp-other", Code = "GRP-999", Description = "Other" };
+                staticData.cv.RegionalCVs.Add(regional);
+                staticData.cv.SaveChanges();
+                keyword.SetAttribute("codeSystem", "jp-other");
+                hl7.Save(edited);
+                Assert.NotNull(eCTDDocument.ImportHL7(start, edited, "ICH CV", "JP Regional CV", "Import-0001", true, ref warning));
+                staticData.cv.RegionalCVs.Remove(regional);
+                staticData.cv.SaveChanges();
             }
             DataPool.DeleteAll();
         }

@@ -211,6 +211,15 @@ namespace eCTDTool.Tests
                 Assert.Equal(1, staticData.db.Submissions.Single().Sequence);
                 Assert.Equal("1", list.Items[0].SubItems[4].Text);
 
+                // A unit whose file cannot be read fails the delete, which is undone; a later delete runs.
+                string xml = Path.Combine(DataPool.FolderPath, staticData.db.Submissions.Single().filePath);
+                File.Move(xml, xml + ".away");
+                list.SelectedIndices.Add(0);
+                Answering(() => Click(frm, "btnDeleteSubmission_Click", frm), Delete("rdoSubmission"), Confirm, Confirm);
+                Assert.False(staticData.HasTransaction);
+                Assert.Single(staticData.db.Submissions);
+                File.Move(xml + ".away", xml);
+
                 list.SelectedIndices.Add(0);
                 Answering(() => Click(frm, "btnDeleteSubmission_Click", frm), Delete("rdoSubmission"), Confirm);
 
