@@ -14,8 +14,7 @@ namespace eCTDTool
         {
             treeNode = Node;
             // Tag must hold an XmlNode, or the cast throws.
-            XmlNode model = (XmlNode)Node.Tag;
-            node = model;
+            node = (XmlNode)Node.Tag;
         }
         public XmlBindModel(XmlNode node)
         {
