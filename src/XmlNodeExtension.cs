@@ -1908,7 +1908,7 @@ namespace eCTDTool
 
             var docUse = staticData.db.DocumentUses.FirstOrDefault(r => r.DocumentID == docid && r.FileName == filename);
             
-            return ((Document)docUse.Document).OutputFileName();
+            return docUse.Document.OutputFileName();
         }
 
         /// <summary>
