@@ -444,9 +444,7 @@ namespace eCTDTool
         {
             // Keywords are keyed by their numeric definition code. At most the first match is
             // returned.
-            XmlNode keyNode = nodeDocument.SelectSingleNode(string.Format("keywords/keyword[@code='{0}']", KWDefCode));
-
-            return keyNode;
+            return nodeDocument.SelectSingleNode(string.Format("keywords/keyword[@code='{0}']", KWDefCode));
         }
 
         public static string GetKeywordValue(this XmlNode nodeDocument, int KWDefCode)
@@ -1159,9 +1157,7 @@ namespace eCTDTool
 
             // Picks the last history entry that is neither a Suspend nor a Reuse. It is null when
             // the document has no histories.
-            var nodeHistory = nodeDocument.SelectSingleNode("histories/history[@ope!='Suspend'][@ope!='Reuse'][last()]");
-
-            return nodeHistory;
+            return nodeDocument.SelectSingleNode("histories/history[@ope!='Suspend'][@ope!='Reuse'][last()]");
         }
 
         /// <summary>
@@ -1532,8 +1528,7 @@ namespace eCTDTool
             }
 
             //連結して返す
-            string ret = "/" + string.Join("/", list.ToArray());
-            return ret;
+            return "/" + string.Join("/", list.ToArray());
         }
 
         /// <summary>
