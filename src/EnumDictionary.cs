@@ -71,9 +71,7 @@ namespace eCTDTool
             {
                 name = "ich-cou";
             }
-            string result = this.GetLabel(name, code);
-
-            return result;
+            return this.GetLabel(name, code);
         }
 
         public string GetDefaultTitle(string couCode)
@@ -113,9 +111,7 @@ namespace eCTDTool
             {
                 name = "ich-cou";
             }
-            string result = this.GetOutputPath(name, code);
-
-            return result;
+            return this.GetOutputPath(name, code);
         }
     }
 }
