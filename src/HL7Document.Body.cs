@@ -866,8 +866,8 @@ namespace eCTDTool
                     // KWDefCode must be an integer string, or int.Parse throws. When a definition
                     // type matches, its string code replaces the numeric one in the output.
                     int iKWDefCode = int.Parse(KWDefCode);
-                    var obj = staticData.cv.ICHCoUKWDefTypes.FirstOrDefault(r => r.KWDefCode == iKWDefCode);
-                    if (obj != null) KWDefCode = obj.KWDefCodeStr;
+                    var defType = staticData.cv.ICHCoUKWDefTypes.FirstOrDefault(r => r.KWDefCode == iKWDefCode);
+                    if (defType != null) KWDefCode = defType.KWDefCodeStr;
                     newNode.SelectSingleNode("hl7:keywordDefinition/hl7:code", nsmgr).SetAttribute("code", KWDefCode);
                     newNode.SelectSingleNode("hl7:keywordDefinition/hl7:code", nsmgr).SetAttribute("codeSystem", node.GetAttribute("KWDefCodeSystemOID"));
                     // status may be null
@@ -991,25 +991,25 @@ namespace eCTDTool
                         foreach (XmlNode keywordNode in keywordNodes)
                         {
                             string code = keywordNode.GetAttribute("code");
-                            string value1 = keywordNode.GetAttribute("value");
+                            string keywordValue = keywordNode.GetAttribute("value");
                             string KWDefCodeSystemOID = string.Empty;
                             
                             // A keyword value of the form "code|oid" carries its own code system.
                             // Example: "X1|1.2.3" gives code "X1" and OID "1.2.3". A value with
                             // more than one "|" keeps the full text and gets no OID, so it is
                             // skipped.
-                            if (value1.Contains('|'))
+                            if (keywordValue.Contains('|'))
                             {
-                                var values = value1.Split("|".ToCharArray());
+                                var values = keywordValue.Split("|".ToCharArray());
                                 if (values.Count() == 2)
                                 {
-                                    value1 = values[0];
+                                    keywordValue = values[0];
                                     KWDefCodeSystemOID = values[1];
                                 }
                             }
                             else
                             {
-                                KWDefCodeSystemOID = this.GetKeywordOID(code, value1);
+                                KWDefCodeSystemOID = this.GetKeywordOID(code, keywordValue);
                             }
 
                             // A keyword whose code system cannot be resolved is left out of the
@@ -1018,7 +1018,7 @@ namespace eCTDTool
                             {
                                 XmlNode nodeNewReferenceBy = nodeReferenceBy.CloneNode(true);
 
-                                nodeNewReferenceBy.SelectSingleNode("hl7:keyword/hl7:code", nsmgr).SetAttribute("code", value1);
+                                nodeNewReferenceBy.SelectSingleNode("hl7:keyword/hl7:code", nsmgr).SetAttribute("code", keywordValue);
                                 nodeNewReferenceBy.SelectSingleNode("hl7:keyword/hl7:code", nsmgr).SetAttribute("codeSystem", KWDefCodeSystemOID);
 
                                 nodeReferenceBy.ParentNode.InsertBefore(nodeNewReferenceBy, nodeReferenceByFollowingSibling);
