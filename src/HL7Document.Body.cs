@@ -417,8 +417,7 @@ namespace eCTDTool
 		/// </summary>
 		private XmlNode _submissionUnit{
             get {
-                XmlNode submissionUnit = this.SelectSingleNode("/hl7:PORP_IN000001UV/hl7:controlActProcess/hl7:subject/hl7:submissionUnit", nsmgr);
-                return submissionUnit;
+                return this.SelectSingleNode("/hl7:PORP_IN000001UV/hl7:controlActProcess/hl7:subject/hl7:submissionUnit", nsmgr);
             }
 		}
 
@@ -426,8 +425,7 @@ namespace eCTDTool
         {
             get
             {
-                XmlNode nodeSubmissionUnitCode = _submissionUnit.SelectSingleNode("hl7:code", nsmgr);
-                return nodeSubmissionUnitCode;
+                return _submissionUnit.SelectSingleNode("hl7:code", nsmgr);
             }
         }
 
