@@ -102,7 +102,7 @@ namespace eCTDTool
 
             // Each list setter consumes its template, so each runs once.
             hl7.RelatedApplications = RelatedApplications;
-            hl7.Reviews = Reviews.AsEnumerable();
+            hl7.Reviews = Reviews;
             hl7.UserDefinedCVs = UserDefinedCVs;
             hl7.Documents = documents;
             hl7.CoUs = documents;
