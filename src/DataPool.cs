@@ -45,8 +45,7 @@ namespace eCTDTool
                     @"    ORDER BY S.ApplicationExtension, S.SubmissionExtension ";
             // SqlQuery runs lazily, so the query executes again on every enumeration.
             // GetSubmission(int) counts its index against this ordering.
-            var _LatestSubmissions = staticData.db.Database.SqlQuery<Submission>(sql);
-            return _LatestSubmissions;
+            return staticData.db.Database.SqlQuery<Submission>(sql);
         }
 
         public static eCTDDocument GetSubmission(int index)
@@ -137,8 +136,7 @@ namespace eCTDTool
 
         private static string getPhysicalFilePath(string fileName)
         {
-            var filePath = Path.Combine(DataPool.FolderPath, fileName);
-            return filePath;
+            return Path.Combine(DataPool.FolderPath, fileName);
         }
 
         public static bool SaveSubmission(IWin32Window parent, eCTDDocument doc)
