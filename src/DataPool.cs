@@ -93,10 +93,10 @@ namespace eCTDTool
             // The previous version is the entry just before the current sequence in
             // ectdDoc.Sequences(). If the current sequence is first (index 0) or not listed (index
             // -1), there is no previous version and the method returns null.
-            var py = sequences.IndexOf(ectdDoc.sequence.innerText);
-            if (py > 0)
+            var index = sequences.IndexOf(ectdDoc.sequence.innerText);
+            if (index > 0)
             {
-                var seq = sequences[py - 1];
+                var seq = sequences[index - 1];
                 return GetSubmission(ectdDoc.ApplicationUUID.innerText, ectdDoc.SubmissionUUID.innerText, seq);
             }
             return null;
