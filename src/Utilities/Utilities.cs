@@ -53,7 +53,7 @@ namespace Utilities
         /// <summary>
         /// Zero means no hook is currently installed.
         /// </summary>
-        private nint m_hHook = (IntPtr)0x0;
+        private nint m_hHook = 0x0;
         private IWin32Window m_ownerWindow;
         private MessageBox(IWin32Window window)
         {
@@ -103,7 +103,7 @@ namespace Utilities
                 // later windows on this thread are not moved.
                 var result = WinAPI.CallNextHookEx(m_hHook, nCode, wParam, lParam);
                 WinAPI.UnhookWindowsHookEx(m_hHook);
-                m_hHook = (IntPtr)0;
+                m_hHook = 0;
                 return result;
             }
             return WinAPI.CallNextHookEx(m_hHook, nCode, wParam, lParam);
