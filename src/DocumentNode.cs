@@ -22,8 +22,7 @@ namespace eCTDTool
         {
             get 
             { 
-                string v1 = this.nodeDocument.GetAttribute("sequence");
-                return Int64.Parse(v1);
+                return Int64.Parse(this.nodeDocument.GetAttribute("sequence"));
             }
         }
 
@@ -34,16 +33,14 @@ namespace eCTDTool
         {
             get 
             {
-                string v = this.nodeDocument.GetAttribute("docid");
-                return v;
+                return this.nodeDocument.GetAttribute("docid");
             }
         }
         public string PriorityNumber
         {
             get
             {
-                string v = this.nodeDocument.GetAttribute("priorityNumber");
-                return v;
+                return this.nodeDocument.GetAttribute("priorityNumber");
             }
         }
 
