@@ -479,8 +479,8 @@ namespace eCTDTool
                         // Remove eliminated entries
                         foreach (XmlNode newvfolder32s73 in vfmaster32s73.ParentNode.SelectNodes("vfolder[@stability!='']"))
                         {
-                            var excipient = newvfolder32s73.GetAttribute("stability");
-                            if (!form32s.List32s73.Contains(excipient))
+                            var stability = newvfolder32s73.GetAttribute("stability");
+                            if (!form32s.List32s73.Contains(stability))
                             {
                                 var nodes = newvfolder32s73.AllDocuments(true);
                                 // If there's no document from previous sequences
@@ -572,8 +572,8 @@ namespace eCTDTool
                         // Remove eliminated entries
                         foreach (XmlNode newvfolder32p83 in vfmaster32p83.ParentNode.SelectNodes("vfolder[@stability!='']"))
                         {
-                            var stabilit32u = newvfolder32p83.GetAttribute("stability");
-                            if (!form32p.List32p83.Contains(stabilit32u))
+                            var stability = newvfolder32p83.GetAttribute("stability");
+                            if (!form32p.List32p83.Contains(stability))
                             {
                                 var nodes = newvfolder32p83.AllDocuments(true);
                                 // If there's no document from previous sequences
