@@ -82,7 +82,7 @@ namespace eCTDTool
         {
             UserDefinedCV ret = null;
             // Only entries of the codeset named by the document's UserCV are searched.
-            var ptmList = staticData.CvMaster.UserDefinedCVs.Where(r => r.CodesetName == ectdDoc.UserCV.innerText);
+            var userCVs = staticData.CvMaster.UserDefinedCVs.Where(r => r.CodesetName == ectdDoc.UserCV.innerText);
 
             var arr = CodeAndCodeSystem.Split("|".ToCharArray());
             string code = string.Empty, codeSystem = string.Empty;
@@ -96,7 +96,7 @@ namespace eCTDTool
             // A malformed value returns null without a lookup. Keyword, code and OID must all
             // match, and the first match wins.
             if (!string.IsNullOrEmpty(code) && !string.IsNullOrEmpty(codeSystem))
-                ret = ptmList.FirstOrDefault(r => r.KWDefDescription == KWDefDescription
+                ret = userCVs.FirstOrDefault(r => r.KWDefDescription == KWDefDescription
                     && r.Code == code && r.CodeSystemOID == codeSystem);
 
             return ret;
@@ -105,7 +105,7 @@ namespace eCTDTool
         public static UserDefinedCV GetUserCVByCode(string KWDefCode, string CodeAndCodeSystem, eCTDDocument ectdDoc)
         {
             UserDefinedCV ret = null;
-            var ptmList = staticData.CvMaster.UserDefinedCVs.Where(r => r.CodesetName == ectdDoc.UserCV.innerText);
+            var userCVs = staticData.CvMaster.UserDefinedCVs.Where(r => r.CodesetName == ectdDoc.UserCV.innerText);
 
             var arr = CodeAndCodeSystem.Split("|".ToCharArray());
             string code = string.Empty, codeSystem = string.Empty;
@@ -117,7 +117,7 @@ namespace eCTDTool
             }
 
             if (!string.IsNullOrEmpty(code) && !string.IsNullOrEmpty(codeSystem))
-                ret = ptmList.FirstOrDefault(r => r.KWDefCode.ToString() == KWDefCode
+                ret = userCVs.FirstOrDefault(r => r.KWDefCode.ToString() == KWDefCode
                     && r.Code == code && r.CodeSystemOID == codeSystem);
 
             return ret;
