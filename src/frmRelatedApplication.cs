@@ -170,8 +170,8 @@ namespace eCTDTool
                 // null.
                 XmlNode nodeSequence = ectdDoc.SelectSingleNode("/*/sequences/sequence[last()]");
 
-                XmlNode nodeRelatedApplication = nodeSequence.SelectSingleNode("RelatedApplications");
-                nodeRelatedApplication.AppendChild(this.nodeRelatedApplication);
+                XmlNode nodeRelatedApplications = nodeSequence.SelectSingleNode("RelatedApplications");
+                nodeRelatedApplications.AppendChild(this.nodeRelatedApplication);
             }
         }
 
